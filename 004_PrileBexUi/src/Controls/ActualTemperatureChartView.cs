@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+
+using Microcharts;
+
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace PrileBex.Ui.Controls
+{
+    /// <summary>
+    /// Line chart of actual temperatures. The chart is built once in the constructor, and the
+    /// bindable properties only feed data into it.
+    /// </summary>
+    public class ActualTemperatureChartView : ChartView
+    {
+        public ActualTemperatureChartView()
+        {
+            var info = DeviceDisplay.MainDisplayInfo;
+            // The line is thicker on screens with density above 2. There are no points, animation,
+            // fill or background, so only the curve is drawn.
+            Chart = new LineChart
+            {
+                LineMode = LineMode.Spline,
+                LineSize = info.Density > 2 ? 4 : 2,
+                PointMode = PointMode.None,
+                Margin = 20,
+                IsAnimated = false,
+                BackgroundColor = SkiaSharp.SKColors.Transparent,
+                LineAreaAlpha = 0
+            };
+        }
+
+        public static readonly BindableProperty ItemsSourceProperty =
+            BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable<ChartEntry>), typeof(ScrollingForecastChartView), null, propertyChanged: OnItemsSourceChanged);
+        
+        /// <summary>
+        /// Both bounds default to 0 until they are bound.
+        /// </summary>
+        public static readonly BindableProperty MaxValueProperty =
+            BindableProperty.Create(nameof(MaxValue), typeof(float), typeof(ScrollingForecastChartView), 0F, propertyChanged: OnMaxValueChanged);
+        public static readonly BindableProperty MinValueProperty =
+            BindableProperty.Create(nameof(MinValue), typeof(float), typeof(ScrollingForecastChartView), 0F, propertyChanged: OnMinValueChanged);
+
+        /// <summary>
+        /// Swaps the entries on the existing chart rather than making a new chart. Null or a value
+        /// of another type leaves no entries.
+        /// </summary>
+        private static void OnItemsSourceChanged(BindableObject bindable, object oldvalue, object newvalue)
+        {
+            if (!(bindable is ChartView view))
+            {
+                return;
+            }
+
+            var list = newvalue as IEnumerable<ChartEntry>;
+
+            view.Chart.Entries = list;
+        }
+
+        private static void OnMaxValueChanged(BindableObject bindable, object oldvalue, object newvalue)
+        {
+            if (!(bindable is ChartView view))
+            {
+                return;
+            }
+
+            // A value that is not a float leaves the chart's previous bound in place.
+            if (newvalue is float newval)
+            {
+                view.Chart.MaxValue = newval;
+            }
+        }
+
+        private static void OnMinValueChanged(BindableObject bindable, object oldvalue, object newvalue)
+        {
+            if (!(bindable is ChartView view))
+            {
+                return;
+            }
+
+            if (newvalue is float newval)
+            {
+                view.Chart.MinValue = newval;
+            }
+        }
+
+        public IEnumerable<ChartEntry> ItemsSource
+        {
+            get => (IEnumerable<ChartEntry>)GetValue(ItemsSourceProperty);
+            set
+            {
+                if (Equals(ItemsSource, value))
+                {
+                    return;
+                }
+
+                SetValue(ItemsSourceProperty, value);
+                OnPropertyChanged(nameof(ItemsSource));
+            }
+        }
+
+        public float MaxValue
+        {
+            get => (float)GetValue(MaxValueProperty);
+            set
+            {
+                // This is an exact float comparison, so even a tiny difference is passed on to the
+                // chart.
+                if (MaxValue == value)
+                {
+                    return;
+                }
+
+                SetValue(MaxValueProperty, value);
+                OnPropertyChanged(nameof(MaxValue));
+            }
+        }
+        public float MinValue
+        {
+            get => (float)GetValue(MinValueProperty);
+            set
+            {
+                if (MinValue == value)
+                {
+                    return;
+                }
+
+                SetValue(MinValueProperty, value);
+                OnPropertyChanged(nameof(MinValue));
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms.Xaml;
+
+namespace PrileBex.Ui.Pages
+{
+    [XamlFilePath("Pages/GuideContentPage.xaml")]
+    public partial class GuideContentPage : BasePage
+    {
+        public GuideContentPage()
+        {
+            // Loads the XAML layout; named elements stay null until this runs.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PrileBex.Ui.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MainPage : BasePage
+    {
+    }
+}

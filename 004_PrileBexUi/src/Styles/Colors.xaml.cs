@@ -1,0 +1,14 @@
+using Xamarin.Forms.Xaml;
+
+namespace PrileBex.Ui.Styles
+{
+  [XamlFilePath("Styles/Colors.xaml")]
+  public partial class Colors
+  {
+    public Colors()
+    {
+      // Loads the keyed colours from Colors.xaml; without this call the dictionary stays empty.
+      InitializeComponent();
+    }
+  }
+}

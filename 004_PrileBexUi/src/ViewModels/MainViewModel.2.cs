@@ -1,0 +1,476 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using AsyncAwaitBestPractices;
+using AsyncAwaitBestPractices.MVVM;
+using PrileBex.Core;
+using PrileBex.Core.Commands;
+using PrileBex.Core.Data;
+using PrileBex.Core.Extensions;
+using PrileBex.Core.Helpers;
+using PrileBex.Core.Models;
+using PrileBex.Core.Repository;
+using PrileBex.Core.Services;
+using PrileBex.Images;
+using Microcharts;
+using SkiaSharp;
+using Newtonsoft.Json;
+using NodaTime;
+using Plugin.InAppBilling;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Location = PrileBex.Core.Data.Location;
+
+namespace PrileBex.Ui.ViewModels
+{
+    public partial class MainViewModel : BasePageModel
+    {
+        public IAsyncCommand LocationTappedCommand { get; }
+        public IAsyncCommand ForecastDay1TappedCommand { get; }
+        public IAsyncCommand ForecastDay2TappedCommand { get; }
+        public IAsyncCommand ForecastDay3TappedCommand { get; }
+        public IAsyncCommand ForecastDay4TappedCommand { get; }
+        public IAsyncCommand ForecastDay5TappedCommand { get; }
+        public IAsyncCommand ForecastDay6TappedCommand { get; }
+        public IAsyncCommand ForecastDay7TappedCommand { get; }
+        public IAsyncCommand RefreshWeatherCommand { get; }
+        public IAsyncCommand ObservedTemperatureTappedCommand { get; }
+        public IAsyncCommand ApparentTemperatureTappedCommand { get; }
+        public IAsyncCommand WindChartTappedCommand { get; }
+
+        public IAsyncCommand<string> SwipeForLocationCommand { get; }
+        public IAsyncCommand OpenBomRadarSiteCommand { get; }
+        public IAsyncCommand TempMaxAlternateTappedCommand { get; }
+        public IAsyncCommand TempMinAlternateTappedCommand { get; }
+        public IAsyncCommand RainAlternateTappedCommand { get; }
+
+        /// <summary>
+        /// Main-screen view model. It binds the cached or freshly fetched weather into the hero
+        /// panel, observations, forecast, moon and charts, and listens for messenger commands that
+        /// refresh the weather, change the location or change the subscription.
+        /// </summary>
+        public MainViewModel(IWeatherService weatherService, ILocationRepository locationRepository, IUserDialogs userDialogs,
+            IFeedbackGenerator feedbackGenerator, ILocalSettings localSettings, IMessenger messenger,
+            IInAppBillingVerifyPurchase inAppBillingVerifyPurchase, IAppInsights appInsights)
+            : base(appInsights)
+        {
+            _weatherService = weatherService;
+            _locationRepository = locationRepository;
+            _userDialogs = userDialogs;
+            _feedbackGenerator = feedbackGenerator;
+            LocalSettings = localSettings;
+            _messenger = messenger;
+            _inAppBillingVerifyPurchase = inAppBillingVerifyPurchase;
+            _appInsights = appInsights;
+
+            // On Android the scrolling forecast spans a seventh of the width, duration and
+            // capacity used elsewhere, and the radar section is hidden. The chart request adds 192
+            // to the reduced width.
+            if (Device.RuntimePlatform == Device.Android)
+            {
+                RainRadarSection = false;
+                _scrollingForecastWidth /= 7;
+                _scrollingForecastWidthInSeconds /= 7;
+                _scrollingForecastContentCapacity /= 7;
+                ScrollingForecastChartWidthRequest = _scrollingForecastWidth + 192;
+            }
+
+            LocationTappedCommand = new AsyncCommand(ExecuteLocationTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling LocationTappedCommand", ex));
+            ForecastDay1TappedCommand = new AsyncCommand(ExecuteForecastDay1TappedAsync, onException: ex => LogException(nameof(MainViewModel), "ForecastDay1TappedCommand", ex));
+            ForecastDay2TappedCommand = new AsyncCommand(ExecuteForecastDay2TappedAsync, onException: ex => LogException(nameof(MainViewModel), "ForecastDay2TappedCommand", ex));
+            ForecastDay3TappedCommand = new AsyncCommand(ExecuteForecastDay3TappedAsync, onException: ex => LogException(nameof(MainViewModel), "ForecastDay3TappedCommand", ex));
+            ForecastDay4TappedCommand = new AsyncCommand(ExecuteForecastDay4TappedAsync, onException: ex => LogException(nameof(MainViewModel), "ForecastDay4TappedCommand", ex));
+            ForecastDay5TappedCommand = new AsyncCommand(ExecuteForecastDay5TappedAsync, onException: ex => LogException(nameof(MainViewModel), "ForecastDay5TappedCommand", ex));
+            ForecastDay6TappedCommand = new AsyncCommand(ExecuteForecastDay6TappedAsync, onException: ex => LogException(nameof(MainViewModel), "ForecastDay6TappedCommand", ex));
+            ForecastDay7TappedCommand = new AsyncCommand(ExecuteForecastDay7TappedAsync, onException: ex => LogException(nameof(MainViewModel), "ForecastDay7TappedCommand", ex));
+            RefreshWeatherCommand = new AsyncCommand(ExecuteRefreshWeatherAsync, onException: ex => LogException(nameof(MainViewModel), "Calling RefreshWeatherCommand", ex));
+            ObservedTemperatureTappedCommand = new AsyncCommand(ExecuteObservedTemperatureTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling ObservedTemperatureTappedCommand", ex));
+            ApparentTemperatureTappedCommand = new AsyncCommand(ExecuteApparentTemperatureTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling ApparentTemperatureTappedCommand", ex));
+            WindChartTappedCommand = new AsyncCommand(ExecuteWindChartTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling WindChartTappedCommand", ex));
+
+            SwipeForLocationCommand = new AsyncCommand<string>(ExecuteSwipeForLocationCommandAsync, onException: ex => LogException(nameof(MainViewModel), "Calling SwipeCommand", ex));
+            OpenBomRadarSiteCommand = new AsyncCommand(ExecuteBomRadarTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling OpenBomRadarSiteCommand", ex));
+            TempMaxAlternateTappedCommand = new AsyncCommand(ExecuteTempMaxAlternateTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling OpenBomRadarSiteCommand", ex));
+            TempMinAlternateTappedCommand = new AsyncCommand(ExecuteTempMinAlternateTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling OpenBomRadarSiteCommand", ex));
+            RainAlternateTappedCommand = new AsyncCommand(ExecuteRainAlternateTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling OpenBomRadarSiteCommand", ex));
+
+            // A stored id of -1 means no location has been chosen yet, and Init then opens
+            // location selection. An id of 0 shows the follow-location marker.
+            _currentLocationId = Preferences.Get("CurrentLocation", -1L);
+            FollowLocationImage = _currentLocationId == 0 ? "navmarker" : "empty.png";
+            var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
+            // Width in device-independent units. For example, a 1080 pixel wide display at density
+            // 3 gives 360.
+            ScreenWidth = mainDisplayInfo.Width / mainDisplayInfo.Density;
+
+            // A non-forced refresh is ignored while the page is hidden or no location is set. A
+            // forced refresh always binds, even with id -1. The lock only serialises starting the
+            // fire-and-forget task, not the fetch itself.
+            _messenger.Subscribe<GetFreshWeatherCommand>(this, (sender, command) =>
+            {
+                lock (UpdateWeatherByCommandLock)
+                {
+                    if (!command.Force)
+                    {
+                        if (!_viewIsActive || _currentLocationId == -1)
+                        {
+                            return;
+                        }
+                    }
+                    BindWeather(_currentLocationId).SafeFireAndForget();
+                }
+            });
+            _messenger.Subscribe<ChangeLocationCommand>(this, (sender, command) =>
+            {
+                // Reselecting the current location does nothing, which avoids cancelling and
+                // refetching the same data.
+                if (_currentLocationId == command.Id)
+                {
+                    return;
+                }
+                // The old token source is cancelled before being replaced, so work holding the
+                // previous token can stop. The new source belongs to the next location's fetch.
+                _cancellationToken.Cancel();
+                _cancellationToken = new CancellationTokenSource();
+                _currentLocationId = command.Id;
+                BindWeather(command.Id)
+                    .SafeFireAndForget();
+            });
+
+            _messenger.Subscribe<ChangeSubscriptionCommand>(this, (sender, command) =>
+            {
+                // The check runs without being awaited, so BindWeatherCached may rebind with the
+                // subscription state as it stood before this check finished.
+                SubscriptionManager.CheckSubscription(LocalSettings).SafeFireAndForget();
+                BindWeatherCached();
+            });
+            SubscriptionManager.CheckSubscription(LocalSettings).SafeFireAndForget();
+        }
+
+        public override void Init(object initData)
+        {
+            base.Init(initData);
+
+            ObservedTemperatureVisible = Preferences.Get("ObservedTemperatureVisible", true);
+            ApparentTemperatureVisible = Preferences.Get("ApparentTemperatureVisible", true);
+            WindChartVisible = Preferences.Get("WindChartVisible", true);
+
+            if (_currentLocationId == -1)
+            {
+                // On first launch with no location, the location picker opens instead of binding
+                // empty cached weather.
+                ExecuteLocationTappedAsync().SafeFireAndForget(ex => LogException(nameof(MainViewModel), "On ExecuteLocationTappedAsync in Init", ex));
+            }
+            else
+            {
+                BindWeatherCached();
+            }
+        }
+
+        protected override void ViewIsAppearing(object sender, EventArgs e)
+        {
+            Title = Location;
+
+            var screen = $"Weather: {Title}";
+            _appInsights.Track(ref screen);
+
+            // The hero background is set only on the move from hidden to visible, not on every
+            // appearance while already active.
+            if (!_viewIsActive)
+            {
+                var color = NavPageColor;
+                SetHeroBackgroundColor(color);
+            }
+
+            _viewIsActive = true;
+
+            // The toolbar is cleared before the Warnings item is added, so appearing again does
+            // not stack duplicate buttons.
+            CurrentPage.ToolbarItems.Clear();
+            CurrentPage.ToolbarItems.Add(new ToolbarItem("Warnings", "advisory.png", () => ExecuteWarningsTappedAsync().SafeFireAndForget()));
+
+            // The flag is reset before the send, so a forced refresh runs once per request rather
+            // than on every appearance.
+            if (Preferences.Get("ForceRefreshWeather", false))
+            {
+                Preferences.Set("ForceRefreshWeather", false);
+
+                var force = true;
+                _messenger.Send(new GetFreshWeatherCommand(ref force));
+            }
+            else
+            {
+                if (Preferences.Get("AppJustLaunched", false))
+                {
+                    string key = "LastAccessedTimestamp"; 
+                    var item = DateTimeOffset.MinValue;
+                    // When no timestamp is stored, the fallback is DateTimeOffset.MinValue. Adding
+                    // the cache duration to it then counts as stale and triggers a non-forced
+                    // refresh.
+                    string value = Preferences.Get(key, item.ToString("O"));
+                    var lastAccessedTimestamp = DateTimeOffset.ParseExact(value, "O", CultureInfo.InvariantCulture);
+
+                    // Only while the AppJustLaunched preference is true can a stale cache refresh
+                    // on appearing. Otherwise a fetch happens only on request or by a forced flag.
+                    if (lastAccessedTimestamp.Add(Constants.StoreCacheDuration) < DateTimeOffset.UtcNow)
+                    {
+                        _messenger.Send(new GetFreshWeatherCommand());
+                    }
+                }
+            }
+
+            // Both scrolls are sent on every appearance, so the forecast and tide charts realign
+            // to the current time after the page returns.
+            _messenger.Send(new ScrollToForecastNowCommand(ref _scrollToForecastNowPosition));
+            _messenger.Send(new ScrollToTidesNowCommand(ref _scrollToTidesNowPosition));
+        }
+
+        protected override void ViewIsDisappearing(object sender, EventArgs e)
+        {
+            base.ViewIsDisappearing(sender, e);
+
+            _viewIsActive = false;
+        }
+
+        /// <summary>
+        /// Binds only the stored JSON, with status NoChange, so no message is shown and
+        /// LastAccessedTimestamp is not updated. Any exception, including a JSON parse failure, is
+        /// swallowed and leaves the current bindings as they were.
+        /// </summary>
+        private void BindWeatherCached()
+        {
+            try
+            {
+                var willyWeather = Maybe<WillyWeather>.None;
+
+                var serialisedCachedContent = Preferences.Get("LastAccessedWeather", "");
+                if (!string.IsNullOrWhiteSpace(serialisedCachedContent))
+                {
+                    willyWeather = JsonConvert.DeserializeObject<WillyWeather>(serialisedCachedContent)
+                        .ToMaybe();
+                }
+
+                var apiCallStatus = ApiCallStatusEnum.NoChange;
+                BindWeatherData(willyWeather, apiCallStatus);
+
+                if (willyWeather.HasValue)
+                {
+                    Preferences.Set("CurrentState", willyWeather.Value.Location.State);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private async Task BindWeather(long id)
+        {
+            var willyWeather = Maybe<WillyWeather>.None;
+
+            // The cached weather is passed to the service. When the status is not Ok, the cached
+            // copy is what gets bound, which keeps the screen filled while offline.
+            var serialisedCachedContent = Preferences.Get("LastAccessedWeather", "");
+            if (!string.IsNullOrWhiteSpace(serialisedCachedContent))
+            {
+                willyWeather = JsonConvert.DeserializeObject<WillyWeather>(serialisedCachedContent)
+                    .ToMaybe();
+            }
+
+            var apiCallStatus = await _weatherService.GetWeatherForLocation(willyWeather, id);
+
+            // This success haptic fires whatever the status, before the status is checked.
+            _feedbackGenerator.NotificationSuccess();
+
+            if (apiCallStatus == ApiCallStatusEnum.Ok)
+            {
+                // Only an Ok status replaces the cached weather with the newly stored result.
+                willyWeather = _weatherService.GetAppStoredWeather();
+            }
+
+            BindWeatherData(willyWeather, apiCallStatus);
+
+            // Each call to BindWeather starts another independent loop. The result is discarded.
+            _ = PeriodicallyCheckSubscriptionStillActive();
+        }
+
+        private async Task PeriodicallyCheckSubscriptionStillActive()
+        {
+            // Waits until the next due check, capped at 12 hours. When the last check is MinValue
+            // or already overdue, the difference is negative.
+            while (Closed == false)
+            {
+                var llast = Preferences.Get("subscriptionlastchecked", DateTimeOffset.MinValue.ToString("O"));
+                var lastSubscriptionCheck = DateTimeOffset.ParseExact(llast, "O", CultureInfo.InvariantCulture);
+
+                var nextcheck = lastSubscriptionCheck.Add(Constants.SubscriptionCacheDuration);
+                var checkExpiry = TimeSpan.FromTicks(Math.Min((nextcheck - DateTime.UtcNow).Ticks, new TimeSpan(12, 0, 0).Ticks));
+                await Task.Delay(checkExpiry);
+
+                await SubscriptionManager.CheckSubscription(LocalSettings);
+            }
+        }
+
+        /// <summary>
+        /// With no weather, only the status message is handled. With weather, every panel is
+        /// rebound and the result is written back as LastAccessedWeather, so the next cached bind
+        /// shows it.
+        /// </summary>
+        private void BindWeatherData(in Maybe<WillyWeather> willyWeather, in ApiCallStatusEnum apiCallStatus)
+        {
+            if (willyWeather.HasValue)
+            {
+                var weather = willyWeather.Value;
+
+                var locationTimeZone = weather.Location.TimeZone;
+                // These shared static values hold the location last bound, for code outside this
+                // view model.
+                Constants.CurrentWeatherLocationId = weather.Location.Id;
+                Constants.CurrentWeatherPostcode = weather.Location.Postcode;
+                Constants.CurrentWeatherLocation = weather.Location.Name;
+
+                var locationCurrentDateTime = TimeHelpers.GetLocationCurrentDateTime(ref locationTimeZone);
+
+                Location = weather.Location.Name;
+                ForecastIssueDate = TimeHelpers.LocalTimeToDateTime(weather.Forecasts.Precis.IssueDateTime);
+                RegionPrecisIssueDate = TimeHelpers.LocalTimeToDateTime(weather.RegionPrecis.IssueDateTime);
+                LastUpdatedText = "7 day weather forecast issued at around " + ForecastIssueDate.ToString("h:mm tt");
+
+                BindHeroPanel(weather, locationTimeZone, locationCurrentDateTime);
+                BindObservations(weather, locationTimeZone, locationCurrentDateTime);
+                // Any status other than Ok, including NoChange from a cached bind, sets the
+                // forecast's refresh cooldown.
+                var forceRefreshCooldown = (apiCallStatus != ApiCallStatusEnum.Ok);
+                BindForecast(weather, forceRefreshCooldown);
+                BindMoon(weather);
+
+                // The graph bindings each catch and log their own exceptions. A chart failure
+                // therefore does not stop the other bindings or the write-back of the cache below.
+                try
+                {
+                    BindForecastGraph(weather);
+                }
+                catch (Exception e)
+                {
+                    LogException(nameof(BindForecastGraph), e.Message, e);
+                }
+
+                try
+                {
+                    BindTidesGraph(weather);
+                }
+                catch (Exception e)
+                {
+                    LogException(nameof(BindTidesGraph), e.Message, e);
+                }
+                Preferences.Set("CurrentState", weather.Location.State);
+                Preferences.Set("LastAccessedWeather", WillyWeather.ToJson(weather));
+            }
+
+            var message = "Weather updated successfully";
+            switch (apiCallStatus)
+            {
+                case ApiCallStatusEnum.Ok:
+                    _feedbackGenerator.Success();
+                    // The timestamp is stamped only on Ok. The stale check in ViewIsAppearing
+                    // compares against it.
+                    Preferences.Set("LastAccessedTimestamp", DateTimeOffset.UtcNow.ToString("O"));
+                    _appInsights.Track(ref message);
+                    break;
+                case ApiCallStatusEnum.NoInternet:
+                    // The "might be old" suffix appears only when cached weather is shown
+                    // alongside the error.
+                    message = "No internet connection." + (willyWeather.HasValue ? " Weather information might be old." : "");
+                    ShowMessage(in message);
+                    break;
+                case ApiCallStatusEnum.Error:
+                    message = "Please try again." + (willyWeather.HasValue ? " Weather information might be old." : "");
+                    ShowMessage(in message);
+                    var source = nameof(MainViewModel);
+                    Exception exception = null;
+                    _appInsights.Debug(ref source, ref message, ref exception);
+                    break;
+                case ApiCallStatusEnum.NoChange:
+                    break;
+                default:
+                    // An unknown status throws, and that happens after the weather has already
+                    // been bound and cached.
+                    throw new ArgumentOutOfRangeException(nameof(apiCallStatus), apiCallStatus, null);
+            }
+        }
+
+        private void BindHeroPanel(in WillyWeather weather, string timeZone, LocalDateTime locationCurrentDateTime)
+        {
+            var feelsLike = new FormattedString
+            {
+                Spans =
+                {
+                    new Span
+                    {
+                        Text = "Feels like ",
+                    },
+                    new Span
+                    {
+                        Text = weather.Observational.Observations.Temperature.ApparentTemperature.ToMaybe().Match(
+                            x => $"{x:F1}°",
+                            () => "-"),
+                        ForegroundColor = (Color)Application.Current.Resources["ColorOffWhite"],
+                        FontAttributes = FontAttributes.Bold
+                    }
+                }
+            };
+
+            Title = weather.Location.Name;
+            Temperature = $"{weather.Observational.Observations.Temperature.Temperature:F1}°";
+            FeelsLike = feelsLike;
+            TemperatureDirection = weather.Observational.Observations.Temperature.Trend;
+            TemperatureDirectionImageSource = UiHelpers.GetDirectionImage(TemperatureDirection);
+
+            // The day is matched by date in the location's own time zone, not the device's, so a
+            // device in another zone still finds the location's today.
+            var currentDay = weather.Forecasts.Precis.Days.FirstOrDefault(x => TimeHelpers.LocalTimeToLocalDate(x.DateTime, ref timeZone) == locationCurrentDateTime.Date).ToMaybe();
+            if (currentDay.HasValue)
+            {
+                var precisDay = currentDay.Value;
+
+                // The entry used is the latest one at or before the location's current time of
+                // day. Before the first entry of the day, it falls back to entry 0.
+                var currently = precisDay.Entries.LastOrDefault(x => TimeHelpers.LocalDateTimeToLocalTime(x.DateTime, ref timeZone) <= locationCurrentDateTime.TimeOfDay);
+
+                if (currently == null)
+                {
+                    // Entries is assumed to be non-empty here. An empty list throws.
+                    PrecisNow = precisDay.Entries[0].Precis;
+                    var precisCode = precisDay.Entries[0].PrecisCode;
+                    var isNight = precisDay.Entries[0].Night;
+                    HeroImage = ImageResourceHelper.GetPrecisCodeImage(ref precisCode, ref isNight);
+                    precisCode = precisDay.Entries[0].PrecisOverlayCode;
+                    HeroImageOverlay = ImageResourceHelper.GetPrecisOverlayCodeImage(ref precisCode);
+                }
+                else
+                {
+                    PrecisNow = currently.Precis;
+                    var precisCode = currently.PrecisCode;
+                    var isNight = currently.Night;
+                    HeroImage = ImageResourceHelper.GetPrecisCodeImage(ref precisCode, ref isNight);
+                    precisCode = currently.PrecisOverlayCode;
+                    HeroImageOverlay = ImageResourceHelper.GetPrecisOverlayCodeImage(ref precisCode);
+                }
+            }
+            else
+            {
+                // When no forecast day matches today, placeholders are shown and a debug event is
+                // logged instead of throwing.
+                PrecisNow = "-";
+                HeroImage = "empty.png";
+                HeroImageOverlay = "empty.png";
+                var source = nameof(MainViewModel);
+                var debugMessage = $"weather.Forecasts.Precis.Days was null for location {weather.Location.Id}";
+                Exception exception = null;
+                _appInsights.Debug(ref source, ref debugMessage, ref exception);
+            }
+        }
+    }
+}
