@@ -16,8 +16,9 @@ namespace PrileBex.Core
         public const int ApiMaxRequestAgeInSeconds = 300;
 
         public static bool IsSubscriptionActive = false;
-        public static readonly Uri BaseApiUrl = new Uri("https://api.forecast.example");
-        public static readonly Uri BomApiUrl = new Uri ("https://api.weather.bom.gov.au");
+        // A setting (environment variable) may point either base URL elsewhere, e.g. at a local server.
+        public static readonly Uri BaseApiUrl = new Uri(Environment.GetEnvironmentVariable("PRILEBEX_BASE_API_URL") ?? "https://api.forecast.example");
+        public static readonly Uri BomApiUrl = new Uri (Environment.GetEnvironmentVariable("PRILEBEX_BOM_API_URL") ?? "https://api.weather.bom.gov.au");
         public static string BaseApiAppVersion = "1.0.0";
 
         public static readonly TimeSpan HttpClientTimeout = TimeSpan.FromSeconds(15);

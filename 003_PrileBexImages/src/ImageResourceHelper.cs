@@ -204,9 +204,9 @@ namespace PrileBex.Images
         /// night versions. For example, "fine" at night gives "fine-night.png", and "fine" by day
         /// gives "forecast-fine.png".
         /// </summary>
-        public static string GetPrecisCodeForecastImage(in string precisCode, in bool night = false)
+        public static string GetPrecisCodeForecastImage(in string precisCode, in bool isNight = false)
         {
-            if (night)
+            if (isNight)
             {
                 var nightImageName = precisCode + "-night.png";
                 if (Array.Exists(ListOfImages, e => e == nightImageName))
@@ -220,7 +220,7 @@ namespace PrileBex.Images
             {
                 // Falls back to the plain icon, and in turn to "empty.png". The night check
                 // repeats there, but only the plain ".png" lookup can newly succeed.
-                return GetPrecisCodeImage(in precisCode, in night);
+                return GetPrecisCodeImage(in precisCode, in isNight);
             }
 
             return imageName;

@@ -4,6 +4,9 @@ using PrileBex.Core;
 using PrileBex.Core.Commands;
 using PrileBex.Core.Models;
 using PrileBex.Core.Repository;
+using PrileBex.Core.Services;
+using Acr.UserDialogs;
+using Plugin.InAppBilling;
 using Xamarin.Essentials;
 using FreshMvvm;
 using Xamarin.Forms;
@@ -17,48 +20,37 @@ namespace PrileBex.Ui
             BarBackgroundColor = Color.FromHex("#408ff7");
         }
 
-        public App()
+        /// <summary>
+        /// The bar and hero colour of the current weather; tints the other pages too.
+        /// </summary>
+        public static Color BarBackgroundColor { get; set; }
+
+        /// <summary>
+        /// Registers the shared services and repositories. The platform start-up registers ISQLite,
+        /// IFeedbackGenerator, IPushNotification and the named HttpClients before the App is made.
+        /// </summary>
+        private static void RegisterManagers()
         {
-            InitializeComponent();
+            var localSettings = new LocalSettings();
+            // SubscriptionViewModel asks for the concrete class, everyone else for the interface.
+            FreshIOC.Container.Register<ILocalSettings>(localSettings);
+            FreshIOC.Container.Register(localSettings);
+            FreshIOC.Container.Register<IMessenger, FormsMessenger>();
+            FreshIOC.Container.Register<IAppInsights, AppInsights>();
+            FreshIOC.Container.Register<IUserDialogs>(UserDialogs.Instance);
+            FreshIOC.Container.Register<IWeatherRepository, WeatherRepository>();
+            FreshIOC.Container.Register<ILocationRepository, LocationRepository>();
+            FreshIOC.Container.Register<IWarningsRepository, WarningsRepository>();
+            FreshIOC.Container.Register<INotificationRepository, NotificationRepository>();
+            FreshIOC.Container.Register<IBomRepository, BomRepository>();
+            FreshIOC.Container.Register<IWeatherService, WeatherService>();
+            FreshIOC.Container.Register<IBomService, BomService>();
+            FreshIOC.Container.Register<IInAppBillingVerifyPurchase, InAppBillingVerifyPurchase>();
+        }
 
-            RegisterManagers();
-
-            AppDomain.CurrentDomain.UnhandledException +=
-                CurrentDomainOnUnhandledException;
-
-            _messenger = FreshIOC.Container.Resolve<IMessenger>();
-
-            CurrentRuntimeState = RuntimeState.Background;
-
-            _messenger.Subscribe<SetHeroBarBackgroundColorCommand>(
-                (sender, command) =>
-                {
-                    // Without a master-detail root page the colour command is ignored.
-                    if (!(Application.Current.MainPage
-                        is MasterDetailPage masterDetailPage))
-                    {
-                        return;
-                    }
-
-                    // Only a NavigationPage detail is recoloured; its bar text is always set to
-                    // white, whatever colour is requested.
-                    if (masterDetailPage.Detail
-                        is NavigationPage navigationPage)
-                    {
-                        navigationPage.BarBackgroundColor =
-                            Color.FromHex(command.Color);
-                        navigationPage.BarTextColor = Color.White;
-                    }
-                });
-
-            PushNotificationOperations.TokenChanged +=
-                (sender, args) =>
-                {
-                    // Each token change asks for alert registration to be refreshed.
-                    _messenger?.Send(new UpdateNotificationsCommand());
-                };
-            
-            RegisterPushNotificationsAsync();
+        private static void CurrentDomainOnUnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            AsyncErrorHandler.HandleException(e.ExceptionObject as Exception);
         }
 
         private async Task RegisterPushNotificationsAsync()

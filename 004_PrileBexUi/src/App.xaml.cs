@@ -27,6 +27,11 @@ namespace PrileBex.Ui
             InitializeComponent();
             VersionTracking.Track();
 
+            RegisterManagers();
+
+            AppDomain.CurrentDomain.UnhandledException +=
+                CurrentDomainOnUnhandledException;
+
             _messenger = FreshMvvm.FreshIOC.Container.Resolve<IMessenger>();
             _localSettings = FreshIOC.Container.Resolve<ILocalSettings>();
 
@@ -69,7 +74,7 @@ namespace PrileBex.Ui
                 _messenger?.Send(new UpdateNotificationsCommand());
             };
 
-            RegisterForPushNotifications().SafeFireAndForget();
+            RegisterPushNotificationsAsync().SafeFireAndForget();
         }
 
         protected override void OnSleep()
@@ -91,15 +96,6 @@ namespace PrileBex.Ui
             if (lastAccessedTimestamp.Add(Constants.OnResumeCacheDuration) < DateTimeOffset.UtcNow)
             {
                 _messenger?.Send<GetFreshWeatherCommand>(new GetFreshWeatherCommand());
-            }
-        }
-
-        private async Task RegisterForPushNotifications()
-        {
-            // Registration is skipped on devices without push support.
-            if (CrossPushNotification.Current.IsSupported)
-            {
-                await CrossPushNotification.Current.RegisterForPushNotificationsAsync();
             }
         }
     }

@@ -11,7 +11,23 @@ public enum ApiCallStatusEnum
     /// </summary>
     CacheOnly,
     NoInternet,
-    Error
+    Error,
+    /// <summary>
+    /// A search that found no place, and an answer that could not be read. Named by the Ui's
+    /// status checks; no service returns them yet.
+    /// </summary>
+    NoLocationFound,
+    SerializationIssue,
+    /// <summary>
+    /// The Ui's names of the values above: Success is Ok, NoChange is a bind of cached data with
+    /// no fetch, TimeoutError is a lost connection, OtherError and ErrorRetrievingData a failed
+    /// fetch.
+    /// </summary>
+    Success = Ok,
+    NoChange = CacheOnly,
+    TimeoutError = NoInternet,
+    OtherError = Error,
+    ErrorRetrievingData = Error
 }
 
 /// <summary>

@@ -37,7 +37,7 @@ namespace PrileBex.Core.Services
             var client = FreshIOC.Container.Resolve<HttpClient>(Constants.BomApiInstanceName);
             _bomApiServiceApi = RestService.For<IBomApiServiceApi>(client, new RefitSettings
             {
-                ContentSerializer = new JsonContentSerializer(serializerSettings)
+                ContentSerializer = new NewtonsoftJsonContentSerializer(serializerSettings)
             });
         }
 

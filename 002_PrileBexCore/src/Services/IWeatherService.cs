@@ -47,7 +47,7 @@ public interface IWeatherService
     /// <param name="longitude">The input longitude.</param>
     /// <param name="cancellationToken">The CancellationToken object.</param>
     /// <returns>A List of Location objects from the server sorted by distance (closest to furthest).</returns>
-    Task<(Maybe<List<Location>>, ApiCallStatusEnum)> GetClosestLocationsByCoordinates(double latitude, double longitude,
+    Task<(Maybe<List<Location>> Locations, ApiCallStatusEnum Status)> GetClosestLocationsByCoordinates(double latitude, double longitude,
         CancellationToken cancellationToken = default(CancellationToken));
 
     /// <summary>

@@ -56,7 +56,7 @@ namespace PrileBex.Core.Services
             // through the global defaults, if at all.
             _weatherServiceApi = RestService.For<IWeatherServiceApi>(httpClient, new RefitSettings
             {
-                ContentSerializer = new JsonContentSerializer(settings)
+                ContentSerializer = new NewtonsoftJsonContentSerializer(settings)
             });
         }
 
@@ -259,7 +259,7 @@ namespace PrileBex.Core.Services
             }
         }
 
-        public async Task<(Maybe<List<Location>>, ApiCallStatusEnum)> GetClosestLocationsByCoordinates(double latitude, double longitude, CancellationToken cancellationToken = default)
+        public async Task<(Maybe<List<Location>> Locations, ApiCallStatusEnum Status)> GetClosestLocationsByCoordinates(double latitude, double longitude, CancellationToken cancellationToken = default)
         {
             // Nearby places by position are never cached; every call needs the network.
             if (Connectivity.NetworkAccess != NetworkAccess.Internet)

@@ -4,9 +4,6 @@ using Acr.UserDialogs;
 using AsyncAwaitBestPractices;
 using PrileBex.Core.Extensions;
 using PrileBex.Core.Services;
-using PrileBex.Ui.Constants;
-using PrileBex.Ui.Pages.Base;
-using PrileBex.Ui.Services;
 using PrileBex.Ui.ViewModels;
 using Xamarin.Forms;
 

@@ -1,4 +1,3 @@
-using PrileBex.Core.Enums;
 using PrileBex.Ui.Models;
 using PrileBex.Ui.ViewModels;
 using Xamarin.Forms;

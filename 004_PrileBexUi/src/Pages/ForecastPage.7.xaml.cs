@@ -1,5 +1,3 @@
-using PrileBex.Ui.Interfaces;
-using PrileBex.Ui.LocalisedText;
 using PrileBex.Ui.Models;
 using PrileBex.Ui.ViewModels;
 using Xamarin.Forms;
@@ -7,20 +5,9 @@ using Xamarin.Forms.Xaml;
 
 namespace PrileBex.Ui.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ForecastPage : BasePage
     {
 
-        public ForecastPage()
-        {
-            InitializeComponent();
-
-            // The named labels and images are created by InitializeComponent, so bindings must be
-            // registered after it or the fields would still be null.
-            RegisterBindings();
-        }
-
-        readonly MainPageViewModel _mainPageViewModel;
         readonly ForecastViewModel _forecastViewModel;
 
 #region VM Register Bindings

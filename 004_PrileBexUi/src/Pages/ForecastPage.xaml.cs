@@ -1,7 +1,7 @@
+using System;
 using AsyncAwaitBestPractices;
 using PrileBex.Core;
 using PrileBex.Core.Commands;
-using PrileBex.Core.Infrastructure.Messages;
 using PrileBex.Core.Models;
 using PrileBex.Core.Services;
 using PrileBex.Ui.ViewModels;
@@ -28,55 +28,64 @@ namespace PrileBex.Ui.Pages
 
             InitializeComponent();
 
+            // The named labels and images are created by InitializeComponent, so bindings must be
+            // registered after it or the fields would still be null.
+            RegisterBindings();
+
             // The subscription is made in the constructor but removed in OnDisappearing, so scroll
             // requests that arrive after the page has disappeared are not handled.
-            _messenger.Subscribe<ScrollToForecastDayCommand>(this, command =>
+            _messenger.Subscribe<ScrollToForecastDayCommand>(this, (sender, command) =>
             {
-                BaseForecast forecast = null;
-
-                // ForecastDay is zero-based; values outside 0 to 6 leave forecast null and the
-                // request is ignored.
-                switch(command.ForecastDay)
+                // The 750 ms delay comes before scrolling; returning false makes this a one-shot
+                // timer.
+                Device.StartTimer(TimeSpan.FromMilliseconds(750), () =>
                 {
-                    case 0:
-                        forecast = _pageModel.Day1Forecast;
-                        break;
-                    case 1:
-                        forecast = _pageModel.Day2Forecast;
-                        break;
-                    case 2:
-                        forecast = _pageModel.Day3Forecast;
-                        break;
-                    case 3:
-                        forecast = _pageModel.Day4Forecast;
-                        break;
-                    case 4:
-                        forecast = _pageModel.Day5Forecast;
-                        break;
-                    case 5:
-                        forecast = _pageModel.Day6Forecast;
-                        break;
-                    case 6:
-                        forecast = _pageModel.Day7Forecast;
-                        break;
-                }
-
-                if(forecast != null)
-                {
-                    ForecastsScroll.Focus();
-
-                    // The scroll happens only when GenerateFeedback returns true.
-                    if(feedbackGenerator.GenerateFeedback())
+                    // Timer callbacks are not guaranteed to run on the UI thread, so the scroll is
+                    // marshalled back to it.
+                    Device.BeginInvokeOnMainThread(() =>
                     {
-                        // The horizontal offset is kept and the page scrolls vertically to the
-                        // forecast view's Y position without animation; a failure is sent to
-                        // telemetry rather than thrown.
-                        ForecastsScroll.ScrollToAsync(ForecastsScroll.ScrollX, forecast.Y, false)
-                                       .SafeFireAndForget(onException: ex =>
-                                               appInsights.Error(nameof(ForecastPage),
-                                                   $"Scrolling to {nameof(ScrollToForecastDayCommand)}", ex));
-                    }
-                }
+                        switch (command.Day)
+                        {
+                            // Day1 is already at the top, so no scroll and no haptic tap.
+                            case Days.Day1:
+                                break;
+                            case Days.Day2:
+                                // The scroll task is not awaited, so the haptic timer below starts
+                                // at once rather than after the scroll finishes.
+                                ForecastsScroll.ScrollToAsync(Day2Start, ScrollToPosition.Start, true);
+                                break;
+                            case Days.Day3:
+                                ForecastsScroll.ScrollToAsync(Day3Start, ScrollToPosition.Start, true);
+                                break;
+                            case Days.Day4:
+                                ForecastsScroll.ScrollToAsync(Day4Start, ScrollToPosition.Start, true);
+                                break;
+                            case Days.Day5:
+                                ForecastsScroll.ScrollToAsync(Day5Start, ScrollToPosition.Start, true);
+                                break;
+                            case Days.Day6:
+                                ForecastsScroll.ScrollToAsync(Day6Start, ScrollToPosition.Start, true);
+                                break;
+                            case Days.Day7:
+                                ForecastsScroll.ScrollToAsync(Day7Start, ScrollToPosition.Start, true);
+                                break;
+                        }
+
+                        if (command.Day != Days.Day1)
+                        {
+                            // The tap fires 250 ms after the scroll starts, about 1000 ms after
+                            // the message arrives.
+                            Device.StartTimer(TimeSpan.FromMilliseconds(250), () =>
+                            {
+                                feedbackGenerator.MediumImpact();
+
+                                return false;
+                            });
+                        }
+                    });
+
+                    return false;
+                });
             });
         }
 

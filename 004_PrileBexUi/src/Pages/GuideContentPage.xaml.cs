@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PrileBex.Ui.Pages
 {
-    [XamlFilePath("Pages/GuideContentPage.xaml")]
     public partial class GuideContentPage : BasePage
     {
         public GuideContentPage()

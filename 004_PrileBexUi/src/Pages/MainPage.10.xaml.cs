@@ -1,14 +1,12 @@
 namespace PrileBex.Ui.Pages
 {
     using PrileBex.Core.Models;
-    using PrileBex.Ui.Controls.Chart;
     using PrileBex.Ui.Models;
     using FFImageLoading.Forms;
     using FFImageLoading.Transformations;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlFilePath("Pages/MainPage.xaml")]
     public partial class MainPage : BasePage
     {
         private DataTemplate CreateForecastsScrollPrecisIconTemplate()

@@ -5,7 +5,6 @@ namespace PrileBex.Ui.Pages
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MainPage : BasePage
     {
         public MainPage()

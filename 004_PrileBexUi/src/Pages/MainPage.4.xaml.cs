@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PrileBex.Ui.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MainPage : BasePage
     {
         private View BuildDayForecastRow(int day)

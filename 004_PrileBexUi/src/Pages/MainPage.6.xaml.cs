@@ -1,8 +1,5 @@
 using System.Linq;
-using PrileBex.Core.Entities;
 using PrileBex.Ui.Controls;
-using PrileBex.Ui.CustomEvents;
-using PrileBex.Ui.Extensions;
 using PrileBex.Ui.Models;
 using FFImageLoading.Transformations;
 using Xamarin.Forms;
@@ -12,11 +9,6 @@ namespace PrileBex.Ui.Pages
 {
     public partial class MainPage : BasePage
     {
-        public MainPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateObservedTemperatureChartTemplate()
         {
             return new DataTemplate(() =>

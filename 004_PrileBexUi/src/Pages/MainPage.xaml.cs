@@ -1,12 +1,12 @@
 using PrileBex.Core;
 using PrileBex.Core.Commands;
+using PrileBex.Ui.Controls.Templates;
 using PrileBex.Ui.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PrileBex.Ui.Pages
 {
-    [XamlFilePath("Pages/MainPage.xaml")]
     public partial class MainPage : BasePage
     {
         #region Fields
@@ -21,12 +21,45 @@ namespace PrileBex.Ui.Pages
         {
             InitializeComponent();
 
+            // The page's sections that are built in code: the observation tiles, the seven day rows
+            // and the details of the scrolling forecast. A tap on the minimum tile switches its text.
+            AddObservationTiles(ObservationTiles);
+            var tempMinTap = new TapGestureRecognizer();
+            tempMinTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(MainViewModel.TempMinAlternateTappedCommand));
+            ObservationTiles.Children[0].GestureRecognizers.Add(tempMinTap);
+            for (var day = 1; day <= 7; day++)
+            {
+                DayRows.Children.Add(BuildDayForecastRow(day));
+            }
+            DayRows.Children.Add(BuildLastUpdatedLabel());
+            ScrollingForecastDetails.Children.Insert(0, BuildScrollingForecastDetails());
+
+            // Each item of the two strips is drawn by the template of its kind.
+            BindableLayout.SetItemTemplateSelector(ChartAbsoluteLayout, new ScrollingForecastTemplateSelector
+            {
+                MainChartTemplate = new DataTemplate(LoadForecastsScrollTemplate),
+                ActualTemperatureChartTemplate = CreateObservedTemperatureChartTemplate(),
+                ApparentTemperatureChartTemplate = new DataTemplate(CreateActualTemperatureChartTemplate),
+                WindChartTemplate = (DataTemplate)Resources["ForecastsScrollWindTemplate"],
+                RainTemplate = (DataTemplate)Resources["ForecastsScrollRainTemplate"],
+                PrecisTemplate = CreateForecastsScrollPrecisIconTemplate(),
+                SunriseSunsetTemplate = CreateForecastsScrollTintedIconTemplate(),
+                TimeTemplate = CreateForecastsScrollRainTextTemplate()
+            });
+            BindableLayout.SetItemTemplateSelector(TidesAbsoluteLayout, new ScrollingTidesTemplateSelector
+            {
+                MainChartTemplate = CreateTidesScrollTemplate(),
+                TimeTemplate = CreateForecastsScrollRainTextTemplate()
+            });
+
             messenger.Subscribe<ScrollToForecastNowCommand>(this, (s, c) =>
             {
+                OnScrollToForecastNow(s, c);
             });
 
             messenger.Subscribe<ScrollToTidesNowCommand>(this, (s, c) =>
             {
+                OnScrollToTidesNow(s, c);
             });
         }
 

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PrileBex.Ui.Pages
 {
-    [XamlFilePath("Pages/NotificationsPage.xaml")]
     public partial class NotificationsPage : BasePage
     {
         NotificationsViewModel _pageModel;

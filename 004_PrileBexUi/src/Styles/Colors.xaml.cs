@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PrileBex.Ui.Styles
 {
-  [XamlFilePath("Styles/Colors.xaml")]
   public partial class Colors
   {
     public Colors()

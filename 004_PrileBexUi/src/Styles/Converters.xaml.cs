@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PrileBex.Ui.Styles
 {
-  [XamlFilePath("Styles/Converters.xaml")]
   public partial class Converters
   {
     public Converters()

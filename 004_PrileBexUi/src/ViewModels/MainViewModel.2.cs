@@ -12,6 +12,7 @@ using PrileBex.Core.Data;
 using PrileBex.Core.Extensions;
 using PrileBex.Core.Helpers;
 using PrileBex.Core.Models;
+using PrileBex.Ui.Models;
 using PrileBex.Core.Repository;
 using PrileBex.Core.Services;
 using PrileBex.Images;
@@ -65,6 +66,18 @@ namespace PrileBex.Ui.ViewModels
             _messenger = messenger;
             _inAppBillingVerifyPurchase = inAppBillingVerifyPurchase;
             _appInsights = appInsights;
+            _cancellationToken = new CancellationTokenSource();
+            Observations = new ObservationsModel();
+            Forecasts = new ForecastsModel();
+
+            // The scrolling forecast spans iOSDays days at ScrollingForecastPixelsPerHour, with
+            // one content entry per ten minutes; the tides strip spans the same days.
+            _scrollingForecastWidthInSeconds = iOSDays * 24 * 60 * 60;
+            _scrollingForecastWidth = iOSDays * 24 * ScrollingForecastPixelsPerHour;
+            _scrollingForecastContentCapacity = _scrollingForecastWidthInSeconds / (10 * 60);
+            _scrollingTidesWidth = _scrollingForecastWidth;
+            ScrollingForecastChartWidthRequest = _scrollingForecastWidth + 2 * ScrollingForecastChartOffset;
+            ScrollingTidesChartWidthRequest = _scrollingTidesWidth + 2 * ScrollingTidesChartOffset;
 
             // On Android the scrolling forecast spans a seventh of the width, duration and
             // capacity used elsewhere, and the radar section is hidden. The chart request adds 192
@@ -96,6 +109,15 @@ namespace PrileBex.Ui.ViewModels
             TempMaxAlternateTappedCommand = new AsyncCommand(ExecuteTempMaxAlternateTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling OpenBomRadarSiteCommand", ex));
             TempMinAlternateTappedCommand = new AsyncCommand(ExecuteTempMinAlternateTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling OpenBomRadarSiteCommand", ex));
             RainAlternateTappedCommand = new AsyncCommand(ExecuteRainAlternateTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling OpenBomRadarSiteCommand", ex));
+            ForecastsScrollingCommand = new Command<double>(ExecuteForecastsScrolling);
+            TidesScrollingCommand = new Command<double>(ExecuteTidesScrolling);
+            BackToNowScrollPositionCommand = new Command(() => _messenger.Send(new ScrollToForecastNowCommand(ref _scrollToForecastNowPosition)));
+
+            // The names of the scrolling forecast's charts; a tap on one shows or hides its chart.
+            ForecastedTemperatureText = "Forecast";
+            ObservedTemperatureText = "Observed";
+            ApparentTemperatureText = "Feels like";
+            WindChartText = "Wind";
 
             // A stored id of -1 means no location has been chosen yet, and Init then opens
             // location selection. An id of 0 shows the follow-location marker.
@@ -268,33 +290,16 @@ namespace PrileBex.Ui.ViewModels
 
         private async Task BindWeather(long id)
         {
-            var willyWeather = Maybe<WillyWeather>.None;
-
-            // The cached weather is passed to the service. When the status is not Ok, the cached
-            // copy is what gets bound, which keeps the screen filled while offline.
-            var serialisedCachedContent = Preferences.Get("LastAccessedWeather", "");
-            if (!string.IsNullOrWhiteSpace(serialisedCachedContent))
-            {
-                willyWeather = JsonConvert.DeserializeObject<WillyWeather>(serialisedCachedContent)
-                    .ToMaybe();
-            }
-
-            var apiCallStatus = await _weatherService.GetWeatherForLocation(willyWeather, id);
-
-            // This success haptic fires whatever the status, before the status is checked.
-            _feedbackGenerator.NotificationSuccess();
-
-            if (apiCallStatus == ApiCallStatusEnum.Ok)
-            {
-                // Only an Ok status replaces the cached weather with the newly stored result.
-                willyWeather = _weatherService.GetAppStoredWeather();
-            }
-
-            BindWeatherData(willyWeather, apiCallStatus);
-
-            // Each call to BindWeather starts another independent loop. The result is discarded.
-            _ = PeriodicallyCheckSubscriptionStillActive();
+            // LoadWeather fetches through the service, which answers with its cached copy while
+            // offline, binds the result and starts the subscription check.
+            await LoadWeather(id);
         }
+
+        /// <summary>
+        /// Set once the page model is done with. The weather page lives as long as the app, so its
+        /// subscription checks run until then.
+        /// </summary>
+        private bool Closed { get; set; }
 
         private async Task PeriodicallyCheckSubscriptionStillActive()
         {
@@ -302,10 +307,10 @@ namespace PrileBex.Ui.ViewModels
             // or already overdue, the difference is negative.
             while (Closed == false)
             {
-                var llast = Preferences.Get("subscriptionlastchecked", DateTimeOffset.MinValue.ToString("O"));
+                var llast = await SubscriptionManager.GetSubscriptionLastChecked();
                 var lastSubscriptionCheck = DateTimeOffset.ParseExact(llast, "O", CultureInfo.InvariantCulture);
 
-                var nextcheck = lastSubscriptionCheck.Add(Constants.SubscriptionCacheDuration);
+                var nextcheck = lastSubscriptionCheck.Add(Constants.SubscriptionCheckInterval);
                 var checkExpiry = TimeSpan.FromTicks(Math.Min((nextcheck - DateTime.UtcNow).Ticks, new TimeSpan(12, 0, 0).Ticks));
                 await Task.Delay(checkExpiry);
 
@@ -399,6 +404,14 @@ namespace PrileBex.Ui.ViewModels
                     // been bound and cached.
                     throw new ArgumentOutOfRangeException(nameof(apiCallStatus), apiCallStatus, null);
             }
+        }
+
+        /// <summary>
+        /// Shows a status message, such as a failed update, as a toast.
+        /// </summary>
+        private void ShowMessage(in string message)
+        {
+            _userDialogs.Toast(new ToastConfig(message) { Duration = Constants.ErrorToastDuration });
         }
 
         private void BindHeroPanel(in WillyWeather weather, string timeZone, LocalDateTime locationCurrentDateTime)

@@ -22,7 +22,7 @@ namespace PrileBex.Ui.ViewModels
         /// </summary>
         private void BindForecast(in WillyWeather weather, in bool displayDaysNames)
         {
-            ImageSource GetForecastImage(string precisCode)
+            string GetForecastImage(string precisCode)
             {
                 // The flag only exists to satisfy the ref parameter. Its value after the call is
                 // ignored.
@@ -30,7 +30,7 @@ namespace PrileBex.Ui.ViewModels
                 return ImageResourceHelper.GetPrecisCodeForecastImage(ref precisCode, ref imageFlag);
             }
 
-            ImageSource GetOverlayImage(string precisOverlayCode)
+            string GetOverlayImage(string precisOverlayCode)
             {
                 return ImageResourceHelper.GetPrecisOverlayCodeImage(ref precisOverlayCode);
             }

@@ -8,8 +8,6 @@ using PrileBex.Core.Models;
 using PrileBex.Core.Services;
 using PrileBex.Ui.Commands;
 using PrileBex.Ui.Models;
-using PrileBex.Ui.StringFormat;
-using PrileBex.Ui.Views;
 using FreshMvvm;
 using Plugin.InAppBilling;
 using System;

@@ -92,13 +92,13 @@ namespace PrileBex.Ui.ViewModels
       }
     }
 
-    private async Task OnLocationsTapped()
+    private async Task ExecuteLocationTappedAsync()
     {
       _appInsights.Track("Weather (locations tapped)");
       await CurrentPage.Navigation.PushModalAsync(new ExtNavigationPage(FreshPageModelResolver.ResolvePageModel<LocationsViewModel>()));
     }
 
-    private async Task OnDays1Tapped()
+    private async Task ExecuteForecastDay1TappedAsync()
     {
       _appInsights.Track("Weather (day 1 tapped)");
       await ExecuteForecastTappedAsync(Days.First);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -6,14 +7,10 @@ using Acr.UserDialogs;
 using AsyncAwaitBestPractices.MVVM;
 using PrileBex.Core;
 using PrileBex.Core.Commands;
-using PrileBex.Core.Entities;
 using PrileBex.Core.Extensions;
-using PrileBex.Core.Messages;
 using PrileBex.Core.Models;
-using PrileBex.Core.Repositories;
 using PrileBex.Core.Services;
 using PrileBex.Ui.Base;
-using PrileBex.Ui.Helpers;
 using PrileBex.Ui.Models;
 using FreshMvvm;
 using Microcharts;
@@ -27,37 +24,37 @@ namespace PrileBex.Ui.ViewModels
 {
     public partial class MainViewModel : BasePageModel
     {
-        private async Task ExecuteDay2TappedAsync()
+        private async Task ExecuteForecastDay2TappedAsync()
         {
             _appInsights.Track("Weather (day 2 tapped)");
             await ExecuteForecastTappedAsync(Days.Day2);
         }
 
-        private async Task ExecuteDay3TappedAsync()
+        private async Task ExecuteForecastDay3TappedAsync()
         {
             _appInsights.Track("Weather (day 3 tapped)");
             await ExecuteForecastTappedAsync(Days.Day3);
         }
 
-        private async Task ExecuteDay4TappedAsync()
+        private async Task ExecuteForecastDay4TappedAsync()
         {
             _appInsights.Track("Weather (day 4 tapped)");
             await ExecuteForecastTappedAsync(Days.Day4);
         }
 
-        private async Task ExecuteDay5TappedAsync()
+        private async Task ExecuteForecastDay5TappedAsync()
         {
             _appInsights.Track("Weather (day 5 tapped)");
             await ExecuteForecastTappedAsync(Days.Day5);
         }
 
-        private async Task ExecuteDay6TappedAsync()
+        private async Task ExecuteForecastDay6TappedAsync()
         {
             _appInsights.Track("Weather (day 6 tapped)");
             await ExecuteForecastTappedAsync(Days.Day6);
         }
 
-        private async Task ExecuteDay7TappedAsync()
+        private async Task ExecuteForecastDay7TappedAsync()
         {
             _appInsights.Track("Weather (day 7 tapped)");
             await ExecuteForecastTappedAsync(Days.Day7);
@@ -90,7 +87,7 @@ namespace PrileBex.Ui.ViewModels
         /// Pull-to-refresh handler. A refresh that starts while another load or refresh is running
         /// is not started again; it only keeps the spinner showing.
         /// </summary>
-        private async Task ExecuteRefreshAsync()
+        private async Task ExecuteRefreshWeatherAsync()
         {
 
             // Early exit path. The follow-location marker shows "navmarker" only when the current
@@ -122,11 +119,11 @@ namespace PrileBex.Ui.ViewModels
         /// Moves to the next or previous saved location, ordered by OrderNum. This only works for
         /// subscribers and does nothing otherwise.
         /// </summary>
-        private async Task ExecuteLocationSwipeTappedAsync(string direction)
+        private async Task ExecuteSwipeForLocationCommandAsync(string direction)
         {
             if (Constants.IsSubscriptionActive)
             {
-                var currentId = Preferences.Get("CurrentLocation", 0);
+                var currentId = Preferences.Get("CurrentLocation", 0L);
                 var locations = await _locationRepository.GetMyLocations();
 
                 // Single throws if no saved location, or more than one, has the id stored in
@@ -165,13 +162,120 @@ namespace PrileBex.Ui.ViewModels
             }
         }
 
-        private async Task ExecuteWarningsAsync()
+        /// <summary>
+        /// Returns the scrolling forecast to the current time.
+        /// </summary>
+        public Command BackToNowScrollPositionCommand { get; }
+
+        /// <summary>
+        /// The place after current in the given order, or null after the last one.
+        /// </summary>
+        private static MyLocation GetNext(IEnumerable<MyLocation> ordered, MyLocation current)
+        {
+            return ordered.SkipWhile(x => x.Id != current.Id).Skip(1).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The place before current in the given order, or null before the first one.
+        /// </summary>
+        private static MyLocation GetPrevious(IEnumerable<MyLocation> ordered, MyLocation current)
+        {
+            return ordered.TakeWhile(x => x.Id != current.Id).LastOrDefault();
+        }
+
+        /// <summary>
+        /// The chart switches are kept under the preference keys Init reads them from.
+        /// </summary>
+        private Task ExecuteObservedTemperatureTappedAsync()
+        {
+            ObservedTemperatureVisible = !ObservedTemperatureVisible;
+            Preferences.Set(Constants.ObservedTemperatureVisible, ObservedTemperatureVisible);
+            return Task.CompletedTask;
+        }
+
+        private Task ExecuteApparentTemperatureTappedAsync()
+        {
+            ApparentTemperatureVisible = !ApparentTemperatureVisible;
+            Preferences.Set(Constants.ApparentTemperatureVisible, ApparentTemperatureVisible);
+            return Task.CompletedTask;
+        }
+
+        private Task ExecuteWindChartTappedAsync()
+        {
+            WindChartVisible = !WindChartVisible;
+            Preferences.Set(Constants.WindChartVisible, WindChartVisible);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The tiles switch between their forecast and observed texts.
+        /// </summary>
+        private Task ExecuteTempMaxAlternateTappedAsync()
+        {
+            TempMaxAlternate = !TempMaxAlternate;
+            return Task.CompletedTask;
+        }
+
+        private Task ExecuteTempMinAlternateTappedAsync()
+        {
+            TempMinAlternate = !TempMinAlternate;
+            return Task.CompletedTask;
+        }
+
+        private Task ExecuteRainAlternateTappedAsync()
+        {
+            RainAlternate = !RainAlternate;
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Shows the forecast of the ten minutes at the strip's scroll position.
+        /// </summary>
+        private void ExecuteForecastsScrolling(double scrollX)
+        {
+            ScrollingForecastLastScrolledPosition = scrollX;
+            if (ForecastsDictionary == null || !ForecastsDictionary.TryGetValue((int)(scrollX / ScrollingForecastPixelsPer10Mins), out var content))
+                return;
+
+            ScrollingForecastDate = new FormattedString { Spans = { new Span { Text = $"{content.Day:dddd d MMMM}" } } };
+            ScrollingForecastTime = new FormattedString { Spans = { new Span { Text = $"{content.Day:h:mm tt}" } } };
+            ScrollingForecastTemperature = new FormattedString
+            {
+                Spans =
+                {
+                    new Span { Text = content.Temperature, FontAttributes = FontAttributes.Bold },
+                    new Span { Text = content.Observed ? " observed" : " forecast" }
+                }
+            };
+            ScrollingForecastPrecis = content.Precis;
+            ScrollingForecastWind = content.Wind;
+            ScrollingForecastGust = content.Gust;
+            ScrollingForecastUv = content.Uv;
+            ScrollingForecastHumidty = content.Humidity;
+        }
+
+        /// <summary>
+        /// Shows the tide and the moon of the ten minutes at the tides strip's scroll position.
+        /// </summary>
+        private void ExecuteTidesScrolling(double scrollX)
+        {
+            if (TidesDictionary == null || !TidesDictionary.TryGetValue((int)(scrollX / ScrollingForecastPixelsPer10Mins), out var content))
+                return;
+
+            ScrollingTidesDate = new FormattedString { Spans = { new Span { Text = $"{content.Day:dddd d MMMM}" } } };
+            ScrollingTidesTime = new FormattedString { Spans = { new Span { Text = $"{content.Day:h:mm tt}" } } };
+            ScrollingTidesHeight = new FormattedString { Spans = { new Span { Text = content.Height, FontAttributes = FontAttributes.Bold } } };
+            ScrollingTidesMoon = $"{content.MoonPhase} {content.MoonPercentageFull}";
+            ScrollingTidesMoonImageSource = UiHelpers.GetMoonImage(content.MoonPhase, content.PercentageFull);
+        }
+
+        private async Task ExecuteWarningsTappedAsync()
         {
             var page = FreshPageModelResolver.ResolvePageModel<WarningsViewModel>();
             await CurrentPage.Navigation.PushModalAsync(new ExtNavigationPage(page), true);
         }
 
-        private async Task ExecuteBomRadarAsync()
+        private async Task ExecuteBomRadarTappedAsync()
         {
             var page = FreshPageModelResolver.ResolvePageModel<BomRadarViewModel>();
             await CurrentPage.Navigation.PushModalAsync(new ExtNavigationPage(page), true);

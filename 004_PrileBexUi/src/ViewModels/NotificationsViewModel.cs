@@ -251,9 +251,9 @@ namespace PrileBex.Ui.ViewModels
         }
 
 
+        public Color TintColor { get; set; }
 
-
-
+        readonly ToastConfig _errorToastConfig;
 
         public NotificationsViewModel(INotificationRepository notificationRepository,
             IWeatherService weatherService,
@@ -466,7 +466,7 @@ namespace PrileBex.Ui.ViewModels
         /// A virtual device gets the fixed token "Simulator", so the empty-token check passes in
         /// emulators.
         /// </summary>
-        static string GetToken() => DeviceInfo.DeviceType == DeviceType.Virtual ? "Simulator" : CrossPushNotification.Current.Token;
+        static string GetToken() => DeviceInfo.DeviceType == Xamarin.Essentials.DeviceType.Virtual ? "Simulator" : CrossPushNotification.Current.Token;
 
         async Task BindNotificationPreferences()
         {

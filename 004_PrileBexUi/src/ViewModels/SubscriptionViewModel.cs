@@ -10,7 +10,6 @@ using PrileBex.Core;
 using PrileBex.Core.Commands;
 using PrileBex.Core.Helpers;
 using PrileBex.Core.Services;
-using PrileBex.Ui.Reusables;
 using Plugin.InAppBilling;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -44,6 +43,9 @@ namespace PrileBex.Ui.ViewModels
         string subscriptionCost;
         bool hasInternetAccess;
         bool isSubscribed;
+        readonly ToastConfig _toastConfig;
+
+        public Color TintColor { get; set; }
 
         [SuppressMessage("ReSharper", "SA1013", Justification = "Senseless flagging.")]
         [SuppressMessage("ReSharper", "SA1009", Justification = "Senseless flagging.")]

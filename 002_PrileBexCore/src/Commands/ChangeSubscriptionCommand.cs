@@ -1,0 +1,9 @@
+namespace PrileBex.Core.Commands
+{
+    /// <summary>
+    /// Tells the weather page that the subscription may have changed.
+    /// </summary>
+    public class ChangeSubscriptionCommand : IMessage
+    {
+    }
+}

@@ -1,0 +1,67 @@
+namespace PrileBex.Core.Repository;
+
+using PrileBex.Core.Extensions;
+using PrileBex.Core.Models;
+using SQLite;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+/// <summary>
+/// Weather cache in the WeatherData table, one row per LocationId.
+/// </summary>
+public class WeatherRepository : IWeatherRepository
+{
+    private readonly ISQLite _sqlite;
+    private bool _tableCreated;
+
+    public WeatherRepository(ISQLite sqlite)
+    {
+        _sqlite = sqlite;
+    }
+
+    public async Task<Maybe<WeatherData>> GetWeather(long locationId)
+    {
+        var connection = await GetConnection().ConfigureAwait(false);
+        return (await connection.FindAsync<WeatherData>(locationId).ConfigureAwait(false)).ToMaybe();
+    }
+
+    public async Task<Maybe<WeatherData>> GetWeatherByCoordinates(double latitude, double longitude)
+    {
+        var connection = await GetConnection().ConfigureAwait(false);
+        return (await connection.Table<WeatherData>()
+            .Where(x => x.Latitude == latitude && x.Longitude == longitude)
+            .FirstOrDefaultAsync().ConfigureAwait(false)).ToMaybe();
+    }
+
+    public async Task<List<WeatherData>> GetWeatherForLocations(IEnumerable<long> locationIds)
+    {
+        var ids = locationIds.ToList();
+        var connection = await GetConnection().ConfigureAwait(false);
+        return await connection.Table<WeatherData>().Where(x => ids.Contains(x.LocationId)).ToListAsync().ConfigureAwait(false);
+    }
+
+    public async Task InsertWeather(WeatherData weather)
+    {
+        // Replaces the row of the same LocationId, so there is never more than one per place.
+        var connection = await GetConnection().ConfigureAwait(false);
+        await connection.InsertOrReplaceAsync(weather).ConfigureAwait(false);
+    }
+
+    public async Task DeleteWeather(long locationId)
+    {
+        var connection = await GetConnection().ConfigureAwait(false);
+        await connection.DeleteAsync<WeatherData>(locationId).ConfigureAwait(false);
+    }
+
+    private async Task<SQLiteAsyncConnection> GetConnection()
+    {
+        var connection = _sqlite.Connection;
+        if (!_tableCreated)
+        {
+            await connection.CreateTableAsync<WeatherData>().ConfigureAwait(false);
+            _tableCreated = true;
+        }
+        return connection;
+    }
+}

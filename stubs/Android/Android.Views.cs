@@ -1,0 +1,25 @@
+// Stand-in for Mono.Android's Android.Views: an activity's Window, its views and the haptic
+// feedback constants. The headless phone has no vibrator: a view accepts a haptic request and
+// reports it as performed.
+namespace Android.Views
+{
+    public enum FeedbackConstants
+    {
+        LongPress = 0,
+        VirtualKey = 1,
+        KeyboardTap = 3,
+        ContextClick = 6
+    }
+
+    public class View
+    {
+        public View RootView => this;
+
+        public bool PerformHapticFeedback(FeedbackConstants feedbackConstant) => true;
+    }
+
+    public class Window
+    {
+        public View DecorView { get; } = new View();
+    }
+}
