@@ -5,7 +5,6 @@ using PrileBex.Core.Commands;
 using PrileBex.Core.Models;
 using PrileBex.Core.Repository;
 using PrileBex.Core.Services;
-using Acr.UserDialogs;
 using Plugin.InAppBilling;
 using Xamarin.Essentials;
 using FreshMvvm;
@@ -37,7 +36,6 @@ namespace PrileBex.Ui
             FreshIOC.Container.Register(localSettings);
             FreshIOC.Container.Register<IMessenger, FormsMessenger>();
             FreshIOC.Container.Register<IAppInsights, AppInsights>();
-            FreshIOC.Container.Register<IUserDialogs>(UserDialogs.Instance);
             FreshIOC.Container.Register<IWeatherRepository, WeatherRepository>();
             FreshIOC.Container.Register<ILocationRepository, LocationRepository>();
             FreshIOC.Container.Register<IWarningsRepository, WarningsRepository>();

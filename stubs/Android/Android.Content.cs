@@ -14,9 +14,7 @@ namespace Android.Content
     [Flags]
     public enum ActivityFlags
     {
-        NewTask = 0x10000000,
-        SingleTop = 0x20000000,
-        ClearTop = 0x04000000
+        SingleTop = 0x20000000
     }
 
     public class Intent
@@ -57,8 +55,6 @@ namespace Android.Content.PM
 {
     public enum ScreenOrientation
     {
-        Unspecified = -1,
-        Landscape = 0,
         Portrait = 1
     }
 }

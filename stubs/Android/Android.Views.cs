@@ -5,9 +5,6 @@ namespace Android.Views
 {
     public enum FeedbackConstants
     {
-        LongPress = 0,
-        VirtualKey = 1,
-        KeyboardTap = 3,
         ContextClick = 6
     }
 

@@ -1,12 +1,12 @@
 // The phone's part for the Android stand-in (stubs/Android): it starts the activity of
 // PrileBex.Droid marked MainLauncher on the main looper, prints the page that is shown (its title,
-// toolbar and texts) each time it changes and has settled, and closes the app when its input
-// closes.
+// toolbar and texts) each time it changes and has settled, taps what shows TEXT for each input
+// line "tap TEXT", and closes the app when its input closes.
 //
 //   dotnet run --project stubs/Launcher -- [--base-api-url URL] [--bom-api-url URL] [--data FOLDER]
 //
 // --base-api-url and --bom-api-url set the settings naming the app's two base URLs; --data names
-// the app's data folder (a new folder is a fresh install).
+// the phone's home folder, which holds the app's personal folder (a new folder is a fresh install).
 using System;
 using System.IO;
 using System.Linq;
@@ -42,14 +42,15 @@ namespace Launcher
                         Environment.SetEnvironmentVariable(BomApiUrlSetting, value);
                         break;
                     case "--data":
-                        Directory.CreateDirectory(value);
                         Environment.SetEnvironmentVariable("HOME", Path.GetFullPath(value));
-                        Environment.SetEnvironmentVariable("ESSENTIALS_APP_DATA", Path.GetFullPath(value));
                         break;
                     default:
                         throw new ArgumentException($"Unknown option {args[i]}.");
                 }
             }
+
+            // The app's personal folder exists from its install on, as on the phone.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
 
             var launcherActivity = Assembly.Load("PrileBex.Droid").GetTypes()
                 .Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
@@ -61,8 +62,17 @@ namespace Launcher
             using var refresh = new Timer(_ => looper.Post(__ => screen.Refresh(false), null), null, 250, 250);
             new Thread(() =>
             {
-                while (input.ReadLine() != null)
+                string command;
+                while ((command = input.ReadLine()) != null)
                 {
+                    if (command.StartsWith("tap ", StringComparison.OrdinalIgnoreCase))
+                    {
+                        looper.Post(_ => screen.Tap(command.Substring(4)), null);
+                    }
+                    else if (command.Trim().Length > 0)
+                    {
+                        output.WriteLine("(the one command is: tap TEXT)");
+                    }
                 }
                 looper.Post(_ =>
                 {

@@ -38,7 +38,7 @@ namespace WeatherServer
         /// <summary>
         /// The server, not yet started. Port 0 takes a free port; app.Urls tells it once started.
         /// </summary>
-        public static WebApplication Create(string[] args, IClock clock = null)
+        public static WebApplication Create(string[] args)
         {
             var port = 5080;
             var dataFile = Path.Combine(AppContext.BaseDirectory, "places.json");
@@ -57,7 +57,7 @@ namespace WeatherServer
             builder.WebHost.ConfigureKestrel(o => o.Listen(IPAddress.Loopback, port));
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             var app = builder.Build();
-            Map(app, PlaceData.Load(dataFile), clock ?? SystemClock.Instance, testHooks);
+            Map(app, PlaceData.Load(dataFile), SystemClock.Instance, testHooks);
             return app;
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using FreshMvvm;
 using NodaTime;
@@ -43,9 +44,16 @@ public sealed class WeatherServiceServerTests : IDisposable, ISQLite
     public WeatherServiceServerTests()
     {
         _ = ServerUrl.Value;
+        _service = CreateService();
+    }
+
+    // Apart from the constructor, so that Constants is first read once ServerUrl has set the URLs.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    WeatherService CreateService()
+    {
         FreshIOC.Container.Register(new HttpClient { BaseAddress = Constants.BaseApiUrl }, Constants.BaseApiInstanceName);
         FreshIOC.Container.Register(new HttpClient { BaseAddress = Constants.BomApiUrl }, Constants.BomApiInstanceName);
-        _service = new WeatherService(new WeatherRepository(this), new LocationRepository(this), new WarningsRepository(this), new AppInsights());
+        return new WeatherService(new WeatherRepository(this), new LocationRepository(this), new WarningsRepository(this), new AppInsights());
     }
 
     public void Dispose()

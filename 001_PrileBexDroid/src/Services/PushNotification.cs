@@ -14,9 +14,12 @@ namespace PrileBex.Droid.Services
         public IPushNotificationHandler? NotificationHandler { get; set; }
 
         public event PushNotificationTokenEventHandler? OnTokenRefresh;
+        // Raised by notifications arriving from Firebase, which nothing sends here.
+#pragma warning disable 0067
         public event PushNotificationResponseEventHandler? OnNotificationOpened;
         public event PushNotificationDataEventHandler? OnNotificationReceived;
         public event PushNotificationDataEventHandler? OnNotificationDeleted;
+#pragma warning restore 0067
         public event PushNotificationErrorEventHandler? OnNotificationError;
 
         public string Token { get; private set; } = "";

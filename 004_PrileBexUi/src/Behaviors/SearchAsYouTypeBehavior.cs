@@ -26,21 +26,21 @@ namespace PrileBex.Ui.Behaviors
             _searchBar = bindable;
             // Behaviors don't inherit the binding context, so the search bar's is used.
             BindingContext = bindable.BindingContext;
-            bindable.BindingContextChanged += OnBindingContextChanged;
-            bindable.TextChanged += OnTextChanged;
+            bindable.BindingContextChanged += OnSearchBarBindingContextChanged;
+            bindable.TextChanged += OnSearchBarTextChanged;
         }
 
         protected override void OnDetachingFrom(SearchBar bindable)
         {
-            bindable.BindingContextChanged -= OnBindingContextChanged;
-            bindable.TextChanged -= OnTextChanged;
+            bindable.BindingContextChanged -= OnSearchBarBindingContextChanged;
+            bindable.TextChanged -= OnSearchBarTextChanged;
             _searchBar = null;
             base.OnDetachingFrom(bindable);
         }
 
-        private void OnBindingContextChanged(object sender, System.EventArgs e) => BindingContext = _searchBar.BindingContext;
+        private void OnSearchBarBindingContextChanged(object sender, System.EventArgs e) => BindingContext = _searchBar.BindingContext;
 
-        private async void OnTextChanged(object sender, TextChangedEventArgs e)
+        private async void OnSearchBarTextChanged(object sender, TextChangedEventArgs e)
         {
             // The pause also lets the Text binding reach the view model before the command reads it.
             await Task.Delay(500);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PrileBex.Ui.Converters;
 using PrileBex.Ui.ViewModels;
 using FreshMvvm;
 using Xamarin.Forms;
@@ -19,10 +20,10 @@ namespace PrileBex.Ui.Pages
             forecastLabel.SetBinding(Label.FormattedTextProperty, prefix + "Forecast");
 
             var image = new Image();
-            image.SetBinding(Image.SourceProperty, prefix + "ImageSource");
+            image.SetBinding(Image.SourceProperty, new Binding(prefix + "ImageSource", converter: new ImageLibraryConverter()));
 
             var overlayImage = new Image();
-            overlayImage.SetBinding(Image.SourceProperty, prefix + "ImageOverlaySource");
+            overlayImage.SetBinding(Image.SourceProperty, new Binding(prefix + "ImageOverlaySource", converter: new ImageLibraryConverter()));
 
             var minLabel = new Label();
             minLabel.SetBinding(Label.TextProperty, prefix + "Min");

@@ -374,7 +374,7 @@ namespace PrileBex.Ui.ViewModels
 
             _feedbackGenerator.MediumImpact();
 
-            await CoreMethods.PopPageModel(animate: true, modalAnimation: true);
+            await CoreMethods.PopPageModel(modal: true, animate: true);
         }
     }
 }

@@ -118,6 +118,8 @@ namespace PrileBex.Ui.ViewModels
             ObservedTemperatureText = "Observed";
             ApparentTemperatureText = "Feels like";
             WindChartText = "Wind";
+            // The hero shows the bar's colour until the weather sets the time of day's colour.
+            NavPageColor = (string)Application.Current.Resources["ColorHexBarBackground"];
 
             // A stored id of -1 means no location has been chosen yet, and Init then opens
             // location selection. An id of 0 shows the follow-location marker.

@@ -9,6 +9,8 @@ using PrileBex.Core.Models;
 using PrileBex.Images;
 using PrileBex.Ui.Models;
 using FreshMvvm;
+using Microcharts;
+using SkiaSharp;
 using Xamarin.Forms;
 
 namespace PrileBex.Ui.ViewModels
@@ -331,6 +333,241 @@ namespace PrileBex.Ui.ViewModels
             // The list is sorted by the Day value, which is the loop index passed to the
             // constructor at line 196, so the order follows the forecast's day order.
             WeekForecast = weekForecast.OrderBy(x => x.Day).ToList();
+        }
+
+        /// <summary>
+        /// The label of a day's forecast row: its name, then its precis. A bind of fresh weather
+        /// names the first two days Today and Tomorrow; any other bind may show weather of an
+        /// earlier day, so it names every weekday.
+        /// </summary>
+        private FormattedString BuildForecast(in int day, DateTime date, string precis, in bool displayDaysNames)
+        {
+            var name = displayDaysNames || day > 1 ? date.ToString("dddd") : day == 0 ? "Today" : "Tomorrow";
+            return new FormattedString
+            {
+                Spans =
+                {
+                    new Span { Text = name, FontAttributes = FontAttributes.Bold },
+                    new Span { Text = Environment.NewLine + precis }
+                }
+            };
+        }
+
+        /// <summary>
+        /// Lays out the scrolling forecast from the forecast graphs: the forecast, observed and wind
+        /// charts, the precis, sunrise and sunset icons, the rain cells and the time labels, placed
+        /// by time from the first temperature point at ScrollingForecastPixelsPerHour. It also
+        /// fills one content entry per ten minutes for the details above the strip.
+        /// </summary>
+        private void BindForecastGraph(WillyWeather weather)
+        {
+            var graphs = weather.ForecastGraphs;
+            var temperatures = GraphPoints(graphs?.Temperature?.DataConfig);
+            if (temperatures.Count == 0)
+                return;
+
+            var start = temperatures[0].X;
+            var end = start + _scrollingForecastWidthInSeconds;
+            var pixelsPerSecond = ScrollingForecastPixelsPerHour / 3600d;
+            temperatures = temperatures.Where(x => x.X < end).ToList();
+            var observed = GraphPoints(weather.ObservationalGraphs?.Temperature?.DataConfig).Where(x => x.X >= start && x.X < end).ToList();
+            var winds = graphs.Wind?.DataConfig?.Series?.Groups?.SelectMany(x => x.Points).Where(x => x.X >= start && x.X < end).OrderBy(x => x.X).ToList() ?? new List<WindDataConfigPoint>();
+            var rains = GraphPoints(graphs.RainfallProbability?.DataConfig).Where(x => x.X >= start && x.X < end).ToList();
+            var uvs = GraphPoints(graphs.Uv?.DataConfig);
+            var precis = weather.Forecasts.Precis.Days.SelectMany(x => x.Entries).Select(x => (X: UnixSeconds(x.DateTime.LocalTimeToDateTime()), x.Precis)).ToList();
+
+            _forecastGraphsTempMax = temperatures.Concat(observed).Max(x => x.Y);
+            _forecastGraphsTempMin = temperatures.Concat(observed).Min(x => x.Y);
+            _forecastsChartEntries = temperatures.Select(x => new ChartEntry((float)x.Y) { Color = UiHelpers.GetTempColor((int)x.Y) }).ToList();
+            _actualTemperatureChartEntries = observed.Select(x => new ChartEntry((float)x.Y) { Color = UiHelpers.GetTempColor((int)x.Y) }).ToList();
+            _windChartEntries = winds.Select(x => new ChartEntry((float)x.Y) { Color = SKColors.Gray }).ToList();
+
+            // A chart spans its points' times; the templates add the chart offset on both sides.
+            ForecastsScroll ChartItem(ForecastsScrollEnum type, List<ChartEntry> entries, long first, long last, double max, double min)
+            {
+                var width = (int)Math.Max(1, (last - first) * pixelsPerSecond);
+                return new ForecastsScroll
+                {
+                    TemplateType = type,
+                    LayoutBounds = StripBounds((first - start) * pixelsPerSecond, width + 2 * ScrollingForecastChartOffset, 0.25, 0.55, ScrollingForecastChartWidthRequest),
+                    ChartEntries = entries,
+                    MaxValue = (float)max,
+                    MinValue = (float)min,
+                    HeightRequest = (int)(0.55 * ScrollingStripHeight),
+                    WidthRequest = width,
+                    WidthRequestWithPadding = width + 2 * ScrollingForecastChartOffset
+                };
+            }
+
+            // An icon or text is centred on its time.
+            ForecastsScroll Mark(ForecastsScrollEnum type, long time, double width, double top, double height, ImageSource image, string text) => new ForecastsScroll
+            {
+                TemplateType = type,
+                LayoutBounds = StripBounds(ScrollingForecastChartOffset + (time - start) * pixelsPerSecond - width / 2, width, top, height, ScrollingForecastChartWidthRequest),
+                ImageSource = image,
+                Text = text
+            };
+
+            var elements = new List<ForecastsScroll> { ChartItem(ForecastsScrollEnum.MainChart, _forecastsChartEntries, start, temperatures[temperatures.Count - 1].X, _forecastGraphsTempMax, _forecastGraphsTempMin) };
+            if (observed.Count > 1)
+                elements.Add(ChartItem(ForecastsScrollEnum.ActualTemperatureChart, _actualTemperatureChartEntries, observed[0].X, observed[observed.Count - 1].X, _forecastGraphsTempMax, _forecastGraphsTempMin));
+            if (winds.Count > 1)
+                elements.Add(ChartItem(ForecastsScrollEnum.WindChart, _windChartEntries, winds[0].X, winds[winds.Count - 1].X, winds.Max(x => x.Y), 0));
+            for (var time = start; time < end; time += 3 * 60 * 60)
+            {
+                var date = DateTimeOffset.FromUnixTimeSeconds(time).DateTime;
+                elements.Add(Mark(ForecastsScrollEnum.Time, time, 3 * ScrollingForecastPixelsPerHour, 0, 0.1, null, date.Hour == 0 ? $"{date:ddd}" : $"{date:h tt}"));
+            }
+            foreach (var point in graphs.Precis?.DataConfig?.Series?.Groups?.SelectMany(x => x.Points).Where(x => x.X >= start && x.X < end) ?? Enumerable.Empty<PrecisDataConfigPoint>())
+                elements.Add(Mark(ForecastsScrollEnum.Precis, point.X, 32, 0.1, 0.15, UiHelpers.GetImage(ImageResourceHelper.GetPrecisCodeImage(point.PrecisCode, point.Night)), null));
+            foreach (var point in graphs.SunriseSunset?.DataConfig?.Series?.Groups?.SelectMany(x => x.Points).Where(x => x.X >= start && x.X < end) ?? Enumerable.Empty<SunriseSunsetPoint>())
+                elements.Add(Mark(ForecastsScrollEnum.SunriseSunset, point.X, 32, 0.1, 0.15, UiHelpers.GetWiImage(point.Type?.Contains("set") == true ? "sunset" : "sunrise"), null));
+            foreach (var point in rains.Where(x => x.Y > 0))
+            {
+                var rain = Mark(ForecastsScrollEnum.Rain, point.X, 3 * ScrollingForecastPixelsPerHour, 0.8, 0.2, UiHelpers.GetWiImage("rain-forecast"), $"{point.Y:F0}%");
+                rain.OverlayHeight = point.Y / 100 * 0.2 * ScrollingStripHeight;
+                rain.Opacity = Math.Max(0.2, point.Y / 100);
+                elements.Add(rain);
+            }
+
+            var windUnits = graphs.Wind?.Units?.Speed;
+            var contents = new Dictionary<int, ScrollingForecastContent>(_scrollingForecastContentCapacity);
+            for (var slot = 0; slot < _scrollingForecastContentCapacity; slot++)
+            {
+                var time = start + slot * 10 * 60L;
+                var isObserved = observed.Count > 0 && observed[0].X <= time && time <= observed[observed.Count - 1].X;
+                var temperature = (isObserved ? observed : temperatures).LastOrDefault(x => x.X <= time);
+                var wind = winds.LastOrDefault(x => x.X <= time);
+                var uv = uvs.LastOrDefault(x => x.X <= time);
+                var rain = rains.LastOrDefault(x => x.X <= time);
+                contents[slot] = new ScrollingForecastContent
+                {
+                    Day = DateTimeOffset.FromUnixTimeSeconds(time).DateTime,
+                    Precis = precis.LastOrDefault(x => x.X <= time).Precis ?? "-",
+                    Wind = wind == null ? "-" : $"{wind.Y:F0} {windUnits} {wind.DirectionText}",
+                    WindKm = wind?.Y ?? 0,
+                    Gust = "-",
+                    Uv = uv.X == 0 ? "-" : $"UV {uv.Y:F0}",
+                    Temperature = temperature.X == 0 ? "-" : $"{temperature.Y:F1}°",
+                    ApparentTemperature = "-",
+                    Rain = rain.X == 0 ? "-" : $"{rain.Y:F0}%",
+                    Humidity = "-",
+                    Observed = isObserved
+                };
+            }
+
+            var now = UnixSeconds(TimeHelpers.GetLocationCurrentDateTime(weather.Location.TimeZone).ToDateTimeUnspecified());
+            _scrollToForecastNowPosition = Math.Max(0, (now - start) * pixelsPerSecond);
+            ForecastsScrollElements = elements;
+            ForecastsDictionary = contents;
+            ExecuteForecastsScrolling(_scrollToForecastNowPosition);
+        }
+
+        /// <summary>
+        /// Lays out the tides strip from the forecast graphs' tides on the scrolling forecast's
+        /// time scale: the tide chart with time labels above it, and one content entry per ten
+        /// minutes with the tide and the day's moon. Places without
+        /// tides hide the section.
+        /// </summary>
+        private void BindTidesGraph(WillyWeather weather)
+        {
+            var tides = GraphPoints(weather.ForecastGraphs?.Tides?.DataConfig);
+            TidesVisible = tides.Count > 1;
+            if (!TidesVisible)
+                return;
+
+            var start = tides[0].X;
+            var pixelsPerSecond = ScrollingForecastPixelsPerHour / 3600d;
+            var end = start + (long)(_scrollingTidesWidth / pixelsPerSecond);
+            tides = tides.Where(x => x.X < end).ToList();
+            var units = weather.ForecastGraphs.Tides.Units?.Height;
+            var width = (int)Math.Max(1, (tides[tides.Count - 1].X - start) * pixelsPerSecond);
+            _tidesChartEntries = tides.Select(x => new ChartEntry((float)x.Y) { Color = SKColor.Parse("#7CC7FF"), ValueLabel = $"{x.Y:F1}" }).ToList();
+
+            // The height of the tide point at or before a time, and whether the tide is rising
+            // towards the next point (the last point: from the one before).
+            string TideText(int i) =>
+                $"{tides[i].Y:F1} {units} {((i + 1 < tides.Count ? tides[i + 1].Y > tides[i].Y : tides[i].Y > tides[i - 1].Y) ? "rising" : "falling")}";
+
+            var elements = new List<TidesScroll>
+            {
+                new TidesScroll
+                {
+                    TemplateType = TidesScrollEnum.MainChart,
+                    LayoutBounds = StripBounds(0, width + 2 * ScrollingTidesChartOffset, 0.2, 0.8, ScrollingTidesChartWidthRequest),
+                    ChartEntries = _tidesChartEntries,
+                    MaxValue = (float)tides.Max(x => x.Y),
+                    MinValue = (float)tides.Min(x => x.Y),
+                    HeightRequest = (int)(0.8 * ScrollingTidesStripHeight),
+                    WidthRequest = width,
+                    WidthRequestWithPadding = width + 2 * ScrollingTidesChartOffset
+                }
+            };
+            for (var time = start; time < end; time += 3 * 60 * 60)
+            {
+                elements.Add(new TidesScroll
+                {
+                    TemplateType = TidesScrollEnum.Time,
+                    LayoutBounds = StripBounds(ScrollingTidesChartOffset + (time - start) * pixelsPerSecond - 45, 90, 0, 0.2, ScrollingTidesChartWidthRequest),
+                    Text = $"{DateTimeOffset.FromUnixTimeSeconds(time).DateTime:h tt}"
+                });
+            }
+
+            _scrollingTidesContentCapacity = (int)((end - start) / (10 * 60));
+            var contents = new Dictionary<int, ScrollingTidesContent>(_scrollingTidesContentCapacity);
+            for (var slot = 0; slot < _scrollingTidesContentCapacity; slot++)
+            {
+                var day = DateTimeOffset.FromUnixTimeSeconds(start + slot * 10 * 60L).DateTime;
+                var tide = tides.FindLastIndex(x => x.X <= start + slot * 10 * 60L);
+                var moon = weather.Forecasts.Moonphases?.Days?.FirstOrDefault(x => x.DateTime.LocalTimeToDateTime().Date == day.Date)?.Entries?.FirstOrDefault();
+                contents[slot] = new ScrollingTidesContent
+                {
+                    Day = day,
+                    Height = TideText(tide),
+                    MoonPhase = UiHelpers.FullMoonPhase(moon?.Phase) ?? "-",
+                    MoonPercentageFull = moon == null ? "" : $"{moon.PercentageFull}% full",
+                    PercentageFull = moon?.PercentageFull ?? 0
+                };
+            }
+
+            var now = UnixSeconds(TimeHelpers.GetLocationCurrentDateTime(weather.Location.TimeZone).ToDateTimeUnspecified());
+            _scrollToTidesNowPosition = Math.Max(0, (now - start) * pixelsPerSecond);
+            TidesScrollElements = elements;
+            TidesDictionary = contents;
+            ExecuteTidesScrolling(_scrollToTidesNowPosition);
+        }
+
+        /// <summary>
+        /// Heights of the scrolling forecast and tides strips, as in MainPage.xaml.
+        /// </summary>
+        private const double ScrollingStripHeight = 240;
+
+        private const double ScrollingTidesStripHeight = 160;
+
+        /// <summary>
+        /// A graph's points in time order, as (unix seconds of the place's clock, value).
+        /// </summary>
+        private static List<(long X, double Y)> GraphPoints(DataConfig config)
+        {
+            return config?.Series?.Groups?.SelectMany(x => x.Points).Select(x => (x.X, x.Y)).OrderBy(x => x.X).ToList() ?? new List<(long X, double Y)>();
+        }
+
+        /// <summary>
+        /// A wall-clock time of the place as unix seconds, the graphs' x (see DataConfigPoint).
+        /// </summary>
+        private static long UnixSeconds(DateTime wallClock)
+        {
+            return new DateTimeOffset(wallClock.Ticks, TimeSpan.Zero).ToUnixTimeSeconds();
+        }
+
+        /// <summary>
+        /// Strip items are laid out with AbsoluteLayoutFlags.All, where x and y are fractions of the
+        /// room left beside and below the item; this turns a left edge and width in units, and a
+        /// top and height as fractions of the strip, into those bounds.
+        /// </summary>
+        private static Rectangle StripBounds(double left, double width, double top, double height, double stripWidth)
+        {
+            return new Rectangle(width < stripWidth ? Math.Max(0, left) / (stripWidth - width) : 0, height < 1 ? top / (1 - height) : 0, width / stripWidth, height);
         }
 
         /// <summary>
