@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.Forms.Platform.Android's FormsAppCompatActivity: the activity that shows a
-// Xamarin.Forms application. LoadApplication puts the application's page on the screen; the
-// activity's start sends the application's start, a pause its sleep and the resume after a pause
-// its resume.
+// Xamarin.Forms application. LoadApplication sets the application; the activity's start sends the
+// application's start, its first resume puts the application's page on the screen (as the page's
+// views attach to the window only then), a pause sends its sleep and the resume after a pause its
+// resume.
 using Android.App;
 
 namespace Xamarin.Forms.Platform.Android
@@ -9,13 +10,12 @@ namespace Xamarin.Forms.Platform.Android
     public class FormsAppCompatActivity : Activity
     {
         Xamarin.Forms.Application _application;
-        bool _started, _paused;
+        bool _started, _shown, _paused;
 
         protected void LoadApplication(Xamarin.Forms.Application application)
         {
             _application = application;
             Xamarin.Forms.Application.Current = application;
-            HeadlessScreen.Show(application);
         }
 
         protected override void OnStart()
@@ -31,6 +31,11 @@ namespace Xamarin.Forms.Platform.Android
         protected override void OnResume()
         {
             base.OnResume();
+            if (!_shown && _application != null)
+            {
+                _shown = true;
+                HeadlessScreen.Show(_application);
+            }
             if (_paused)
             {
                 _paused = false;

@@ -67,7 +67,8 @@ namespace Launcher
                 {
                     if (command.StartsWith("tap ", StringComparison.OrdinalIgnoreCase))
                     {
-                        looper.Post(_ => screen.Tap(command.Substring(4)), null);
+                        var text = command.Substring(4);
+                        looper.Post(_ => screen.Tap(text), null);
                     }
                     else if (command.Trim().Length > 0)
                     {

@@ -71,7 +71,8 @@ namespace Launcher
             {
                 Action<string, object> found = (shown, element) =>
                 {
-                    exact ??= string.Equals(shown?.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase) ? element as Element : null;
+                    // A view showing several lines matches exactly when one of them is the text.
+                    exact ??= shown?.Split('\n').Any(line => string.Equals(line.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase)) == true ? element as Element : null;
                     holding ??= shown?.Contains(text.Trim(), StringComparison.OrdinalIgnoreCase) == true ? element as Element : null;
                 };
                 Walk(NavigationPage.GetTitleView(page), found);
@@ -209,6 +210,9 @@ namespace Launcher
                 case InputView inputView:
                     var text = (inputView as SearchBar)?.Text ?? (inputView as Entry)?.Text ?? (inputView as Editor)?.Text;
                     found(string.IsNullOrEmpty(text) ? inputView.Placeholder : text, inputView);
+                    break;
+                case WebView webView:
+                    found((webView.Source as UrlWebViewSource)?.Url, webView);
                     break;
                 case TextCell textCell:
                     found(textCell.Text, textCell);

@@ -123,7 +123,7 @@ namespace Plugin.InAppBilling
             lock (_purchases)
             {
                 if (_purchases.Any(p => p.ProductId == productId))
-                    throw new InAppBillingPurchaseException(PurchaseError.AlreadyOwned, $"{productId} is already owned.");
+                    throw new InAppBillingPurchaseException(PurchaseError.AlreadyOwned, $"{productId} is already owned");
                 var purchase = NewPurchase(productId, payload);
                 _purchases.Add(purchase);
                 return purchase;
@@ -181,7 +181,7 @@ namespace Plugin.InAppBilling
         public async Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType, string payload, IInAppBillingVerifyPurchase verifyPurchase = null)
         {
             if (!CrossInAppBilling.Products.Any(p => p.ProductId == productId))
-                throw new InAppBillingPurchaseException(PurchaseError.ItemUnavailable, $"{productId} is not available in the store.");
+                throw new InAppBillingPurchaseException(PurchaseError.ItemUnavailable, $"{productId} is not available in the store");
             var purchase = CrossInAppBilling.Buy(productId, payload);
             return await Verify(purchase, verifyPurchase) ? purchase : null;
         }

@@ -184,13 +184,14 @@ namespace WeatherServer
             index < 3 ? "low" : index < 6 ? "moderate" : index < 8 ? "high" : index < 11 ? "very high" : "extreme";
 
         /// <summary>
-        /// The rainfall range of a day's expected amount, as start, end and code ("0" for none).
+        /// The rainfall range of a day's expected amount, as start, end and code; the lowest range,
+        /// under 1 mm, has no start ("0").
         /// </summary>
         public static (long? Start, long End, string Code) RainRange(double amount)
         {
             var bounds = new long[] { 1, 5, 10, 15, 25, 50, 100 };
-            if (amount < 0.5)
-                return (null, 0, "0");
+            if (amount < 1)
+                return (null, 1, "0");
             for (var i = 1; i < bounds.Length; i++)
                 if (amount < bounds[i])
                     return (bounds[i - 1], bounds[i], $"{bounds[i - 1]}-{bounds[i]}");

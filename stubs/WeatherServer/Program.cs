@@ -177,6 +177,21 @@ namespace WeatherServer
 
             app.MapGet("/test/pushregistration/{deviceId}", (string deviceId) =>
                 registrations.TryGetValue(deviceId, out var registration) ? Json(registration) : Results.NotFound());
+
+            // While set, the app's routes under /api/ answer 500, as a failing backend does.
+            var apiFails = false;
+            app.MapPost("/test/api/fails", (bool value) =>
+            {
+                apiFails = value;
+                return Results.Ok();
+            });
+            app.Use(async (context, next) =>
+            {
+                if (apiFails && context.Request.Path.StartsWithSegments("/api"))
+                    context.Response.StatusCode = StatusCodes.Status500InternalServerError;
+                else
+                    await next();
+            });
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Essentials.Browser, Share and Email: there is no screen, so each prints
-// what it would open.
+// what it would open. A phone without a mail app (the setting ESSENTIALS_EMAIL=none) cannot
+// compose an email: Email.ComposeAsync throws FeatureNotSupportedException.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -64,6 +65,8 @@ namespace Xamarin.Essentials
     {
         public static Task ComposeAsync(EmailMessage message)
         {
+            if (Environment.GetEnvironmentVariable("ESSENTIALS_EMAIL") == "none")
+                throw new FeatureNotSupportedException("No mail app on this device.");
             Console.WriteLine($"[Essentials] Compose email to {string.Join(", ", message.To ?? new List<string>())}: \"{message.Subject}\" {message.Body}");
             return Task.CompletedTask;
         }

@@ -2,7 +2,8 @@
 // named by a using) and the exceptions the callers catch. The device's
 // position comes from Geolocation.DevicePosition when a test has set it, else from the setting
 // (environment variable) ESSENTIALS_GEOLOCATION as "latitude,longitude"; with neither there is no
-// fix and GetLocationAsync throws FeatureNotSupportedException.
+// fix and GetLocationAsync throws FeatureNotSupportedException. The setting "denied" is a phone whose
+// user refused the app the location permission: GetLocationAsync throws PermissionException.
 using System;
 using System.Globalization;
 using System.Threading;
@@ -91,6 +92,8 @@ namespace Xamarin.Essentials
             var text = Environment.GetEnvironmentVariable(PositionSetting);
             if (string.IsNullOrWhiteSpace(text))
                 return null;
+            if (string.Equals(text.Trim(), "denied", StringComparison.OrdinalIgnoreCase))
+                throw new PermissionException("Location permission was denied.");
             var parts = text.Split(',');
             if (parts.Length != 2
                 || !double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)

@@ -48,14 +48,18 @@ namespace PrileBex.Jobs.Tests
         /// <param name="position">the phone's position as "latitude,longitude", or none</param>
         public Phone(string position = null)
         {
-            // A fresh install: the app's files of an earlier test are gone, the store and the
-            // server's billing verification answer unpaid again.
+            // A fresh install: the app's files of an earlier test are gone (with the connections
+            // sqlite-net keeps open to them), the store and the server's billing verification
+            // answer unpaid again.
+            SQLite.SQLiteAsyncConnection.ResetPool();
             foreach (var entry in new DirectoryInfo(Home).EnumerateFileSystemInfos())
                 (entry as DirectoryInfo)?.Delete(true);
             foreach (var file in new DirectoryInfo(Home).EnumerateFiles("*", SearchOption.AllDirectories))
                 file.Delete();
             Environment.SetEnvironmentVariable("ESSENTIALS_GEOLOCATION", position);
             CrossInAppBilling.Reset();
+            Acr.UserDialogs.UserDialogs.ClearShown();
+            Acr.UserDialogs.UserDialogs.ConfirmAnswer = null;
             ServerClient.PostAsync("/test/billing/valid?value=false", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
             Constants.IsSubscriptionActive = false;
             // The earlier test's app is gone with its process on a phone; here its page models
@@ -128,13 +132,14 @@ namespace PrileBex.Jobs.Tests
         }
 
         /// <summary>
-        /// The test's own call: the store sells the subscription and the server verifies it as paid.
+        /// The test's own call, after the phone is started: the store sells the subscription and the server verifies it as paid.
         /// The app's own purchase path then subscribes.
         /// </summary>
         public static void SetStorePaid()
         {
-            CrossInAppBilling.AddProduct(Constants.SubscriptionProductId, "$1.99");
+            // The server first: it points the app's base URLs at itself before Constants is read.
             ServerClient.PostAsync("/test/billing/valid?value=true", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
+            CrossInAppBilling.AddProduct(Constants.SubscriptionProductId, "$1.99");
         }
 
         public void Dispose()

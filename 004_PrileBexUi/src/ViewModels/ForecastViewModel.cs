@@ -234,6 +234,8 @@ namespace PrileBex.Ui.ViewModels
                             Forecasts.Day4SunriseBottomText = WeekForecast[i].SunriseFirstLight;
                             Forecasts.Day4SunsetTopText = WeekForecast[i].Sunset;
                             Forecasts.Day4SunsetBottomText = WeekForecast[i].SunsetLastLight;
+                            Forecasts.Day4UvTopText = WeekForecast[i].UvIndex;
+                            Forecasts.Day4UvBottomText = WeekForecast[i].UvScale;
                             Forecasts.Day4ImageOverlaySource = ImageResourceHelper.GetPrecisOverlayCodeImage(WeekForecast[i].PrecisOverlayCode);
                             Forecasts.Day4RainChanceText = WeekForecast[i].RainfallProbabilityCompact;
                             Forecasts.Day4DayAbbrText = WeekForecast[i].DayAbbr;
@@ -257,6 +259,8 @@ namespace PrileBex.Ui.ViewModels
                             Forecasts.Day5SunriseBottomText = WeekForecast[i].SunriseFirstLight;
                             Forecasts.Day5SunsetTopText = WeekForecast[i].Sunset;
                             Forecasts.Day5SunsetBottomText = WeekForecast[i].SunsetLastLight;
+                            Forecasts.Day5UvTopText = WeekForecast[i].UvIndex;
+                            Forecasts.Day5UvBottomText = WeekForecast[i].UvScale;
                             Forecasts.Day5ImageOverlaySource = ImageResourceHelper.GetPrecisOverlayCodeImage(WeekForecast[i].PrecisOverlayCode);
                             Forecasts.Day5RainChanceText = WeekForecast[i].RainfallProbabilityCompact;
                             Forecasts.Day5DayAbbrText = WeekForecast[i].DayAbbr;
@@ -280,6 +284,8 @@ namespace PrileBex.Ui.ViewModels
                             Forecasts.Day6SunriseBottomText = WeekForecast[i].SunriseFirstLight;
                             Forecasts.Day6SunsetTopText = WeekForecast[i].Sunset;
                             Forecasts.Day6SunsetBottomText = WeekForecast[i].SunsetLastLight;
+                            Forecasts.Day6UvTopText = WeekForecast[i].UvIndex;
+                            Forecasts.Day6UvBottomText = WeekForecast[i].UvScale;
                             Forecasts.Day6ImageOverlaySource = ImageResourceHelper.GetPrecisOverlayCodeImage(WeekForecast[i].PrecisOverlayCode);
                             Forecasts.Day6RainChanceText = WeekForecast[i].RainfallProbabilityCompact;
                             Forecasts.Day6DayAbbrText = WeekForecast[i].DayAbbr;
@@ -303,6 +309,8 @@ namespace PrileBex.Ui.ViewModels
                             Forecasts.Day7SunriseBottomText = WeekForecast[i].SunriseFirstLight;
                             Forecasts.Day7SunsetTopText = WeekForecast[i].Sunset;
                             Forecasts.Day7SunsetBottomText = WeekForecast[i].SunsetLastLight;
+                            Forecasts.Day7UvTopText = WeekForecast[i].UvIndex;
+                            Forecasts.Day7UvBottomText = WeekForecast[i].UvScale;
                             Forecasts.Day7ImageOverlaySource = ImageResourceHelper.GetPrecisOverlayCodeImage(WeekForecast[i].PrecisOverlayCode);
                             Forecasts.Day7RainChanceText = WeekForecast[i].RainfallProbabilityCompact;
                             Forecasts.Day7DayAbbrText = WeekForecast[i].DayAbbr;

@@ -303,20 +303,26 @@ namespace PrileBex.Ui.ViewModels
         /// </summary>
         private bool Closed { get; set; }
 
+        private int _subscriptionCheckLoop;
+
         private async Task PeriodicallyCheckSubscriptionStillActive()
         {
-            // Waits until the next due check, capped at 12 hours. When the last check is MinValue
-            // or already overdue, the difference is negative.
-            while (Closed == false)
+            // Each load starts a new loop; an older one ends when it wakes.
+            var loop = ++_subscriptionCheckLoop;
+            while (Closed == false && loop == _subscriptionCheckLoop)
             {
+                // Asks the store only when a check is due, then loads the flag it may have changed.
+                await CheckSubscriptionActive();
+                await SubscriptionManager.CheckSubscription(LocalSettings);
+
                 var llast = await SubscriptionManager.GetSubscriptionLastChecked();
                 var lastSubscriptionCheck = DateTimeOffset.ParseExact(llast, "O", CultureInfo.InvariantCulture);
 
+                // Waits until the next due check, capped at 12 hours. A check still overdue (none
+                // could be made) is tried again after the 12 hours.
                 var nextcheck = lastSubscriptionCheck.Add(Constants.SubscriptionCheckInterval);
                 var checkExpiry = TimeSpan.FromTicks(Math.Min((nextcheck - DateTime.UtcNow).Ticks, new TimeSpan(12, 0, 0).Ticks));
-                await Task.Delay(checkExpiry);
-
-                await SubscriptionManager.CheckSubscription(LocalSettings);
+                await Task.Delay(checkExpiry > TimeSpan.Zero ? checkExpiry : new TimeSpan(12, 0, 0));
             }
         }
 

@@ -24,8 +24,8 @@ namespace PrileBex.Ui.ViewModels
 	{
 		/// <summary>
 		/// Loads the forecast for a saved place (id &gt; 0) or the device position (id 0); -1 loads
-		/// nothing. Busy and refreshing flags are cleared and the forecast page updated for every
-		/// id except -1.
+		/// nothing. Busy and refreshing flags are cleared and the forecast page updated (once a
+		/// place's weather is bound) for every id except -1.
 		/// </summary>
 		private async Task LoadWeather(long id)
 		{
@@ -137,8 +137,12 @@ namespace PrileBex.Ui.ViewModels
 			// Set again after the awaits so the marker matches id once the load finishes.
 			FollowLocationImage = id == 0 ? "navmarker" : "empty.png";
 
-			var forecastData = new ForecastWithRegionData(Location, WeekForecast, Days.Today, ForecastIssueDate, RegionPrecisIssueDate, _forecastGraphsTempMax, _forecastGraphsTempMin);
-			_messenger.Send(new UpdateForecastPageCommand(forecastData), null);
+			// The forecast page shows a place's weather, so it is updated once one has been bound.
+			if (Location != null)
+			{
+				var forecastData = new ForecastWithRegionData(Location, WeekForecast, Days.Today, ForecastIssueDate, RegionPrecisIssueDate, _forecastGraphsTempMax, _forecastGraphsTempMin);
+				_messenger.Send(new UpdateForecastPageCommand(forecastData), null);
+			}
 
 			// Not awaited, so a failed subscription check cannot block or fail the load.
 			PeriodicallyCheckSubscriptionStillActive().SafeFireAndForget();

@@ -17,9 +17,8 @@ namespace PrileBex.Ui.ViewModels
     {
       try
       {
-        // Returns early while the flag says active, so the store is only queried after a lapse has
-        // been recorded.
-        if (Constants.IsSubscriptionActive)
+        // Returns early without a subscription: there is none to lapse.
+        if (!Constants.IsSubscriptionActive)
           return;
 
         if (Connectivity.NetworkAccess != NetworkAccess.Internet)

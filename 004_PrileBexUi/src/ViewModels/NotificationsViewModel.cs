@@ -415,8 +415,9 @@ namespace PrileBex.Ui.ViewModels
                 // only available after it.
                 await CrossPushNotification.Current.RegisterForPushNotifications();
                 // The stored device id is reused when there is one. A new Guid is only the
-                // fallback, and it is not written back to Preferences here.
+                // fallback, and it is stored for the next start.
                 DeviceId = Preferences.Get(nameof(DeviceId), Guid.NewGuid().ToString());
+                Preferences.Set(nameof(DeviceId), DeviceId);
 
                 _userDialogs.ShowLoading("Activating Notifications");
                 // This fixed two-second pause, shown behind a loading dialog, gives registration

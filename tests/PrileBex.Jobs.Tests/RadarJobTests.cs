@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using FreshMvvm;
+using Microsoft.AppCenter.Analytics;
+using PrileBex.Core;
+using PrileBex.Core.Repository;
+using Xamarin.Forms;
+using Xunit;
+
+namespace PrileBex.Jobs.Tests
+{
+    /// <summary>
+    /// The radar page: the weather page's "Rain radar" opens the current place's entry on the BoM
+    /// site (looked up by postcode on the WeatherServer's /v1/locations) in a modal web view.
+    /// </summary>
+    public class RadarJobTests
+    {
+        [Fact]
+        public void PlacePostcodeGivesTheRadarUrlThePageShows()
+        {
+            using var phone = NewPhone();
+            ShowWeather(phone, "Sydney");
+            phone.Tap("Rain radar");
+            phone.WaitFor("Rain Radar on BOM Website", "https://weather.bom.gov.au/location/r3gx2f9-sydney");
+            Assert.True(FreshIOC.Container.Resolve<IBomRepository>().GetBomLocationsByPostcodeCache("2000").Result.HasValue);
+
+            var console = Console.Out;
+            var opened = new StringWriter();
+            Console.SetOut(opened);
+            try
+            {
+                TapBarImage(phone, 0);
+                Wait(() => opened.ToString().Contains("Open in browser (External): https://weather.bom.gov.au/location/r3gx2f9-sydney"));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            TapBarImage(phone, 2);
+            phone.WaitFor("Sydney", "[Rain radar]");
+            Assert.Equal(0, phone.OnMain(page => page.Navigation.ModalStack.Count));
+        }
+
+        [Fact]
+        public void PostcodeWithNoRadarPlaceClosesTheModal()
+        {
+            using var phone = NewPhone();
+            ShowWeather(phone, "Melbourne");
+            Analytics.Clear();
+            phone.OnMain(page => Constants.CurrentWeatherPostcode = "0001");
+            phone.Tap("Rain radar");
+            Wait(() => Analytics.TrackedEvents.Any(e => e.Name == "BOM Radar Closed"));
+            Wait(() => phone.OnMain(page => page.Navigation.ModalStack.Count) == 0);
+        }
+
+        [Fact]
+        public void WithoutPostcodeTheClosestPlaceGivesTheRadarUrl()
+        {
+            using var phone = NewPhone();
+            ShowWeather(phone, "Melbourne");
+            phone.OnMain(page => Constants.CurrentWeatherPostcode = "");
+            phone.Tap("Rain radar");
+            phone.WaitFor("Rain Radar on BOM Website", "https://weather.bom.gov.au/location/r1r0fsn-melbourne");
+        }
+
+        // A fresh install: the app's database file is deleted, so its pooled connections go too.
+        static Phone NewPhone()
+        {
+            SQLite.SQLiteAsyncConnection.ResetPool();
+            return new Phone();
+        }
+
+        /// <summary>
+        /// Adds the capital city on a fresh install and shows its weather page.
+        /// </summary>
+        static void ShowWeather(Phone phone, string place)
+        {
+            phone.WaitFor("Add Location");
+            phone.Tap("Add Location");
+            phone.WaitFor("Capital Cities", place);
+            phone.Tap(place);
+            phone.WaitFor("Locations", place);
+            phone.Tap(place);
+            phone.WaitFor(place, "[Rain radar]");
+        }
+
+        /// <summary>
+        /// Taps the radar page's bar image in the column (0 the browser, 2 the cross): images show no
+        /// text for the launcher to tap.
+        /// </summary>
+        static void TapBarImage(Phone phone, int column) => phone.OnMain(page =>
+        {
+            var radar = ((NavigationPage)page.Navigation.ModalStack.Last()).CurrentPage;
+            var image = ((Grid)NavigationPage.GetTitleView(radar)).Children.Single(c => Grid.GetColumn(c) == column);
+            image.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(image);
+            return 0;
+        });
+
+        static void Wait(Func<bool> condition)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(15);
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < deadline, "Timed out waiting.");
+                Thread.Sleep(100);
+            }
+        }
+    }
+}

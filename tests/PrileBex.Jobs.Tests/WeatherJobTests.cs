@@ -1,0 +1,178 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using Acr.UserDialogs;
+using Newtonsoft.Json;
+using PrileBex.Core;
+using PrileBex.Core.Data;
+using PrileBex.Core.Helpers;
+using PrileBex.Ui.ViewModels;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xunit;
+
+namespace PrileBex.Jobs.Tests
+{
+    public class WeatherJobTests
+    {
+        // A fresh install: the app's database file is deleted, so its pooled connections go too.
+        static Phone NewPhone()
+        {
+            SQLite.SQLiteAsyncConnection.ResetPool();
+            return new Phone();
+        }
+
+        static MainViewModel Weather(Page page) =>
+            (MainViewModel)((NavigationPage)((MasterDetailPage)page).Detail).CurrentPage.BindingContext;
+
+        // From a fresh install (its first page seen unless started): adds Sydney and shows its weather.
+        static string ShowSydney(Phone phone, bool started = false)
+        {
+            if (!started)
+                phone.WaitFor("Add Location");
+            phone.Tap("Add Location");
+            phone.WaitFor("Capital Cities");
+            phone.Tap("Sydney");
+            phone.WaitFor("Sydney NSW");
+            phone.Tap("Sydney");
+            return phone.WaitFor("Sydney ----", "7 day weather forecast");
+        }
+
+        [Fact]
+        public void APlacesWeatherFromTheServerReachesThePage()
+        {
+            using var phone = NewPhone();
+            var page = ShowSydney(phone);
+            var weather = JsonConvert.DeserializeObject<WillyWeather>(Phone.ServerClient.GetStringAsync($"/api/weather/{Constants.Sydney.Id}").Result);
+
+            // Each of the seven day rows: precis, min, max; and the day's dew point tile.
+            foreach (var day in weather.Forecasts.Weather.Days.Take(7).Select(d => d.Entries[0]))
+                Assert.Contains($"{day.Precis}\n{day.Min}\n{day.Max}\n", page);
+            Assert.Contains($"{weather.Observational.Observations.DewPoint.Temperature}°\nDew Point", page);
+            // The hero bar takes the time of day's colour.
+            var (color, bar) = phone.OnMain(p => (Weather(p).NavPageColor, ((NavigationPage)((MasterDetailPage)p).Detail).BarBackgroundColor));
+            Assert.Equal(Color.FromHex(color), bar);
+
+            // The max tile switches to its alternate texts; a chart switch is kept for the next start.
+            var (details, altDetails) = phone.OnMain(p => (Weather(p).Observations.TempMaxBottomText, Weather(p).Observations.TempMaxAlternateBottomText));
+            phone.Tap(details);
+            Assert.DoesNotContain(details, phone.WaitFor(altDetails));
+            phone.Tap("Observed");
+            for (var until = DateTime.UtcNow.AddSeconds(10); phone.OnMain(p => Weather(p).ObservedTemperatureVisible); System.Threading.Thread.Sleep(100))
+                Assert.True(DateTime.UtcNow < until);
+            Assert.False(phone.OnMain(_ => FreshMvvm.FreshPageModelResolver.ResolvePageModel<MainViewModel>().BindingContext is MainViewModel next && next.ObservedTemperatureVisible));
+        }
+
+        [Fact]
+        public void OnResumeRefreshesOnlyOnceItsCacheDurationHasPassed()
+        {
+            using var phone = NewPhone();
+            ShowSydney(phone);
+            string Resume(TimeSpan age)
+            {
+                var stamp = DateTimeOffset.UtcNow.Subtract(age).ToString("O");
+                Preferences.Set("LastAccessedTimestamp", stamp);
+                phone.OnMain(_ => { Xamarin.Forms.Application.Current.SendResume(); return 0; });
+                System.Threading.Thread.Sleep(1000);
+                return stamp;
+            }
+
+            var recent = Resume(Constants.OnResumeCacheDuration - TimeSpan.FromSeconds(30));
+            Assert.Equal(recent, Preferences.Get("LastAccessedTimestamp", ""));
+            var old = Resume(Constants.OnResumeCacheDuration + TimeSpan.FromSeconds(30));
+            Assert.True(DateTimeOffset.Parse(Preferences.Get("LastAccessedTimestamp", "")) > DateTimeOffset.Parse(old).Add(Constants.OnResumeCacheDuration));
+        }
+
+        [Fact]
+        public void FailedLoadsSayWhyAndKeepTheShownWeather()
+        {
+            using var phone = NewPhone();
+            UserDialogs.ClearShown();
+            // Nothing shown yet and a place the server does not know: the message, and the app goes on.
+            phone.WaitFor("Add Location");
+            phone.OnMain(_ => { FreshMvvm.FreshIOC.Container.Resolve<IMessenger>().Send(new PrileBex.Core.Commands.ChangeLocationCommand(999999)); return 0; });
+            WaitForToast("Please try again.");
+            ShowSydney(phone, true);
+
+            // Offline once the stored weather is stale: a pull to refresh keeps it and says it might be old.
+            var stored = Constants.StoreCacheDuration;
+            try
+            {
+                Constants.StoreCacheDuration = TimeSpan.Zero;
+                phone.OnMain(p => { Connectivity.NetworkAccess = NetworkAccess.None; Weather(p).RefreshWeatherCommand.Execute(null); return 0; });
+                WaitForToast("No internet connection. Weather information might be old.");
+                Assert.Equal("Sydney", phone.OnMain(p => Weather(p).Location));
+            }
+            finally
+            {
+                Constants.StoreCacheDuration = stored;
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+            }
+        }
+
+        [Fact]
+        public void ASubscriberSwipesToTheNextAndPreviousSavedPlace()
+        {
+            using var phone = NewPhone();
+            Phone.SetStorePaid();
+            ShowSydney(phone);
+            phone.Tap("Menu");
+            phone.WaitFor("Subscription", "Feedback");
+            phone.Tap("Subscription");
+            phone.WaitFor("Subscribe now", "$1.99/month");
+            phone.Tap("Subscribe now");
+            phone.WaitFor("Thank you for subscribing");
+            phone.Tap("Menu");
+            phone.WaitFor("Weather", "Feedback");
+            phone.Tap("Weather");
+            phone.WaitFor("Sydney ----");
+            phone.Tap("Sydney");
+            phone.WaitFor("Sydney NSW", "Add Location");
+            phone.Tap("Add Location");
+            phone.WaitFor("Capital Cities");
+            phone.Tap("Melbourne");
+            phone.WaitFor("Melbourne VIC");
+            phone.Tap("Melbourne");
+            phone.WaitFor("Melbourne ----", "7 day weather forecast");
+
+            // Sydney came first, Melbourne second: past either end a swipe stays put.
+            void Swipe(bool next) => phone.OnMain(p =>
+            {
+                var swipe = (SwipeView)Find(((NavigationPage)((MasterDetailPage)p).Detail).CurrentPage, e => e is SwipeView);
+                ((SwipeItem)(next ? swipe.RightItems : swipe.LeftItems)[0]).OnInvoked();
+                return 0;
+            });
+            Swipe(true);
+            Swipe(false);
+            phone.WaitFor("Sydney ----", "7 day weather forecast");
+            Assert.Equal(Constants.Sydney.Id, Preferences.Get("CurrentLocation", 0L));
+            Swipe(false);
+            Swipe(true);
+            phone.WaitFor("Melbourne ----", "7 day weather forecast");
+        }
+
+        [Fact]
+        public void MinTileTurnsToTheObservedMinimumAndRainfallShowsItsUnits()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            var day = new DateTime(2024, 1, 10);
+
+            Assert.Equal(("14.2°", "Min at 5:30 AM", "13.9°", "Todays min 4:00 AM"),
+                WeatherFormatting.GetTemperatureMin(15, day.AddHours(6), 14.2, day.AddHours(5.5), 13.9, day.AddHours(4)));
+            Assert.Equal(("15.0°", "Forecast min 6:00 AM", "-", "Todays Min"),
+                WeatherFormatting.GetTemperatureMin(15, day.AddHours(6), 0, DateTime.MinValue, 0, DateTime.MinValue));
+            Assert.Equal("2.4 mm", WeatherFormatting.GetRainfall(2.4, "mm"));
+            Assert.Equal("-", WeatherFormatting.GetRainfall(null, "mm"));
+        }
+
+        // The dialogs' stand-in keeps the toasts shown.
+        static void WaitForToast(string message)
+        {
+            for (var until = DateTime.UtcNow.AddSeconds(30); !UserDialogs.Shown.Contains($"Toast (Bottom, 4 s): {message}"); System.Threading.Thread.Sleep(100))
+                Assert.True(DateTime.UtcNow < until, $"No toast {message} in:\n{string.Join("\n", UserDialogs.Shown)}");
+        }
+
+        static Element Find(Element element, Func<Element, bool> match) =>
+            match(element) ? element : element.LogicalChildren.Select(c => Find(c, match)).FirstOrDefault(e => e != null);
+    }
+}
