@@ -4,6 +4,7 @@ using Android.App;
 using Android.OS;
 using FreshMvvm;
 using PrileBex.Core;
+using PrileBex.Core.Commands;
 using PrileBex.Core.Services;
 using PrileBex.Droid.Services;
 using PrileBex.Ui;
@@ -35,6 +36,10 @@ namespace PrileBex.Droid
             FreshIOC.Container.Register(UserDialogs.Instance);
 
             LoadApplication(new App());
+
+            // The pages ask for the colour of the system navigation bar through the messenger.
+            FreshIOC.Container.Resolve<IMessenger>().Subscribe<SetUiNavigationBarAppearanceCommand>(this, (sender, command) =>
+                Window.SetNavigationBarColor(Android.Graphics.Color.ParseColor(command.Color)));
         }
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in for Mono.Android's Android.Views: an activity's Window, its views and the haptic
-// feedback constants. The headless phone has no vibrator: a view accepts a haptic request and
-// reports it as performed.
+// Stand-in for Mono.Android's Android.Views: an activity's Window (with the colour of the system
+// navigation bar), its views and the haptic feedback constants. The headless phone has no
+// vibrator: a view accepts a haptic request and reports it as performed.
 namespace Android.Views
 {
     public enum FeedbackConstants
@@ -18,5 +18,9 @@ namespace Android.Views
     public class Window
     {
         public View DecorView { get; } = new View();
+
+        public Android.Graphics.Color NavigationBarColor { get; private set; }
+
+        public void SetNavigationBarColor(Android.Graphics.Color color) => NavigationBarColor = color;
     }
 }

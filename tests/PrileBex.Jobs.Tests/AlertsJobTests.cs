@@ -42,7 +42,7 @@ namespace PrileBex.Jobs.Tests
         public void WithoutSubscriptionEnablingOffersTheSubscriptionAndRegistersNothing()
         {
             using var phone = new Phone();
-            ShowHobart(phone);
+            phone.ShowWeather("Hobart");
             phone.Tap("Menu");
             phone.WaitFor("Notifications");
             phone.Tap("Notifications");
@@ -98,7 +98,7 @@ namespace PrileBex.Jobs.Tests
         /// </summary>
         static string EnableAsSubscriber(Phone phone)
         {
-            ShowHobart(phone);
+            phone.ShowWeather("Hobart");
             Phone.SetStorePaid();
             phone.Tap("Menu");
             phone.WaitFor("Subscription");
@@ -113,17 +113,6 @@ namespace PrileBex.Jobs.Tests
             phone.Tap("Enable Notifications");
             phone.WaitFor("Weekday Location");
             return phone.OnMain(page => ((NotificationsViewModel)Page(page).BindingContext).DeviceId);
-        }
-
-        static void ShowHobart(Phone phone)
-        {
-            phone.WaitFor("Add Location");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities");
-            phone.Tap("Hobart");
-            phone.WaitFor("Hobart TAS", "Possible shower");
-            phone.Tap("Hobart");
-            phone.WaitFor("Rain radar");
         }
 
         static NotificationsPage Page(Page root) => (NotificationsPage)((NavigationPage)((MasterDetailPage)root).Detail).CurrentPage;

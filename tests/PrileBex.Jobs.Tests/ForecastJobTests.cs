@@ -20,7 +20,7 @@ namespace PrileBex.Jobs.Tests
         public void TappingDay3OpensTheWeekForecastAtDay3WithTheServersValues()
         {
             using var phone = new Phone();
-            OpenWeather(phone, "Sydney");
+            phone.ShowWeather("Sydney");
             var forecasts = JsonDocument.Parse(Phone.ServerClient.GetStringAsync("/api/weather/4950").Result).RootElement.GetProperty("forecasts");
             var days = forecasts.GetProperty("weather").GetProperty("days");
             var day3 = days[2];
@@ -52,7 +52,7 @@ namespace PrileBex.Jobs.Tests
         public void TheCrossAndAPullPastTheTopCloseThePage()
         {
             using var phone = new Phone();
-            OpenWeather(phone, "Sydney");
+            phone.ShowWeather("Sydney");
             phone.Tap("Tomorrow");
             phone.WaitFor("Week Forecast Sydney");
             phone.OnMain(_ =>
@@ -81,7 +81,7 @@ namespace PrileBex.Jobs.Tests
         public void DataOtherThanAForecastRemovesThePage()
         {
             using var phone = new Phone();
-            OpenWeather(phone, "Sydney");
+            phone.ShowWeather("Sydney");
             phone.Tap("Tomorrow");
             phone.WaitFor("Week Forecast Sydney");
 
@@ -92,20 +92,6 @@ namespace PrileBex.Jobs.Tests
             });
 
             phone.WaitFor("[Menu]", "Sydney");
-        }
-
-        /// <summary>
-        /// A fresh install with the capital city added and its weather shown.
-        /// </summary>
-        static void OpenWeather(Phone phone, string city)
-        {
-            phone.WaitFor("Add Location");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities");
-            phone.Tap(city);
-            phone.WaitFor("Add Location", city);
-            phone.Tap(city);
-            phone.WaitFor("[Menu]", "Tomorrow");
         }
 
         /// <summary>

@@ -111,6 +111,20 @@ namespace PrileBex.Jobs.Tests
         public void Tap(string text) => _input.Add("tap " + text);
 
         /// <summary>
+        /// From the first page of a fresh install: adds the capital city and shows its weather.
+        /// </summary>
+        public string ShowWeather(string place)
+        {
+            WaitFor("Add Location");
+            Tap("Add Location");
+            WaitFor("Capital Cities", place);
+            Tap(place);
+            WaitFor("Locations ----", place);
+            Tap(place);
+            return WaitFor(place + " ----", "7 day weather forecast");
+        }
+
+        /// <summary>
         /// Runs what a test does on the shown app (typing, swiping ...) on the app's main thread.
         /// </summary>
         public T OnMain<T>(Func<Page, T> action)

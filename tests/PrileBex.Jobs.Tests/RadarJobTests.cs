@@ -20,8 +20,8 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void PlacePostcodeGivesTheRadarUrlThePageShows()
         {
-            using var phone = NewPhone();
-            ShowWeather(phone, "Sydney");
+            using var phone = new Phone();
+            phone.ShowWeather("Sydney");
             phone.Tap("Rain radar");
             phone.WaitFor("Rain Radar on BOM Website", "https://weather.bom.gov.au/location/r3gx2f9-sydney");
             Assert.True(FreshIOC.Container.Resolve<IBomRepository>().GetBomLocationsByPostcodeCache("2000").Result.HasValue);
@@ -47,8 +47,8 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void PostcodeWithNoRadarPlaceClosesTheModal()
         {
-            using var phone = NewPhone();
-            ShowWeather(phone, "Melbourne");
+            using var phone = new Phone();
+            phone.ShowWeather("Melbourne");
             Analytics.Clear();
             phone.OnMain(page => Constants.CurrentWeatherPostcode = "0001");
             phone.Tap("Rain radar");
@@ -59,32 +59,11 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void WithoutPostcodeTheClosestPlaceGivesTheRadarUrl()
         {
-            using var phone = NewPhone();
-            ShowWeather(phone, "Melbourne");
+            using var phone = new Phone();
+            phone.ShowWeather("Melbourne");
             phone.OnMain(page => Constants.CurrentWeatherPostcode = "");
             phone.Tap("Rain radar");
             phone.WaitFor("Rain Radar on BOM Website", "https://weather.bom.gov.au/location/r1r0fsn-melbourne");
-        }
-
-        // A fresh install: the app's database file is deleted, so its pooled connections go too.
-        static Phone NewPhone()
-        {
-            SQLite.SQLiteAsyncConnection.ResetPool();
-            return new Phone();
-        }
-
-        /// <summary>
-        /// Adds the capital city on a fresh install and shows its weather page.
-        /// </summary>
-        static void ShowWeather(Phone phone, string place)
-        {
-            phone.WaitFor("Add Location");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities", place);
-            phone.Tap(place);
-            phone.WaitFor("Locations", place);
-            phone.Tap(place);
-            phone.WaitFor(place, "[Rain radar]");
         }
 
         /// <summary>

@@ -10,15 +10,6 @@ namespace PrileBex.Jobs.Tests
 {
     public class SubscriptionJobTests
     {
-        // A fresh install: the app's database file is deleted, so its pooled connections go too.
-        static Phone NewPhone()
-        {
-            SQLite.SQLiteAsyncConnection.ResetPool();
-            UserDialogs.ClearShown();
-            UserDialogs.ConfirmAnswer = null;
-            return new Phone();
-        }
-
         // The dialogs and toasts the app showed (they are not pages).
         static void Shows(string text) => Assert.True(Until(() => UserDialogs.Shown.Any(s => s.Contains(text))), text);
 
@@ -43,13 +34,7 @@ namespace PrileBex.Jobs.Tests
         // A fresh install: add Sydney, show its weather, then Menu > Subscription.
         static void OpenSubscriptionPage(Phone phone)
         {
-            phone.WaitFor("Add Location");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities");
-            phone.Tap("Sydney");
-            phone.WaitFor("Sydney NSW");
-            phone.Tap("Sydney");
-            phone.WaitFor("7 day weather forecast");
+            phone.ShowWeather("Sydney");
             phone.Tap("Menu");
             phone.WaitFor("Subscription", "Feedback");
             phone.Tap("Subscription");
@@ -58,7 +43,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void UnpaidSubscribeLeavesTheAppUnsubscribed()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             OpenSubscriptionPage(phone);
             phone.WaitFor("Subscribe now", "$0.99/month");
 
@@ -75,7 +60,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void PurchaseTheServerDoesNotVerifyLeavesTheAppUnsubscribed()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             CrossInAppBilling.AddProduct(Constants.SubscriptionProductId, "$1.99");
             OpenSubscriptionPage(phone);
             phone.WaitFor("Subscribe now", "$1.99/month");
@@ -88,7 +73,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void PaidSubscribeSubscribesAndOpensThePlaceSearch()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             Phone.SetStorePaid();
             OpenSubscriptionPage(phone);
             phone.WaitFor("Subscribe now", "$1.99/month");
@@ -115,7 +100,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void RestoringAPurchaseTheServerVerifiesSubscribes()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             CrossInAppBilling.AddPurchase(Constants.SubscriptionProductId);
             Phone.ServerClient.PostAsync("/test/billing/valid?value=true", null).Result.EnsureSuccessStatusCode();
             OpenSubscriptionPage(phone);
@@ -131,7 +116,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void PeriodicCheckRecordsALapse()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             Phone.SetStorePaid();
             OpenSubscriptionPage(phone);
             phone.WaitFor("Subscribe now");

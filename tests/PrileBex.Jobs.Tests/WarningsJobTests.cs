@@ -19,6 +19,8 @@ namespace PrileBex.Jobs.Tests
         {
             using var phone = OpenWarnings("Sydney");
             phone.WaitFor("Warnings New South Wales", "Severe Thunderstorm Warning for Metropolitan Sydney", "Marine Wind Warning");
+            // The modal asked the activity for a black system navigation bar.
+            Assert.Equal(unchecked((int)0xff000000), phone.OnMain(_ => Android.App.ActivityStack.Top.Window.NavigationBarColor.ToArgb));
             phone.Tap("Marine Wind Warning for the Hunter Coast");
             phone.WaitFor("Marine Wind Warning for the Hunter Coast ----");
 

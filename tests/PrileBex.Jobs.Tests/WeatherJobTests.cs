@@ -15,13 +15,6 @@ namespace PrileBex.Jobs.Tests
 {
     public class WeatherJobTests
     {
-        // A fresh install: the app's database file is deleted, so its pooled connections go too.
-        static Phone NewPhone()
-        {
-            SQLite.SQLiteAsyncConnection.ResetPool();
-            return new Phone();
-        }
-
         static MainViewModel Weather(Page page) =>
             (MainViewModel)((NavigationPage)((MasterDetailPage)page).Detail).CurrentPage.BindingContext;
 
@@ -41,7 +34,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void APlacesWeatherFromTheServerReachesThePage()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             var page = ShowSydney(phone);
             var weather = JsonConvert.DeserializeObject<WillyWeather>(Phone.ServerClient.GetStringAsync($"/api/weather/{Constants.Sydney.Id}").Result);
 
@@ -66,7 +59,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void OnResumeRefreshesOnlyOnceItsCacheDurationHasPassed()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             ShowSydney(phone);
             string Resume(TimeSpan age)
             {
@@ -86,7 +79,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void FailedLoadsSayWhyAndKeepTheShownWeather()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             UserDialogs.ClearShown();
             // Nothing shown yet and a place the server does not know: the message, and the app goes on.
             phone.WaitFor("Add Location");
@@ -113,7 +106,7 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void ASubscriberSwipesToTheNextAndPreviousSavedPlace()
         {
-            using var phone = NewPhone();
+            using var phone = new Phone();
             Phone.SetStorePaid();
             ShowSydney(phone);
             phone.Tap("Menu");
