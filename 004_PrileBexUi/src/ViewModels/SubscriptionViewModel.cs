@@ -214,6 +214,7 @@ namespace PrileBex.Ui.ViewModels
 
                 // Force to refresh weather so the user gets results immediately.
                 Preferences.Set("ForceRefreshWeather", true);
+                _messenger.Send(new ChangeSubscriptionCommand());
 
                 var confirmConfig = new ConfirmConfig()
                 {
@@ -263,6 +264,7 @@ namespace PrileBex.Ui.ViewModels
 
                 // Force to refresh weather so the user gets results immediately.
                 Preferences.Set("ForceRefreshWeather", true);
+                _messenger.Send(new ChangeSubscriptionCommand());
 
                 var confirmConfig = new ConfirmConfig()
                 {
