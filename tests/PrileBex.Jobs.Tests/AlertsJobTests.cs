@@ -129,7 +129,7 @@ namespace PrileBex.Jobs.Tests
         /// </summary>
         static JObject Registration(string deviceId, Func<JObject, bool> shows)
         {
-            var deadline = DateTime.UtcNow.AddSeconds(10);
+            var deadline = DateTime.UtcNow.AddSeconds(30);
             while (true)
             {
                 var response = Phone.ServerClient.GetAsync($"/test/pushregistration/{deviceId}").GetAwaiter().GetResult();

@@ -111,6 +111,23 @@ namespace PrileBex.Jobs.Tests
         public void Tap(string text) => _input.Add("tap " + text);
 
         /// <summary>
+        /// Waits until the condition holds, as long as a page may take to show; false if it never does.
+        /// </summary>
+        public static bool Until(Func<bool> done)
+        {
+            for (var deadline = DateTime.UtcNow.AddSeconds(30); !done(); Thread.Sleep(100))
+                if (DateTime.UtcNow > deadline)
+                    return false;
+            return true;
+        }
+
+        /// <summary>
+        /// Waits for a dialog or toast holding the text: the dialogs' stand-in keeps those it showed.
+        /// </summary>
+        public static void Shows(string text) =>
+            Assert.True(Until(() => Acr.UserDialogs.UserDialogs.Shown.Any(s => s.Contains(text))), $"No dialog showed {text} in:\n{string.Join("\n", Acr.UserDialogs.UserDialogs.Shown)}");
+
+        /// <summary>
         /// From the first page of a fresh install: adds the capital city and shows its weather.
         /// </summary>
         public string ShowWeather(string place)

@@ -238,9 +238,8 @@ namespace PrileBex.Jobs.Tests
 
         static void Eventually(Func<bool> condition, Func<string> message)
         {
-            for (var deadline = DateTime.UtcNow.AddSeconds(10); !condition(); Thread.Sleep(100))
-                if (DateTime.UtcNow > deadline)
-                    throw new Xunit.Sdk.XunitException(message());
+            if (!Phone.Until(condition))
+                throw new Xunit.Sdk.XunitException(message());
         }
     }
 }

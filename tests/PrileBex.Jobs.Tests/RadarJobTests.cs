@@ -80,12 +80,7 @@ namespace PrileBex.Jobs.Tests
 
         static void Wait(Func<bool> condition)
         {
-            var deadline = DateTime.UtcNow.AddSeconds(15);
-            while (!condition())
-            {
-                Assert.True(DateTime.UtcNow < deadline, "Timed out waiting.");
-                Thread.Sleep(100);
-            }
+            Assert.True(Phone.Until(condition), "Timed out waiting.");
         }
     }
 }

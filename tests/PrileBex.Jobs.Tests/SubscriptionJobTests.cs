@@ -10,16 +10,6 @@ namespace PrileBex.Jobs.Tests
 {
     public class SubscriptionJobTests
     {
-        // The dialogs and toasts the app showed (they are not pages).
-        static void Shows(string text) => Assert.True(Until(() => UserDialogs.Shown.Any(s => s.Contains(text))), text);
-
-        static bool Until(System.Func<bool> done)
-        {
-            for (var i = 0; i < 100 && !done(); i++)
-                System.Threading.Thread.Sleep(100);
-            return done();
-        }
-
         // Constants, the local settings and secure storage agree: not subscribed.
         static void AssertUnsubscribed(string stored)
         {
@@ -48,12 +38,12 @@ namespace PrileBex.Jobs.Tests
             phone.WaitFor("Subscribe now", "$0.99/month");
 
             phone.Tap("Subscribe now");
-            Shows("is not available in the store");
-            Shows("An error has occured subscribing");
+            Phone.Shows("is not available in the store");
+            Phone.Shows("An error has occured subscribing");
             AssertUnsubscribed(null);
 
             phone.Tap("Restore purchase");
-            Shows("No active subscription found");
+            Phone.Shows("No active subscription found");
             AssertUnsubscribed("False");
         }
 
@@ -66,7 +56,7 @@ namespace PrileBex.Jobs.Tests
             phone.WaitFor("Subscribe now", "$1.99/month");
 
             phone.Tap("Subscribe now");
-            Shows("An error has occured subscribing");
+            Phone.Shows("An error has occured subscribing");
             AssertUnsubscribed(null);
         }
 
@@ -80,7 +70,7 @@ namespace PrileBex.Jobs.Tests
 
             UserDialogs.ConfirmAnswer = true;
             phone.Tap("Subscribe now");
-            Shows("Thank you for subscribing");
+            Phone.Shows("Thank you for subscribing");
             UserDialogs.ConfirmAnswer = null;
 
             Assert.True(Constants.IsSubscriptionActive);
@@ -107,7 +97,7 @@ namespace PrileBex.Jobs.Tests
             phone.WaitFor("Restore purchase");
 
             phone.Tap("Restore purchase");
-            Shows("Thank you for subscribing");
+            Phone.Shows("Thank you for subscribing");
             Assert.True(Constants.IsSubscriptionActive);
             Assert.True(Preferences.Get("IsSubscribed", false));
             Assert.Equal("True", SecureStorage.GetAsync("SubscriptionActive").Result);
@@ -121,7 +111,7 @@ namespace PrileBex.Jobs.Tests
             OpenSubscriptionPage(phone);
             phone.WaitFor("Subscribe now");
             phone.Tap("Subscribe now");
-            Shows("Thank you for subscribing");
+            Phone.Shows("Thank you for subscribing");
 
             // A week on, the server no longer verifies the purchase; the next load checks.
             Phone.ServerClient.PostAsync("/test/billing/valid?value=false", null).Result.EnsureSuccessStatusCode();
@@ -130,8 +120,8 @@ namespace PrileBex.Jobs.Tests
             phone.WaitFor("Weather", "Feedback");
             phone.Tap("Weather");
 
-            Shows("your subscription has lapsed");
-            Assert.True(Until(() => !Constants.IsSubscriptionActive));
+            Phone.Shows("your subscription has lapsed");
+            Assert.True(Phone.Until(() => !Constants.IsSubscriptionActive));
             AssertUnsubscribed("False");
         }
     }

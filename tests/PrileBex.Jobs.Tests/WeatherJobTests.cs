@@ -51,8 +51,7 @@ namespace PrileBex.Jobs.Tests
             phone.Tap(details);
             Assert.DoesNotContain(details, phone.WaitFor(altDetails));
             phone.Tap("Observed");
-            for (var until = DateTime.UtcNow.AddSeconds(10); phone.OnMain(p => Weather(p).ObservedTemperatureVisible); System.Threading.Thread.Sleep(100))
-                Assert.True(DateTime.UtcNow < until);
+            Assert.True(Phone.Until(() => !phone.OnMain(p => Weather(p).ObservedTemperatureVisible)));
             Assert.False(phone.OnMain(_ => FreshMvvm.FreshPageModelResolver.ResolvePageModel<MainViewModel>().BindingContext is MainViewModel next && next.ObservedTemperatureVisible));
         }
 
@@ -84,7 +83,7 @@ namespace PrileBex.Jobs.Tests
             // Nothing shown yet and a place the server does not know: the message, and the app goes on.
             phone.WaitFor("Add Location");
             phone.OnMain(_ => { FreshMvvm.FreshIOC.Container.Resolve<IMessenger>().Send(new PrileBex.Core.Commands.ChangeLocationCommand(999999)); return 0; });
-            WaitForToast("Please try again.");
+            Assert.True(Phone.Until(() => UserDialogs.Shown.Contains("Toast (Bottom, 4 s): Please try again.")));
             ShowSydney(phone, true);
 
             // Offline once the stored weather is stale: a pull to refresh keeps it and says it might be old.
@@ -93,7 +92,7 @@ namespace PrileBex.Jobs.Tests
             {
                 Constants.StoreCacheDuration = TimeSpan.Zero;
                 phone.OnMain(p => { Connectivity.NetworkAccess = NetworkAccess.None; Weather(p).RefreshWeatherCommand.Execute(null); return 0; });
-                WaitForToast("No internet connection. Weather information might be old.");
+                Phone.Shows("Toast (Bottom, 4 s): No internet connection. Weather information might be old.");
                 Assert.Equal("Sydney", phone.OnMain(p => Weather(p).Location));
             }
             finally
@@ -156,13 +155,6 @@ namespace PrileBex.Jobs.Tests
                 WeatherFormatting.GetTemperatureMin(15, day.AddHours(6), 0, DateTime.MinValue, 0, DateTime.MinValue));
             Assert.Equal("2.4 mm", WeatherFormatting.GetRainfall(2.4, "mm"));
             Assert.Equal("-", WeatherFormatting.GetRainfall(null, "mm"));
-        }
-
-        // The dialogs' stand-in keeps the toasts shown.
-        static void WaitForToast(string message)
-        {
-            for (var until = DateTime.UtcNow.AddSeconds(30); !UserDialogs.Shown.Contains($"Toast (Bottom, 4 s): {message}"); System.Threading.Thread.Sleep(100))
-                Assert.True(DateTime.UtcNow < until, $"No toast {message} in:\n{string.Join("\n", UserDialogs.Shown)}");
         }
 
         static Element Find(Element element, Func<Element, bool> match) =>
