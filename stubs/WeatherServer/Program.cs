@@ -2,9 +2,10 @@
 // locations API (IBomApiServiceApi at Constants.BomApiUrl): an ASP.NET Core minimal API bound to
 // 127.0.0.1 that answers every route of both from its data file (places.json) and the request.
 //
-//   dotnet run --project stubs/WeatherServer -- [port] [--data <file>] [--test-hooks]
+//   dotnet run --project stubs/WeatherServer -- [port] [--data <file>]
 //
-// The port defaults to 5080. --test-hooks adds the routes under /test/ that only tests call.
+// The port defaults to 5080. The test hooks below are set only by a test's own call, in the test's
+// own process (the tests start the server in-process); no start, setting or request sets them.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -42,13 +43,10 @@ namespace WeatherServer
         {
             var port = 5080;
             var dataFile = Path.Combine(AppContext.BaseDirectory, "places.json");
-            var testHooks = false;
             for (var i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--data")
                     dataFile = args[++i];
-                else if (args[i] == "--test-hooks")
-                    testHooks = true;
                 else
                     port = int.Parse(args[i]);
             }
@@ -57,7 +55,7 @@ namespace WeatherServer
             builder.WebHost.ConfigureKestrel(o => o.Listen(IPAddress.Loopback, port));
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             var app = builder.Build();
-            Map(app, PlaceData.Load(dataFile), SystemClock.Instance, testHooks);
+            Map(app, PlaceData.Load(dataFile), SystemClock.Instance);
             return app;
         }
 
@@ -85,10 +83,23 @@ namespace WeatherServer
             TimeZone = p.TimeZone, Lat = p.Lat, Lng = p.Lng, TypeId = p.TypeId, Distance = Math.Round(distance, 2)
         };
 
-        static void Map(WebApplication app, PlaceData data, IClock clock, bool testHooks)
+        /// <summary>
+        /// Test hook: the billing verification's answer, not valid unless a test sets it.
+        /// </summary>
+        public static bool BillingValid { get; set; }
+
+        /// <summary>
+        /// Test hook: while set, the app's routes under /api/ answer 500, as a failing backend does.
+        /// </summary>
+        public static bool ApiFails { get; set; }
+
+        /// <summary>
+        /// The push registrations kept, by device id, for tests to read back.
+        /// </summary>
+        public static readonly ConcurrentDictionary<string, MyNotifications> Registrations = new ConcurrentDictionary<string, MyNotifications>();
+
+        static void Map(WebApplication app, PlaceData data, IClock clock)
         {
-            var registrations = new ConcurrentDictionary<string, MyNotifications>();
-            var billingValid = false;
 
             app.MapGet("/api/weather/{locationId}", (long locationId) =>
             {
@@ -140,21 +151,21 @@ namespace WeatherServer
                 var registration = await Body<MyNotifications>(request);
                 if (string.IsNullOrWhiteSpace(registration?.DeviceId))
                     return Results.BadRequest();
-                registrations[registration.DeviceId] = registration;
+                Registrations[registration.DeviceId] = registration;
                 return Results.Ok();
             });
 
-            // Purchases are not valid here: there is no store to check them with.
+            // Purchases are not valid here, there is no store to check them with, unless a test set BillingValid.
             app.MapPost("/api/billingverifyandroid", async (HttpRequest request) =>
             {
                 var receipt = await Body<GoogleReceipt>(request);
-                return receipt == null ? Results.BadRequest() : Json(new GooglePurchaseValidation { IsValid = billingValid, ExpiryDate = Expires(billingValid, clock) });
+                return receipt == null ? Results.BadRequest() : Json(new GooglePurchaseValidation { IsValid = BillingValid, ExpiryDate = Expires(BillingValid, clock) });
             });
 
             app.MapPost("/api/billingverifyios", async (HttpRequest request) =>
             {
                 var receipt = await Body<AppleReceipt>(request);
-                return receipt == null ? Results.BadRequest() : Json(new ApplePurchaseValidation { IsValid = billingValid, ExpiryDate = Expires(billingValid, clock) });
+                return receipt == null ? Results.BadRequest() : Json(new ApplePurchaseValidation { IsValid = BillingValid, ExpiryDate = Expires(BillingValid, clock) });
             });
 
             // The BoM's places (name and geohash) of a postcode, or whose name starts with the text.
@@ -165,29 +176,9 @@ namespace WeatherServer
                 return Json(new BomLocations { Data = found.Select(p => new BomLocation { Name = p.Name, Geohash = PlaceData.Geohash(p.Lat, p.Lng) }).ToList() });
             });
 
-            if (!testHooks)
-                return;
-
-            // Test hooks: only with --test-hooks, for a test's own calls.
-            app.MapPost("/test/billing/valid", (bool value) =>
-            {
-                billingValid = value;
-                return Results.Ok();
-            });
-
-            app.MapGet("/test/pushregistration/{deviceId}", (string deviceId) =>
-                registrations.TryGetValue(deviceId, out var registration) ? Json(registration) : Results.NotFound());
-
-            // While set, the app's routes under /api/ answer 500, as a failing backend does.
-            var apiFails = false;
-            app.MapPost("/test/api/fails", (bool value) =>
-            {
-                apiFails = value;
-                return Results.Ok();
-            });
             app.Use(async (context, next) =>
             {
-                if (apiFails && context.Request.Path.StartsWithSegments("/api"))
+                if (ApiFails && context.Request.Path.StartsWithSegments("/api"))
                     context.Response.StatusCode = StatusCodes.Status500InternalServerError;
                 else
                     await next();

@@ -132,8 +132,7 @@ namespace PrileBex.Jobs.Tests
             var deadline = DateTime.UtcNow.AddSeconds(30);
             while (true)
             {
-                var response = Phone.ServerClient.GetAsync($"/test/pushregistration/{deviceId}").GetAwaiter().GetResult();
-                var registration = response.IsSuccessStatusCode ? JObject.Parse(response.Content.ReadAsStringAsync().GetAwaiter().GetResult()) : null;
+                var registration = WeatherServer.Program.Registrations.TryGetValue(deviceId, out var kept) ? JObject.FromObject(kept) : null;
                 if (registration != null && shows(registration) || DateTime.UtcNow > deadline)
                     return registration ?? new JObject();
                 Thread.Sleep(100);

@@ -37,7 +37,7 @@ namespace PrileBex.Jobs.Tests
 
         static WebApplication StartServer()
         {
-            var server = WeatherServer.Program.Create(new[] { "0", "--test-hooks" });
+            var server = WeatherServer.Program.Create(new[] { "0" });
             server.StartAsync().GetAwaiter().GetResult();
             // Set before anything reads Constants, which reads its base URLs once.
             Environment.SetEnvironmentVariable("PRILEBEX_BASE_API_URL", server.Urls.First());
@@ -60,7 +60,7 @@ namespace PrileBex.Jobs.Tests
             CrossInAppBilling.Reset();
             Acr.UserDialogs.UserDialogs.ClearShown();
             Acr.UserDialogs.UserDialogs.ConfirmAnswer = null;
-            ServerClient.PostAsync("/test/billing/valid?value=false", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
+            WeatherServer.Program.BillingValid = false;
             Constants.IsSubscriptionActive = false;
             // The earlier test's app is gone with its process on a phone; here its page models
             // would still hear the new app's messages.
@@ -168,8 +168,10 @@ namespace PrileBex.Jobs.Tests
         /// </summary>
         public static void SetStorePaid()
         {
-            // The server first: it points the app's base URLs at itself before Constants is read.
-            ServerClient.PostAsync("/test/billing/valid?value=true", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
+            // Reading Url starts the server first: it points the app's base URLs at itself before
+            // Constants is read.
+            _ = Url;
+            WeatherServer.Program.BillingValid = true;
             CrossInAppBilling.AddProduct(Constants.SubscriptionProductId, "$1.99");
         }
 

@@ -217,7 +217,7 @@ namespace PrileBex.Jobs.Tests
         });
 
         static void ServerFails(bool value) =>
-            Phone.ServerClient.PostAsync($"/test/api/fails?value={value}", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
+            WeatherServer.Program.ApiFails = value;
 
         static void WaitShown(string text) =>
             Eventually(() => UserDialogs.Shown.Any(s => s.StartsWith(text)), () => $"\"{text}\" was not shown:\n{string.Join("\n", UserDialogs.Shown)}");

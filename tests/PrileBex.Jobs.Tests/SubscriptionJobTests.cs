@@ -92,7 +92,7 @@ namespace PrileBex.Jobs.Tests
         {
             using var phone = new Phone();
             CrossInAppBilling.AddPurchase(Constants.SubscriptionProductId);
-            Phone.ServerClient.PostAsync("/test/billing/valid?value=true", null).Result.EnsureSuccessStatusCode();
+            WeatherServer.Program.BillingValid = true;
             OpenSubscriptionPage(phone);
             phone.WaitFor("Restore purchase");
 
@@ -114,7 +114,7 @@ namespace PrileBex.Jobs.Tests
             Phone.Shows("Thank you for subscribing");
 
             // A week on, the server no longer verifies the purchase; the next load checks.
-            Phone.ServerClient.PostAsync("/test/billing/valid?value=false", null).Result.EnsureSuccessStatusCode();
+            WeatherServer.Program.BillingValid = false;
             SecureStorage.SetAsync("SubscriptionLastChecked", System.DateTime.UtcNow.AddDays(-8).ToString("O")).Wait();
             phone.Tap("Menu");
             phone.WaitFor("Weather", "Feedback");
