@@ -1,6 +1,5 @@
 namespace PrileBex.Core.Helpers
 {
-    using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Collections.Specialized;
@@ -13,13 +12,10 @@ namespace PrileBex.Core.Helpers
     public class ObservableRangeCollection<T> : ObservableCollection<T>
     {
         /// <summary>
-        /// Add reports the new items at their index; Reset reports a whole new list.
+        /// Reports the new items at their index.
         /// </summary>
         public void AddRange(IEnumerable<T> collection, NotifyCollectionChangedAction notificationMode = NotifyCollectionChangedAction.Add)
         {
-            if (notificationMode != NotifyCollectionChangedAction.Add && notificationMode != NotifyCollectionChangedAction.Reset)
-                throw new ArgumentException("Mode must be either Add or Reset for AddRange.", nameof(notificationMode));
-
             CheckReentrancy();
             var startIndex = Count;
             var items = collection.ToList();
@@ -31,9 +27,7 @@ namespace PrileBex.Core.Helpers
 
             OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
-            OnCollectionChanged(notificationMode == NotifyCollectionChangedAction.Reset
-                ? new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset)
-                : new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items, startIndex));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items, startIndex));
         }
     }
 }

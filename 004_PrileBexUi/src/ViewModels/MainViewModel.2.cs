@@ -71,7 +71,7 @@ namespace PrileBex.Ui.ViewModels
             Forecasts = new ForecastsModel();
 
             // The scrolling forecast spans iOSDays days at ScrollingForecastPixelsPerHour, with
-            // one content entry per ten minutes; the tides strip spans the same days.
+            // one content entry per ten minutes; the tides strip spans iOSDays days on every platform.
             _scrollingForecastWidthInSeconds = iOSDays * 24 * 60 * 60;
             _scrollingForecastWidth = iOSDays * 24 * ScrollingForecastPixelsPerHour;
             _scrollingForecastContentCapacity = _scrollingForecastWidthInSeconds / (10 * 60);
@@ -298,8 +298,8 @@ namespace PrileBex.Ui.ViewModels
         }
 
         /// <summary>
-        /// Set once the page model is done with. The weather page lives as long as the app, so its
-        /// subscription checks run until then.
+        /// Never set: the weather page lives as long as the app, so its subscription checks run
+        /// until the app ends.
         /// </summary>
         private bool Closed { get; set; }
 

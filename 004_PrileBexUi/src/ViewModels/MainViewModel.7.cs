@@ -233,7 +233,6 @@ namespace PrileBex.Ui.ViewModels
         /// </summary>
         private void ExecuteForecastsScrolling(double scrollX)
         {
-            ScrollingForecastLastScrolledPosition = scrollX;
             if (ForecastsDictionary == null || !ForecastsDictionary.TryGetValue((int)(scrollX / ScrollingForecastPixelsPer10Mins), out var content))
                 return;
 
