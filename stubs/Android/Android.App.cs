@@ -36,7 +36,7 @@ namespace Android.App
 
         public Window Window { get; } = new Window();
 
-        public bool IsFinishing { get; private set; }
+        internal bool IsFinishing { get; private set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
@@ -51,18 +51,6 @@ namespace Android.App
         }
 
         protected virtual void OnPause()
-        {
-        }
-
-        protected virtual void OnStop()
-        {
-        }
-
-        protected virtual void OnDestroy()
-        {
-        }
-
-        protected virtual void OnNewIntent(Intent intent)
         {
         }
 
@@ -82,7 +70,6 @@ namespace Android.App
             if (!_creating)
             {
                 PerformStop();
-                OnDestroy();
                 if (wasTop)
                 {
                     ActivityStack.Top?.PerformStart();
@@ -129,19 +116,7 @@ namespace Android.App
         internal void PerformStop()
         {
             PerformPause();
-            if (_started)
-            {
-                _started = false;
-                OnStop();
-            }
-        }
-
-        internal void PerformDestroy() => OnDestroy();
-
-        internal void PerformNewIntent(Intent intent)
-        {
-            Intent = intent;
-            OnNewIntent(intent);
+            _started = false;
         }
     }
 
@@ -156,14 +131,13 @@ namespace Android.App
 
         /// <summary>
         /// Creates the activity the intent names and brings it to the top, or, with SingleTop and
-        /// that activity already on top, hands it the intent instead.
+        /// that activity already on top, keeps that one instead.
         /// </summary>
         public static void Start(Intent intent)
         {
             var top = Top;
             if (top != null && top.GetType() == intent.Component && intent.Flags.HasFlag(ActivityFlags.SingleTop))
             {
-                top.PerformNewIntent(intent);
                 return;
             }
 
@@ -173,7 +147,6 @@ namespace Android.App
             activity.PerformCreate(null);
             if (activity.IsFinishing)
             {
-                activity.PerformDestroy();
                 return;
             }
             top?.PerformPause();

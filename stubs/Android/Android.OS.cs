@@ -23,14 +23,11 @@ namespace Android.OS
     public sealed class Looper : SynchronizationContext
     {
         readonly BlockingCollection<(SendOrPostCallback Callback, object State)> _queue = new BlockingCollection<(SendOrPostCallback, object)>();
-        readonly Thread _thread = Thread.CurrentThread;
 
         /// <summary>
         /// Null until PrepareMainLooper is called.
         /// </summary>
         public static Looper MainLooper { get; private set; }
-
-        public bool IsCurrentThread => Thread.CurrentThread == _thread;
 
         /// <summary>
         /// Makes the calling thread the main thread.

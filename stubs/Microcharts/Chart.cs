@@ -12,6 +12,8 @@ namespace Microcharts
 {
     public abstract class Chart
     {
+        const float LabelTextSize = 16;
+
         IEnumerable<ChartEntry> _entries = Array.Empty<ChartEntry>();
         float? _minValue;
         float? _maxValue;
@@ -20,8 +22,6 @@ namespace Microcharts
         SKColor _backgroundColor = SKColors.White;
         PointMode _pointMode = PointMode.Circle;
         float _pointSize = 14;
-        float _labelTextSize = 16;
-        Orientation _labelOrientation = Orientation.Horizontal;
 
         public event EventHandler Invalidated;
 
@@ -60,10 +60,6 @@ namespace Microcharts
         public PointMode PointMode { get => _pointMode; set => Set(ref _pointMode, value); }
 
         public float PointSize { get => _pointSize; set => Set(ref _pointSize, value); }
-
-        public float LabelTextSize { get => _labelTextSize; set => Set(ref _labelTextSize, value); }
-
-        public Orientation LabelOrientation { get => _labelOrientation; set => Set(ref _labelOrientation, value); }
 
         public void Draw(SKCanvas canvas, int width, int height)
         {
@@ -152,17 +148,7 @@ namespace Microcharts
 
         void DrawText(SKCanvas canvas, string text, float x, float y, SKFont font, SKPaint paint)
         {
-            if (LabelOrientation == Orientation.Vertical)
-            {
-                canvas.Save();
-                canvas.RotateDegrees(-90, x, y);
-                canvas.DrawText(text, x, y, SKTextAlign.Left, font, paint);
-                canvas.Restore();
-            }
-            else
-            {
-                canvas.DrawText(text, x, y, SKTextAlign.Center, font, paint);
-            }
+            canvas.DrawText(text, x, y, SKTextAlign.Center, font, paint);
         }
     }
 

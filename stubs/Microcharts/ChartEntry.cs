@@ -34,10 +34,4 @@ namespace Microcharts
         Circle,
         Square
     }
-
-    public enum Orientation
-    {
-        Horizontal,
-        Vertical
-    }
 }

@@ -40,12 +40,6 @@ namespace Plugin.InAppBilling
 
         public string ProductId { get; set; }
 
-        public string Payload { get; set; }
-
-        public string PurchaseToken { get; set; }
-
-        public DateTime TransactionDateUtc { get; set; }
-
         public string OriginalJson { get; set; }
 
         public string Signature { get; set; }
@@ -137,18 +131,15 @@ namespace Plugin.InAppBilling
             var purchase = new InAppBillingPurchase
             {
                 Id = "GPA." + Guid.NewGuid().ToString("N"),
-                ProductId = productId,
-                Payload = payload,
-                PurchaseToken = Guid.NewGuid().ToString("N"),
-                TransactionDateUtc = DateTime.UtcNow
+                ProductId = productId
             };
             purchase.OriginalJson = JsonSerializer.Serialize(new
             {
                 orderId = purchase.Id,
                 productId = purchase.ProductId,
-                purchaseTime = new DateTimeOffset(purchase.TransactionDateUtc).ToUnixTimeMilliseconds(),
-                purchaseToken = purchase.PurchaseToken,
-                developerPayload = purchase.Payload,
+                purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                purchaseToken = Guid.NewGuid().ToString("N"),
+                developerPayload = payload,
                 autoRenewing = true
             });
             purchase.Signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(purchase.OriginalJson)));

@@ -1,19 +1,12 @@
 // Stand-in for Plugin.Segmented.Control.SegmentedControl: a Forms view with the bindable
 // properties the XAML sets. Selecting a segment (setting SelectedSegment, as a tap does) first
-// writes the index back through its binding, then raises OnSegmentSelected and runs
-// SegmentSelectedCommand.
-using System;
+// writes the index back through its binding, then runs SegmentSelectedCommand.
 using System.Collections;
 using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace Plugin.Segmented.Control
 {
-    public class SegmentSelectEventArgs : EventArgs
-    {
-        public int NewValue { get; set; }
-    }
-
     public class SegmentedControl : View
     {
         public static readonly BindableProperty ItemsSourceProperty =
@@ -27,9 +20,6 @@ namespace Plugin.Segmented.Control
         public static readonly BindableProperty SegmentSelectedCommandProperty =
             BindableProperty.Create(nameof(SegmentSelectedCommand), typeof(ICommand), typeof(SegmentedControl));
 
-        public static readonly BindableProperty SegmentSelectedCommandParameterProperty =
-            BindableProperty.Create(nameof(SegmentSelectedCommandParameter), typeof(object), typeof(SegmentedControl));
-
         public static readonly BindableProperty TintColorProperty =
             BindableProperty.Create(nameof(TintColor), typeof(Color), typeof(SegmentedControl), Color.Blue);
 
@@ -41,8 +31,6 @@ namespace Plugin.Segmented.Control
 
         public static readonly BindableProperty FontSizeProperty =
             BindableProperty.Create(nameof(FontSize), typeof(double), typeof(SegmentedControl), 14d);
-
-        public event EventHandler<SegmentSelectEventArgs> OnSegmentSelected;
 
         public IEnumerable ItemsSource
         {
@@ -60,12 +48,6 @@ namespace Plugin.Segmented.Control
         {
             get => (ICommand)GetValue(SegmentSelectedCommandProperty);
             set => SetValue(SegmentSelectedCommandProperty, value);
-        }
-
-        public object SegmentSelectedCommandParameter
-        {
-            get => GetValue(SegmentSelectedCommandParameterProperty);
-            set => SetValue(SegmentSelectedCommandParameterProperty, value);
         }
 
         public Color TintColor
@@ -95,10 +77,9 @@ namespace Plugin.Segmented.Control
         static void OnSelectedSegmentChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var control = (SegmentedControl)bindable;
-            control.OnSegmentSelected?.Invoke(control, new SegmentSelectEventArgs { NewValue = (int)newValue });
             var command = control.SegmentSelectedCommand;
-            if (command != null && command.CanExecute(control.SegmentSelectedCommandParameter))
-                command.Execute(control.SegmentSelectedCommandParameter);
+            if (command != null && command.CanExecute(null))
+                command.Execute(null);
         }
     }
 }

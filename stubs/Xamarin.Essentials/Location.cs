@@ -1,8 +1,8 @@
 // Stand-in for Xamarin.Essentials.Location, Geolocation, their request types, Permissions (only
 // named by a using) and the exceptions the callers catch. The device's
-// position comes from Geolocation.DevicePosition when a test has set it, else from the setting
-// (environment variable) ESSENTIALS_GEOLOCATION as "latitude,longitude"; with neither there is no
-// fix and GetLocationAsync throws FeatureNotSupportedException. The setting "denied" is a phone whose
+// position comes from the setting (environment variable) ESSENTIALS_GEOLOCATION as
+// "latitude,longitude"; without it there is no fix and GetLocationAsync throws
+// FeatureNotSupportedException. The setting "denied" is a phone whose
 // user refused the app the location permission: GetLocationAsync throws PermissionException.
 using System;
 using System.Globalization;
@@ -59,21 +59,15 @@ namespace Xamarin.Essentials
     {
         public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
         {
-            DesiredAccuracy = accuracy;
             Timeout = timeout;
         }
-
-        public GeolocationAccuracy DesiredAccuracy { get; set; }
 
         public TimeSpan Timeout { get; set; }
     }
 
     public static class Geolocation
     {
-        public const string PositionSetting = "ESSENTIALS_GEOLOCATION";
-
-        // Set by a test to place the device; null falls back to the setting.
-        public static Location DevicePosition { get; set; }
+        const string PositionSetting = "ESSENTIALS_GEOLOCATION";
 
         public static Task<Location> GetLocationAsync(GeolocationRequest request) =>
             GetLocationAsync(request, CancellationToken.None);
@@ -81,7 +75,7 @@ namespace Xamarin.Essentials
         public static async Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken)
         {
             cancelToken.ThrowIfCancellationRequested();
-            var position = DevicePosition ?? FromSetting();
+            var position = FromSetting();
             if (position == null)
                 throw new FeatureNotSupportedException("No position fix on this device.");
             return new Location(position.Latitude, position.Longitude);
