@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Acr.UserDialogs;
 using Newtonsoft.Json.Linq;
 using Plugin.Segmented.Control;
@@ -48,15 +47,8 @@ namespace PrileBex.Jobs.Tests
             phone.Tap("Notifications");
             phone.WaitFor("Enable Notifications");
             UserDialogs.ConfirmAnswer = true;
-            try
-            {
-                phone.Tap("Enable Notifications");
-                phone.WaitFor("Subscribe now");
-            }
-            finally
-            {
-                UserDialogs.ConfirmAnswer = null;
-            }
+            phone.Tap("Enable Notifications");
+            phone.WaitFor("Subscribe now");
             Assert.Equal("", Preferences.Get("DeviceId", ""));
         }
 
@@ -99,13 +91,7 @@ namespace PrileBex.Jobs.Tests
         static string EnableAsSubscriber(Phone phone)
         {
             phone.ShowWeather("Hobart");
-            Phone.SetStorePaid();
-            phone.Tap("Menu");
-            phone.WaitFor("Subscription");
-            phone.Tap("Subscription");
-            phone.WaitFor("Subscribe now");
-            phone.Tap("Subscribe now");
-            phone.WaitFor("Thank you for subscribing");
+            phone.Subscribe();
             phone.Tap("Menu");
             phone.WaitFor("Notifications");
             phone.Tap("Notifications");
@@ -129,14 +115,9 @@ namespace PrileBex.Jobs.Tests
         /// </summary>
         static JObject Registration(string deviceId, Func<JObject, bool> shows)
         {
-            var deadline = DateTime.UtcNow.AddSeconds(30);
-            while (true)
-            {
-                var registration = WeatherServer.Program.Registrations.TryGetValue(deviceId, out var kept) ? JObject.FromObject(kept) : null;
-                if (registration != null && shows(registration) || DateTime.UtcNow > deadline)
-                    return registration ?? new JObject();
-                Thread.Sleep(100);
-            }
+            JObject registration = null;
+            Phone.Until(() => (registration = WeatherServer.Program.Registrations.TryGetValue(deviceId, out var kept) ? JObject.FromObject(kept) : null) != null && shows(registration));
+            return registration ?? new JObject();
         }
     }
 }

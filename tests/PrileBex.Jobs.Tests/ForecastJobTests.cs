@@ -43,7 +43,7 @@ namespace PrileBex.Jobs.Tests
             Assert.Equal(weather.GetProperty("max").GetInt64().ToString(), max);
             Assert.StartsWith($"{uv7} ", uv);
             Assert.Equal(days.EnumerateArray().Select(d => d.GetProperty("entries")[0].GetProperty("max").GetInt64()), chart);
-            Phone.Until(() => scrolledTo != null);
+            Assert.True(Phone.Until(() => scrolledTo != null));
             Assert.Same(shown.FindByName("Day3Start"), scrolledTo);
         }
 

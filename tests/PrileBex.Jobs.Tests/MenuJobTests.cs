@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Acr.UserDialogs;
 using FFImageLoading.Forms;
 using PrileBex.Ui.Navigation;
@@ -17,26 +16,11 @@ namespace PrileBex.Jobs.Tests
     /// </summary>
     public class MenuJobTests
     {
-        /// <summary>
-        /// A fresh install with Sydney added and its weather shown.
-        /// </summary>
-        static Phone WeatherShown()
-        {
-            var phone = new Phone();
-            phone.WaitFor("Welcome to PrileBex app!");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities");
-            phone.Tap("Sydney");
-            phone.WaitFor("Sydney NSW", "Add Location");
-            phone.Tap("Sydney");
-            phone.WaitFor("[Menu]", "Feels like");
-            return phone;
-        }
-
         [Fact]
         public void TheMenuSwitchesTheDetailToEachOfItsPages()
         {
-            using var phone = WeatherShown();
+            using var phone = new Phone();
+            phone.ShowWeather("Sydney");
             foreach (var (entry, shows) in new[]
             {
                 ("Notifications", "Receive Push Notifications?"),
@@ -54,42 +38,21 @@ namespace PrileBex.Jobs.Tests
         }
 
         [Fact]
-        public void AChangePageCommandFromAnotherPageSwitchesTheDetail()
-        {
-            // The menu was never opened: a free user asking for a second place goes to Subscription.
-            using var phone = new Phone();
-            phone.WaitFor("Welcome to PrileBex app!");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities");
-            phone.Tap("Sydney");
-            phone.WaitFor("Sydney NSW", "Add Location");
-            UserDialogs.ConfirmAnswer = true;
-            try
-            {
-                phone.Tap("Add Location");
-                phone.WaitFor("[Menu]", "Subscribe now");
-            }
-            finally
-            {
-                UserDialogs.ConfirmAnswer = null;
-            }
-        }
-
-        [Fact]
         public void ShareAndFeedbackOpenTheirSheetsAndFeedbackFallsBackToItsAlert()
         {
-            using var phone = WeatherShown();
-            var opened = Opened(() =>
+            using var phone = new Phone();
+            phone.ShowWeather("Sydney");
+            var opened = Opened(shown =>
             {
                 phone.Tap("Menu");
                 phone.WaitFor("Share PrileBex");
                 phone.Tap("Share PrileBex");
                 phone.Tap("Feedback");
-                Thread.Sleep(1500);
+                Assert.True(Phone.Until(() => shown().Contains("Share \"") && shown().Contains("Compose email to")));
                 Environment.SetEnvironmentVariable("ESSENTIALS_EMAIL", "none");
                 UserDialogs.ClearShown();
                 phone.Tap("Feedback");
-                Thread.Sleep(1500);
+                Phone.Shows("Please email us at");
                 Environment.SetEnvironmentVariable("ESSENTIALS_EMAIL", null);
             });
             Assert.Contains("Share \"Check out PrileBex app!\"", opened);
@@ -102,7 +65,8 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void AGuideShowsOnlyItsOwnPart()
         {
-            using var phone = WeatherShown();
+            using var phone = new Phone();
+            phone.ShowWeather("Sydney");
             phone.Tap("Menu");
             phone.WaitFor("Share PrileBex");
             phone.Tap("Guide");
@@ -116,13 +80,14 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public void AboutShowsTheVersionAndHeroColourAndItsLinksGoToTheBrowser()
         {
-            using var phone = WeatherShown();
+            using var phone = new Phone();
+            phone.ShowWeather("Sydney");
             phone.Tap("Menu");
             phone.WaitFor("Share PrileBex");
             phone.Tap("About");
             phone.WaitFor("Version ", "Designed and built", "Acknowledgements");
             Color hero = default, bar = default;
-            var opened = Opened(() =>
+            var opened = Opened(shown =>
             {
                 phone.Tap("Privacy Policy");
                 // The attributions are pictures: tapped as a finger would.
@@ -134,7 +99,8 @@ namespace PrileBex.Jobs.Tests
                     bar = ((NavigationPage)((MasterDetailPage)page).Detail).BarBackgroundColor;
                     return ((Grid)Under(about).OfType<Label>().First(l => l.Text?.StartsWith("Version ") == true).Parent).BackgroundColor;
                 });
-                Thread.Sleep(1000);
+                // The policy and both attributions open in the browser.
+                Assert.True(Phone.Until(() => shown().Split("Open in browser").Length > 3));
             });
             Assert.Contains("https://skies.example/privacy-policy.html", opened);
             Assert.Contains("https://www.willyweather.com/terms.html", opened);
@@ -145,16 +111,22 @@ namespace PrileBex.Jobs.Tests
         }
 
         /// <summary>
-        /// What the phone's Share, Email and Browser opened while the action ran.
+        /// What the phone's Share, Email and Browser opened while the action ran; the action is
+        /// given what they opened so far.
         /// </summary>
-        static string Opened(Action action)
+        static string Opened(Action<Func<string>> action)
         {
             var console = Console.Out;
             var opened = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(opened));
+            var synchronized = TextWriter.Synchronized(opened);
+            Console.SetOut(synchronized);
             try
             {
-                action();
+                action(() =>
+                {
+                    lock (synchronized)
+                        return opened.ToString();
+                });
             }
             finally
             {

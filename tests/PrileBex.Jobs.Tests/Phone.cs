@@ -142,6 +142,22 @@ namespace PrileBex.Jobs.Tests
         }
 
         /// <summary>
+        /// From the weather page: the store sells the subscription (SetStorePaid) and the app's own
+        /// purchase path, Menu > Subscription > Subscribe now, subscribes.
+        /// </summary>
+        public void Subscribe()
+        {
+            SetStorePaid();
+            Tap("Menu");
+            WaitFor("Subscription", "Feedback");
+            Tap("Subscription");
+            WaitFor("Subscribe now", "$1.99/month");
+            Tap("Subscribe now");
+            WaitFor("Thank you for subscribing");
+            Shows("Thank you for subscribing");
+        }
+
+        /// <summary>
         /// Runs what a test does on the shown app (typing, swiping ...) on the app's main thread.
         /// </summary>
         public T OnMain<T>(Func<Page, T> action)

@@ -64,22 +64,15 @@ namespace PrileBex.Jobs.Tests
             phone.WaitFor("Welcome to PrileBex app!");
             UserDialogs.ClearShown();
             phone.OnMain(page => TapGesture(NavigationPage.GetTitleView(Shown(page))));
-            WaitShown("Alert: : You must add a location before continuing.");
+            Phone.Shows("Alert: : You must add a location before continuing.");
             phone.Tap("Add Location");
             phone.WaitFor("Capital Cities");
             phone.Tap("Perth");
             phone.WaitFor("Perth WA");
             UserDialogs.ConfirmAnswer = true;
-            try
-            {
-                phone.Tap("Add Location");
-                phone.WaitFor("Subscription ----", "Subscribe now");
-            }
-            finally
-            {
-                UserDialogs.ConfirmAnswer = null;
-            }
-            WaitShown("Confirm: Subscription required: An PrileBex monthly susbcription is required for more than 1 location.");
+            phone.Tap("Add Location");
+            phone.WaitFor("Subscription ----", "Subscribe now");
+            Phone.Shows("Confirm: Subscription required: An PrileBex monthly susbcription is required for more than 1 location.");
             AssertSaved("0 Perth");
         }
 
@@ -97,7 +90,7 @@ namespace PrileBex.Jobs.Tests
             AssertSaved("0 Sydney, 1 Canberra, 2 Melbourne, 3 Brisbane, 4 Adelaide, 5 Perth, 6 Hobart");
             UserDialogs.ClearShown();
             phone.Tap("Add Location");
-            WaitShown("Alert: Locations limit reached: Up to 7 locations can be added at a time.");
+            Phone.Shows("Alert: Locations limit reached: Up to 7 locations can be added at a time.");
         }
 
         [Fact]
@@ -108,7 +101,7 @@ namespace PrileBex.Jobs.Tests
             phone.WaitFor("Follow My Location");
             UserDialogs.ClearShown();
             phone.Tap("Follow My Location");
-            WaitShown("Alert: Location service not supported: It looks like your device does not support location services.");
+            Phone.Shows("Alert: Location service not supported: It looks like your device does not support location services.");
             AssertSaved("0 Sydney");
         }
 
@@ -120,7 +113,7 @@ namespace PrileBex.Jobs.Tests
             phone.WaitFor("Nearby Locations");
             UserDialogs.ClearShown();
             phone.Tap("Nearby Locations");
-            WaitShown("Confirm: Location persmission is requied: You have not given PrileBex app access to your location.");
+            Phone.Shows("Confirm: Location persmission is requied: You have not given PrileBex app access to your location.");
         }
 
         [Fact]
@@ -134,7 +127,7 @@ namespace PrileBex.Jobs.Tests
             try
             {
                 Type(phone, "Darw");
-                WaitShown("Toast (Bottom, 2 s): We were unable to search locations. Please try again");
+                Phone.Shows("Toast (Bottom, 2 s): We were unable to search locations. Please try again");
             }
             finally
             {
@@ -149,20 +142,8 @@ namespace PrileBex.Jobs.Tests
         static Phone Subscribed(string position)
         {
             var phone = new Phone(position);
-            phone.WaitFor("Welcome to PrileBex app!");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities");
-            phone.Tap("Sydney");
-            phone.WaitFor("Sydney NSW", "Add Location");
-            phone.Tap("Sydney");
-            phone.WaitFor("[Menu]", "Sydney");
-            Phone.SetStorePaid();
-            phone.Tap("Menu");
-            phone.WaitFor("Subscription");
-            phone.Tap("Subscription");
-            phone.WaitFor("Subscribe now");
-            phone.Tap("Subscribe now");
-            phone.WaitFor("Thank you for subscribing");
+            phone.ShowWeather("Sydney");
+            phone.Subscribe();
             phone.Tap("Menu");
             phone.WaitFor("Weather");
             phone.Tap("Weather");
@@ -219,27 +200,18 @@ namespace PrileBex.Jobs.Tests
         static void ServerFails(bool value) =>
             WeatherServer.Program.ApiFails = value;
 
-        static void WaitShown(string text) =>
-            Eventually(() => UserDialogs.Shown.Any(s => s.StartsWith(text)), () => $"\"{text}\" was not shown:\n{string.Join("\n", UserDialogs.Shown)}");
-
         /// <summary>
         /// The saved places as the app stores them, by OrderNum: "OrderNum City".
         /// </summary>
         static void AssertSaved(string expected)
         {
             string saved = null;
-            Eventually(() =>
+            Assert.True(Phone.Until(() =>
             {
                 var places = FreshIOC.Container.Resolve<ILocationRepository>().GetMyLocations().GetAwaiter().GetResult();
                 saved = string.Join(", ", places.Select(x => $"{x.OrderNum} {x.City}{(x.Id == 0 ? " (follow)" : "")}"));
                 return saved == expected;
-            }, () => $"Saved: {saved}");
-        }
-
-        static void Eventually(Func<bool> condition, Func<string> message)
-        {
-            if (!Phone.Until(condition))
-                throw new Xunit.Sdk.XunitException(message());
+            }), $"Saved: {saved}");
         }
     }
 }

@@ -28,11 +28,16 @@ namespace PrileBex.Jobs.Tests
 
             var console = Console.Out;
             var opened = new StringWriter();
-            Console.SetOut(opened);
+            var synchronized = TextWriter.Synchronized(opened);
+            Console.SetOut(synchronized);
             try
             {
                 TapBarImage(phone, 0);
-                Wait(() => opened.ToString().Contains("Open in browser (External): https://weather.bom.gov.au/location/r3gx2f9-sydney"));
+                Assert.True(Phone.Until(() =>
+                {
+                    lock (synchronized)
+                        return opened.ToString().Contains("Open in browser (External): https://weather.bom.gov.au/location/r3gx2f9-sydney");
+                }));
             }
             finally
             {
@@ -52,8 +57,8 @@ namespace PrileBex.Jobs.Tests
             Analytics.Clear();
             phone.OnMain(page => Constants.CurrentWeatherPostcode = "0001");
             phone.Tap("Rain radar");
-            Wait(() => Analytics.TrackedEvents.Any(e => e.Name == "BOM Radar Closed"));
-            Wait(() => phone.OnMain(page => page.Navigation.ModalStack.Count) == 0);
+            Assert.True(Phone.Until(() => Analytics.TrackedEvents.Any(e => e.Name == "BOM Radar Closed")));
+            Assert.True(Phone.Until(() => phone.OnMain(page => page.Navigation.ModalStack.Count) == 0));
         }
 
         [Fact]
@@ -77,10 +82,5 @@ namespace PrileBex.Jobs.Tests
             image.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(image);
             return 0;
         });
-
-        static void Wait(Func<bool> condition)
-        {
-            Assert.True(Phone.Until(condition), "Timed out waiting.");
-        }
     }
 }

@@ -30,7 +30,7 @@ namespace PrileBex.Jobs.Tests
                 var webView = Modal(main).CurrentPage.FindByName<WebView>("WebViewControl");
                 var link = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, "https://127.0.0.1/warnings/NSW-MWW");
                 var console = Console.Out;
-                Console.SetOut(browser);
+                Console.SetOut(TextWriter.Synchronized(browser));
                 ((IWebViewController)webView).SendNavigating(link);
                 Console.SetOut(console);
                 return (((HtmlWebViewSource)webView.Source).Html, link.Cancel);
@@ -51,7 +51,8 @@ namespace PrileBex.Jobs.Tests
         [Fact]
         public async Task CachedWarningsShowUntilStaleThenRefreshFetchesAndCloseGoesBack()
         {
-            using var phone = AddAndShow("Sydney");
+            using var phone = new Phone();
+            phone.ShowWeather("Sydney");
             var repository = FreshIOC.Container.Resolve<IWarningsRepository>();
             await repository.InsertWarning(Cached(DateTimeOffset.UtcNow));
             phone.Tap("Warnings");
@@ -68,22 +69,10 @@ namespace PrileBex.Jobs.Tests
             Assert.Empty(phone.OnMain(main => main.Navigation.ModalStack));
         }
 
-        static Phone AddAndShow(string place)
-        {
-            var phone = new Phone();
-            phone.WaitFor("Welcome to PrileBex app!");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities");
-            phone.Tap(place);
-            phone.WaitFor("Locations", place);
-            phone.Tap(place);
-            phone.WaitFor("[Warnings]", place, "Feels like");
-            return phone;
-        }
-
         static Phone OpenWarnings(string place)
         {
-            var phone = AddAndShow(place);
+            var phone = new Phone();
+            phone.ShowWeather(place);
             phone.Tap("Warnings");
             return phone;
         }

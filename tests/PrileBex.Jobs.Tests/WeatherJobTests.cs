@@ -18,24 +18,11 @@ namespace PrileBex.Jobs.Tests
         static MainViewModel Weather(Page page) =>
             (MainViewModel)((NavigationPage)((MasterDetailPage)page).Detail).CurrentPage.BindingContext;
 
-        // From a fresh install (its first page seen unless started): adds Sydney and shows its weather.
-        static string ShowSydney(Phone phone, bool started = false)
-        {
-            if (!started)
-                phone.WaitFor("Add Location");
-            phone.Tap("Add Location");
-            phone.WaitFor("Capital Cities");
-            phone.Tap("Sydney");
-            phone.WaitFor("Sydney NSW");
-            phone.Tap("Sydney");
-            return phone.WaitFor("Sydney ----", "7 day weather forecast");
-        }
-
         [Fact]
         public void APlacesWeatherFromTheServerReachesThePage()
         {
             using var phone = new Phone();
-            var page = ShowSydney(phone);
+            var page = phone.ShowWeather("Sydney");
             var weather = JsonConvert.DeserializeObject<WillyWeather>(Phone.ServerClient.GetStringAsync($"/api/weather/{Constants.Sydney.Id}").Result);
 
             // Each of the seven day rows: precis, min, max; and the day's dew point tile.
@@ -59,32 +46,34 @@ namespace PrileBex.Jobs.Tests
         public void OnResumeRefreshesOnlyOnceItsCacheDurationHasPassed()
         {
             using var phone = new Phone();
-            ShowSydney(phone);
+            phone.ShowWeather("Sydney");
+            var refreshes = 0;
+            FreshMvvm.FreshIOC.Container.Resolve<IMessenger>().Subscribe<PrileBex.Core.Commands.GetFreshWeatherCommand>(this, (sender, command) => refreshes++);
             string Resume(TimeSpan age)
             {
                 var stamp = DateTimeOffset.UtcNow.Subtract(age).ToString("O");
                 Preferences.Set("LastAccessedTimestamp", stamp);
                 phone.OnMain(_ => { Xamarin.Forms.Application.Current.SendResume(); return 0; });
-                System.Threading.Thread.Sleep(1000);
                 return stamp;
             }
 
+            // OnResume decides at once: a recent access asks for no refresh and keeps its stamp.
             var recent = Resume(Constants.OnResumeCacheDuration - TimeSpan.FromSeconds(30));
+            Assert.Equal(0, refreshes);
             Assert.Equal(recent, Preferences.Get("LastAccessedTimestamp", ""));
             var old = Resume(Constants.OnResumeCacheDuration + TimeSpan.FromSeconds(30));
-            Assert.True(DateTimeOffset.Parse(Preferences.Get("LastAccessedTimestamp", "")) > DateTimeOffset.Parse(old).Add(Constants.OnResumeCacheDuration));
+            Assert.True(Phone.Until(() => DateTimeOffset.Parse(Preferences.Get("LastAccessedTimestamp", "")) > DateTimeOffset.Parse(old).Add(Constants.OnResumeCacheDuration)));
         }
 
         [Fact]
         public void FailedLoadsSayWhyAndKeepTheShownWeather()
         {
             using var phone = new Phone();
-            UserDialogs.ClearShown();
             // Nothing shown yet and a place the server does not know: the message, and the app goes on.
-            phone.WaitFor("Add Location");
+            Assert.True(Phone.Until(() => phone.Output.Contains("Add Location")));
             phone.OnMain(_ => { FreshMvvm.FreshIOC.Container.Resolve<IMessenger>().Send(new PrileBex.Core.Commands.ChangeLocationCommand(999999)); return 0; });
             Assert.True(Phone.Until(() => UserDialogs.Shown.Contains("Toast (Bottom, 4 s): Please try again.")));
-            ShowSydney(phone, true);
+            phone.ShowWeather("Sydney");
 
             // Offline once the stored weather is stale: a pull to refresh keeps it and says it might be old.
             var stored = Constants.StoreCacheDuration;
@@ -106,14 +95,8 @@ namespace PrileBex.Jobs.Tests
         public void ASubscriberSwipesToTheNextAndPreviousSavedPlace()
         {
             using var phone = new Phone();
-            Phone.SetStorePaid();
-            ShowSydney(phone);
-            phone.Tap("Menu");
-            phone.WaitFor("Subscription", "Feedback");
-            phone.Tap("Subscription");
-            phone.WaitFor("Subscribe now", "$1.99/month");
-            phone.Tap("Subscribe now");
-            phone.WaitFor("Thank you for subscribing");
+            phone.ShowWeather("Sydney");
+            phone.Subscribe();
             phone.Tap("Menu");
             phone.WaitFor("Weather", "Feedback");
             phone.Tap("Weather");
