@@ -1,7 +1,8 @@
 // The phone's screen for the launcher: the page shown, that is the top modal page or else the main
 // page, descending into a master-detail page's detail (its master while presented) and a
 // navigation or tabbed page's current page. It prints the page's title, its toolbar items and the
-// texts of its visible views, list rows included, and taps what shows a given text.
+// texts of its visible views, list rows included, with the names of tappable pictures, and taps
+// what shows a given text.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -172,19 +173,21 @@ namespace Launcher
             {
                 return null;
             }
-            // A page may show a view of its own in the navigation bar in place of its title.
+            // A page may show a view of its own in the navigation bar in place of its title; its
+            // tappable pictures go with the bar's buttons.
             var title = page.Title;
+            var titleTexts = new List<string>();
+            var pictures = new List<string>();
+            Walk(NavigationPage.GetTitleView(page), (text, element) => (element is Image ? pictures : titleTexts).Add(text));
             if (string.IsNullOrEmpty(title))
             {
-                var titleTexts = new List<string>();
-                Walk(NavigationPage.GetTitleView(page), (text, element) => titleTexts.Add(text));
                 title = string.Join(" ", titleTexts.Where(text => !string.IsNullOrWhiteSpace(text)));
             }
             var lines = new List<string> { $"---- {title} ----" };
             var buttons = page.ToolbarItems.Select(item => item.Text).Prepend(MenuButtonOf(page)?.Master.Title).Where(text => text != null);
-            if (buttons.Any())
+            if (buttons.Any() || pictures.Any())
             {
-                lines.Add(string.Join(" ", buttons.Select(text => $"[{text}]")));
+                lines.Add(string.Join(" ", buttons.Select(text => $"[{text}]").Concat(pictures)));
             }
             Walk(page, (text, element) => lines.Add(element is Button || element is InputView ? $"[{text}]" : text));
             return string.Join(Environment.NewLine, lines.Where(line => !string.IsNullOrWhiteSpace(line)));
@@ -213,6 +216,10 @@ namespace Launcher
                     break;
                 case WebView webView:
                     found((webView.Source as UrlWebViewSource)?.Url, webView);
+                    break;
+                case Image image when image.GestureRecognizers.Count > 0 && image.Source is FileImageSource file:
+                    // A tappable picture shows its file's name, so that it can be tapped.
+                    found($"[{Path.GetFileNameWithoutExtension(file.File)}]", image);
                     break;
                 case TextCell textCell:
                     found(textCell.Text, textCell);
