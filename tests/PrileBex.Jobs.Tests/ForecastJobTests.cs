@@ -54,12 +54,7 @@ namespace PrileBex.Jobs.Tests
             phone.ShowWeather("Sydney");
             phone.Tap("Tomorrow");
             phone.WaitFor("Week Forecast Sydney");
-            phone.OnMain(_ =>
-            {
-                var cross = ((Grid)NavigationPage.GetTitleView(Shown())).Children.Single(v => v.GestureRecognizers.Count > 0);
-                ((TapGestureRecognizer)cross.GestureRecognizers[0]).SendTapped(cross);
-                return 0;
-            });
+            phone.Tap("crossmark");
             phone.WaitFor("[Menu]", "Sydney");
 
             phone.Tap("Tomorrow");

@@ -32,7 +32,7 @@ namespace PrileBex.Jobs.Tests
             Console.SetOut(synchronized);
             try
             {
-                TapBarImage(phone, 0);
+                phone.Tap("browser");
                 Assert.True(Phone.Until(() =>
                 {
                     lock (synchronized)
@@ -44,7 +44,7 @@ namespace PrileBex.Jobs.Tests
                 Console.SetOut(console);
             }
 
-            TapBarImage(phone, 2);
+            phone.Tap("crossmark");
             phone.WaitFor("Sydney", "[Rain radar]");
             Assert.Equal(0, phone.OnMain(page => page.Navigation.ModalStack.Count));
         }
@@ -70,17 +70,5 @@ namespace PrileBex.Jobs.Tests
             phone.Tap("Rain radar");
             phone.WaitFor("Rain Radar on BOM Website", "https://weather.bom.gov.au/location/r1r0fsn-melbourne");
         }
-
-        /// <summary>
-        /// Taps the radar page's bar image in the column (0 the browser, 2 the cross): images show no
-        /// text for the launcher to tap.
-        /// </summary>
-        static void TapBarImage(Phone phone, int column) => phone.OnMain(page =>
-        {
-            var radar = ((NavigationPage)page.Navigation.ModalStack.Last()).CurrentPage;
-            var image = ((Grid)NavigationPage.GetTitleView(radar)).Children.Single(c => Grid.GetColumn(c) == column);
-            image.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(image);
-            return 0;
-        });
     }
 }

@@ -64,7 +64,7 @@ namespace PrileBex.Jobs.Tests
             var page = phone.WaitFor("Severe Thunderstorm Warning for Metropolitan Sydney");
             Assert.DoesNotContain("Cached Flood Warning", page);
 
-            phone.OnMain(main => TapClose(Modal(main).RootPage));
+            phone.Tap("crossmark");
             phone.WaitFor("[Menu] [Warnings]", "Sydney");
             Assert.Empty(phone.OnMain(main => main.Navigation.ModalStack));
         }
@@ -93,13 +93,6 @@ namespace PrileBex.Jobs.Tests
         {
             var list = ((StackLayout)((ContentPage)warnings).Content).Children.OfType<ListView>().Single();
             ((IListViewController)list).SendRefreshing();
-            return 0;
-        }
-
-        static int TapClose(Page warnings)
-        {
-            var close = ((Grid)NavigationPage.GetTitleView(warnings)).Children.Last(v => v.GestureRecognizers.Count > 0);
-            close.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(close);
             return 0;
         }
     }
