@@ -14,14 +14,11 @@ using System.Threading.Tasks;
 /// keep each result list as its JSON: LocationsByQuery keyed by the query text, ClosestLocations
 /// keyed by locationId.
 /// </summary>
-public class LocationRepository : ILocationRepository
+public class LocationRepository : SQLiteRepository, ILocationRepository
 {
-    private readonly ISQLite _sqlite;
-    private bool _tablesCreated;
-
     public LocationRepository(ISQLite sqlite)
+        : base(sqlite, typeof(MyLocation), typeof(LocationsByQuery), typeof(ClosestLocations))
     {
-        _sqlite = sqlite;
     }
 
     public async Task<List<MyLocation>> GetMyLocations()
@@ -82,17 +79,6 @@ public class LocationRepository : ILocationRepository
     private static string ToJson(List<Location> locations) => JsonConvert.SerializeObject(locations, WillyWeatherJsonConverter.Settings);
 
     private static List<Location> FromJson(string json) => JsonConvert.DeserializeObject<List<Location>>(json, WillyWeatherJsonConverter.Settings);
-
-    private async Task<SQLiteAsyncConnection> GetConnection()
-    {
-        var connection = _sqlite.Connection;
-        if (!_tablesCreated)
-        {
-            await connection.CreateTablesAsync<MyLocation, LocationsByQuery, ClosestLocations>().ConfigureAwait(false);
-            _tablesCreated = true;
-        }
-        return connection;
-    }
 
     private class LocationsByQuery
     {

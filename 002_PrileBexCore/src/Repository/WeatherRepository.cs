@@ -2,7 +2,6 @@ namespace PrileBex.Core.Repository;
 
 using PrileBex.Core.Extensions;
 using PrileBex.Core.Models;
-using SQLite;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -10,14 +9,11 @@ using System.Threading.Tasks;
 /// <summary>
 /// Weather cache in the WeatherData table, one row per LocationId.
 /// </summary>
-public class WeatherRepository : IWeatherRepository
+public class WeatherRepository : SQLiteRepository, IWeatherRepository
 {
-    private readonly ISQLite _sqlite;
-    private bool _tableCreated;
-
     public WeatherRepository(ISQLite sqlite)
+        : base(sqlite, typeof(WeatherData))
     {
-        _sqlite = sqlite;
     }
 
     public async Task<Maybe<WeatherData>> GetWeather(long locationId)
@@ -52,16 +48,5 @@ public class WeatherRepository : IWeatherRepository
     {
         var connection = await GetConnection().ConfigureAwait(false);
         await connection.DeleteAsync<WeatherData>(locationId).ConfigureAwait(false);
-    }
-
-    private async Task<SQLiteAsyncConnection> GetConnection()
-    {
-        var connection = _sqlite.Connection;
-        if (!_tableCreated)
-        {
-            await connection.CreateTableAsync<WeatherData>().ConfigureAwait(false);
-            _tableCreated = true;
-        }
-        return connection;
     }
 }
