@@ -1,7 +1,8 @@
 // Stand-in for Acr.UserDialogs (IUserDialogs, UserDialogs.Instance, ConfirmConfig, ToastConfig,
-// ToastPosition). There is no screen: alerts, confirms, loading and toasts are written to the
-// console and kept in Shown. A confirm answers with its cancel button unless a test has set
-// ConfirmAnswer.
+// ToastPosition). Alerts, confirms, loading and toasts are written to the console and kept in
+// Shown. A confirm answers at once with ConfirmAnswer when a test has set it; otherwise the
+// phone's screen (the launcher) shows it and answers with the button the user taps, and with no
+// screen it answers with its cancel button.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -66,8 +67,12 @@ namespace Acr.UserDialogs
 
         public static IUserDialogs Instance { get; set; } = new UserDialogs();
 
-        // Set by a test: the button every confirm answers with (true = OK). Null answers cancel.
+        // Set by a test: the button every confirm answers with at once (true = OK).
         public static bool? ConfirmAnswer { get; set; }
+
+        // Set by the launcher: shows a confirm on the phone's screen until one of its buttons is
+        // tapped (true = OK).
+        public static Func<ConfirmConfig, Task<bool>> Screen { get; set; }
 
         // What was shown, in order, as written to the console.
         public static IReadOnlyList<string> Shown
@@ -98,6 +103,11 @@ namespace Acr.UserDialogs
         public Task<bool> ConfirmAsync(ConfirmConfig config, CancellationToken? cancelToken = null)
         {
             cancelToken?.ThrowIfCancellationRequested();
+            if (ConfirmAnswer == null && Screen != null)
+            {
+                Show($"Confirm: {config.Title}: {config.Message} [{config.OkText}] [{config.CancelText}]");
+                return Screen(config);
+            }
             var answer = ConfirmAnswer ?? false;
             Show($"Confirm: {config.Title}: {config.Message} [{config.OkText}] [{config.CancelText}] -> {(answer ? config.OkText : config.CancelText)}");
             return Task.FromResult(answer);

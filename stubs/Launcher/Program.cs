@@ -1,7 +1,9 @@
 // The phone's part for the Android stand-in (stubs/Android): it starts the activity of
 // PrileBex.Droid marked MainLauncher on the main looper, prints the page that is shown (its title,
-// toolbar and texts) each time it changes and has settled, taps what shows TEXT for each input
-// line "tap TEXT", and closes the app when its input closes.
+// toolbar and texts) each time it changes and has settled, and closes the app when its input
+// closes. Its input lines are the phone's gestures: "tap TEXT" taps what shows TEXT, "hold TEXT"
+// holds a list row to show its context actions, "back" presses the back button, "pull" pulls the
+// page to refresh. A confirm shows on the screen until one of its buttons is tapped.
 //
 //   dotnet run --project stubs/Launcher -- [--base-api-url URL] [--bom-api-url URL] [--data FOLDER]
 //
@@ -12,6 +14,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -60,19 +64,33 @@ namespace Launcher
             var screen = new Screen(output);
             looper.Post(_ => Application.Context.StartActivity(new Intent(Application.Context, launcherActivity)), null);
             using var refresh = new Timer(_ => looper.Post(__ => screen.Refresh(false), null), null, 250, 250);
+            UserDialogs.Screen = config =>
+            {
+                var answer = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+                looper.Post(_ => screen.Confirm(config, answer), null);
+                return answer.Task;
+            };
             new Thread(() =>
             {
                 string command;
                 while ((command = input.ReadLine()) != null)
                 {
-                    if (command.StartsWith("tap ", StringComparison.OrdinalIgnoreCase))
+                    var words = command.Trim().Split(' ', 2);
+                    Action<Screen> gesture = words[0].ToLowerInvariant() switch
                     {
-                        var text = command.Substring(4);
-                        looper.Post(_ => screen.Tap(text), null);
+                        "tap" when words.Length > 1 => s => s.Tap(words[1]),
+                        "hold" when words.Length > 1 => s => s.Hold(words[1]),
+                        "back" => s => s.Back(),
+                        "pull" => s => s.Pull(),
+                        _ => null
+                    };
+                    if (gesture != null)
+                    {
+                        looper.Post(_ => gesture(screen), null);
                     }
                     else if (command.Trim().Length > 0)
                     {
-                        output.WriteLine("(the one command is: tap TEXT)");
+                        output.WriteLine("(the commands are: tap TEXT, hold TEXT, back, pull)");
                     }
                 }
                 looper.Post(_ =>

@@ -1,12 +1,16 @@
 // The phone's screen for the launcher: the page shown, that is the top modal page or else the main
 // page, descending into a master-detail page's detail (its master while presented) and a
 // navigation or tabbed page's current page. It prints the page's title, its toolbar items and the
-// texts of its visible views, list rows included, with the names of tappable pictures, and taps
-// what shows a given text.
+// texts of its visible views, list rows included, with the names of tappable pictures and the
+// spinner of a page refreshing. It taps what shows a given text, holds a row to show its context
+// actions in place of the bar's buttons, presses back and pulls a page to refresh. An open confirm
+// covers the page until one of its buttons is tapped.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
 using Xamarin.Forms;
 
 namespace Launcher
@@ -15,6 +19,9 @@ namespace Launcher
     {
         readonly TextWriter _output;
         string _pending, _printed;
+        ConfirmConfig _confirm;
+        TaskCompletionSource<bool> _answer;
+        Cell _held;
 
         public Screen(TextWriter output)
         {
@@ -52,8 +59,26 @@ namespace Launcher
         /// </summary>
         public void Tap(string text)
         {
+            if (_confirm != null)
+            {
+                // The confirm takes the tap: one of its buttons answers it.
+                var ok = Same(_confirm.OkText, text);
+                if (ok || Same(_confirm.CancelText, text))
+                {
+                    _confirm = null;
+                    _answer.SetResult(ok);
+                }
+                else
+                {
+                    _output.WriteLine($"(the confirm has no button \"{text}\")");
+                }
+                return;
+            }
             var page = ShownPage();
-            var item = page?.ToolbarItems.FirstOrDefault(i => string.Equals(i.Text, text.Trim(), StringComparison.OrdinalIgnoreCase));
+            // A tap ends the held row's actions, running the one tapped.
+            var items = Held(page)?.ContextActions ?? (IEnumerable<MenuItem>)page?.ToolbarItems;
+            _held = null;
+            var item = items?.FirstOrDefault(i => Same(i.Text, text));
             if (item != null)
             {
                 ((IMenuItemController)item).Activate();
@@ -61,12 +86,114 @@ namespace Launcher
             }
             // The bar's button that opens the side menu.
             var masterDetailPage = MenuButtonOf(page);
-            if (masterDetailPage != null && string.Equals(masterDetailPage.Master.Title, text.Trim(), StringComparison.OrdinalIgnoreCase))
+            if (masterDetailPage != null && Same(masterDetailPage.Master.Title, text))
             {
                 masterDetailPage.IsPresented = true;
                 return;
             }
-            // A view showing exactly the text, or else one whose text holds it.
+            for (var element = Find(page, text); element != null && !(element is Page); element = element.Parent)
+            {
+                if (TapOn(element))
+                {
+                    return;
+                }
+            }
+            _output.WriteLine($"(nothing to tap shows \"{text}\")");
+        }
+
+        /// <summary>
+        /// Holds the list row showing the text, as a finger does, which shows its context actions.
+        /// </summary>
+        public void Hold(string text)
+        {
+            var page = ShownPage();
+            for (var element = _confirm == null ? Find(page, text) : null; element != null && !(element is Page); element = element.Parent)
+            {
+                if (element is Cell cell && cell.HasContextActions)
+                {
+                    _held = cell;
+                    return;
+                }
+            }
+            _output.WriteLine($"(no row with actions shows \"{text}\")");
+        }
+
+        /// <summary>
+        /// The back button: it ends the held row's actions, or else the shown page handles it, a
+        /// navigation page popping its page and an open side menu closing. An open confirm stays.
+        /// </summary>
+        public void Back()
+        {
+            var root = Xamarin.Forms.Application.Current?.MainPage;
+            if (_held != null || _confirm != null || root == null)
+            {
+                _held = null;
+                return;
+            }
+            var modals = root.Navigation.ModalStack;
+            if (modals.Count == 0 && root is MasterDetailPage { IsPresented: true } masterDetailPage)
+            {
+                masterDetailPage.IsPresented = false;
+                return;
+            }
+            (modals.Count > 0 ? modals[modals.Count - 1] : root).SendBackButtonPressed();
+        }
+
+        /// <summary>
+        /// Pulls the page down, as a finger does, refreshing its first refresh view or list with
+        /// pull to refresh, and shows its spinner at once.
+        /// </summary>
+        public void Pull()
+        {
+            object pulled = null;
+            if (_confirm == null)
+            {
+                Walk(ShownPage(), (text, element) => pulled ??= element is RefreshView || element is ListView { IsPullToRefreshEnabled: true } ? element : null);
+            }
+            switch (pulled)
+            {
+                case RefreshView refreshView when refreshView.IsEnabled:
+                    ((IElementController)refreshView).SetValueFromRenderer(RefreshView.IsRefreshingProperty, true);
+                    break;
+                case ListView listView:
+                    ((IListViewController)listView).SendRefreshing();
+                    break;
+                default:
+                    _output.WriteLine("(nothing on the page refreshes)");
+                    return;
+            }
+            Refresh(true);
+        }
+
+        /// <summary>
+        /// Shows the confirm over the page until one of its buttons answers it.
+        /// </summary>
+        public void Confirm(ConfirmConfig config, TaskCompletionSource<bool> answer)
+        {
+            _confirm = config;
+            _answer = answer;
+        }
+
+        static bool Same(string shown, string text) => string.Equals(shown, text.Trim(), StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The held row while the page showing it is shown.
+        /// </summary>
+        Cell Held(Page page)
+        {
+            Element element = _held;
+            while (element != null && !(element is Page))
+            {
+                element = element.Parent;
+            }
+            return element != null && element == page ? _held : null;
+        }
+
+        /// <summary>
+        /// The first view showing exactly the text, or else the first whose text holds it.
+        /// </summary>
+        static Element Find(Page page, string text)
+        {
             Element exact = null, holding = null;
             if (page != null)
             {
@@ -79,15 +206,7 @@ namespace Launcher
                 Walk(NavigationPage.GetTitleView(page), found);
                 Walk(page, found);
             }
-            var target = exact ?? holding;
-            for (var element = target; element != null && !(element is Page); element = element.Parent)
-            {
-                if (TapOn(element))
-                {
-                    return;
-                }
-            }
-            _output.WriteLine($"(nothing to tap shows \"{text}\")");
+            return exact ?? holding;
         }
 
         static bool TapOn(Element element)
@@ -166,8 +285,12 @@ namespace Launcher
             Xamarin.Forms.Application.Current?.MainPage is MasterDetailPage masterDetailPage && masterDetailPage.Navigation.ModalStack.Count == 0
                 && !masterDetailPage.IsPresented && masterDetailPage.Master != null ? masterDetailPage : null;
 
-        static string Render()
+        string Render()
         {
+            if (_confirm != null)
+            {
+                return string.Join(Environment.NewLine, $"---- {_confirm.Title} ----", _confirm.Message, $"[{_confirm.OkText}] [{_confirm.CancelText}]");
+            }
             var page = ShownPage();
             if (page == null)
             {
@@ -184,7 +307,8 @@ namespace Launcher
                 title = string.Join(" ", titleTexts.Where(text => !string.IsNullOrWhiteSpace(text)));
             }
             var lines = new List<string> { $"---- {title} ----" };
-            var buttons = page.ToolbarItems.Select(item => item.Text).Prepend(MenuButtonOf(page)?.Master.Title).Where(text => text != null);
+            var buttons = (Held(page)?.ContextActions.Select(item => item.Text)
+                ?? page.ToolbarItems.Select(item => item.Text).Prepend(MenuButtonOf(page)?.Master.Title)).Where(text => text != null);
             if (buttons.Any() || pictures.Any())
             {
                 lines.Add(string.Join(" ", buttons.Select(text => $"[{text}]").Concat(pictures)));
@@ -215,7 +339,7 @@ namespace Launcher
                     found(string.IsNullOrEmpty(text) ? inputView.Placeholder : text, inputView);
                     break;
                 case WebView webView:
-                    found((webView.Source as UrlWebViewSource)?.Url, webView);
+                    found((webView.Source as UrlWebViewSource)?.Url ?? (webView.Source as HtmlWebViewSource)?.Html, webView);
                     break;
                 case Image image when image.GestureRecognizers.Count > 0 && image.Source is FileImageSource file:
                     // A tappable picture shows its file's name, so that it can be tapped.
@@ -238,7 +362,11 @@ namespace Launcher
                         }
                     }
                     return;
+                case RefreshView refreshView:
+                    found(refreshView.IsRefreshing ? "(refreshing)" : null, refreshView);
+                    break;
                 case ListView listView:
+                    found(listView.IsRefreshing ? "(refreshing)" : null, listView);
                     // The rows are the list's own cells, each bound to its item.
                     Walk(listView.Header, found);
                     for (var i = 0; i < listView.TemplatedItems.Count; i++)

@@ -59,7 +59,8 @@ namespace PrileBex.Jobs.Tests
             Environment.SetEnvironmentVariable("ESSENTIALS_GEOLOCATION", position);
             CrossInAppBilling.Reset();
             Acr.UserDialogs.UserDialogs.ClearShown();
-            Acr.UserDialogs.UserDialogs.ConfirmAnswer = null;
+            // A confirm answers cancel at once unless the test answers otherwise.
+            Acr.UserDialogs.UserDialogs.ConfirmAnswer = false;
             WeatherServer.Program.BillingValid = false;
             Constants.IsSubscriptionActive = false;
             // The earlier test's app is gone with its process on a phone; here its page models

@@ -71,7 +71,7 @@ namespace PrileBex.Jobs.Tests
             UserDialogs.ConfirmAnswer = true;
             phone.Tap("Subscribe now");
             Phone.Shows("Thank you for subscribing");
-            UserDialogs.ConfirmAnswer = null;
+            UserDialogs.ConfirmAnswer = false;
 
             Assert.True(Constants.IsSubscriptionActive);
             Assert.True(Preferences.Get("IsSubscribed", false));
