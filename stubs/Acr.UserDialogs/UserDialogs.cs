@@ -103,13 +103,14 @@ namespace Acr.UserDialogs
         public Task<bool> ConfirmAsync(ConfirmConfig config, CancellationToken? cancelToken = null)
         {
             cancelToken?.ThrowIfCancellationRequested();
+            var shown = $"Confirm: {config.Title}: {config.Message} [{config.OkText}] [{config.CancelText}]";
             if (ConfirmAnswer == null && Screen != null)
             {
-                Show($"Confirm: {config.Title}: {config.Message} [{config.OkText}] [{config.CancelText}]");
+                Show(shown);
                 return Screen(config);
             }
             var answer = ConfirmAnswer ?? false;
-            Show($"Confirm: {config.Title}: {config.Message} [{config.OkText}] [{config.CancelText}] -> {(answer ? config.OkText : config.CancelText)}");
+            Show($"{shown} -> {(answer ? config.OkText : config.CancelText)}");
             return Task.FromResult(answer);
         }
 
