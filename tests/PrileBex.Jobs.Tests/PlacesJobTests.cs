@@ -5,6 +5,7 @@ using Acr.UserDialogs;
 using FreshMvvm;
 using PrileBex.Core.Repository;
 using PrileBex.Ui.Models;
+using PrileBex.Ui.ViewModels;
 using Xamarin.Forms;
 using Xunit;
 
@@ -34,6 +35,11 @@ namespace PrileBex.Jobs.Tests
             phone.Tap("Nearby Locations");
             phone.WaitFor("Bondi Beach 2026", "6.61 km");
             Assert.Equal("Sydney", Marked(phone, "NearbyLocations"));
+            // The page appears again, as after coming back to it: the same places are listed once.
+            var nearby = Marked(phone, "NearbyLocations", all: true);
+            phone.OnMain(page => { var shown = (IPageController)Shown(page); shown.SendDisappearing(); shown.SendAppearing(); return 0; });
+            Assert.True(Phone.Until(() => !phone.OnMain(page => ((LocationsNearbyAddViewModel)Shown(page).BindingContext).IsGettingLocations)));
+            Assert.Equal(nearby, Marked(phone, "NearbyLocations", all: true));
             phone.Tap("Bondi Beach");
             phone.WaitFor("Bondi Beach NSW");
             phone.Tap("Add Location");
@@ -74,6 +80,23 @@ namespace PrileBex.Jobs.Tests
             phone.WaitFor("Subscription ----", "Subscribe now");
             Phone.Shows("Confirm: Subscription required: An PrileBex monthly susbcription is required for more than 1 location.");
             AssertSaved("0 Perth");
+        }
+
+        [Fact]
+        public void RemovingTheOnePlaceShownAfterTheSubscriptionLapsedKeepsTheOthers()
+        {
+            using var phone = Subscribed(null);
+            phone.Tap("Add Location");
+            phone.WaitFor("Capital Cities");
+            phone.Tap("Melbourne");
+            phone.WaitFor("Melbourne VIC");
+            PrileBex.Ui.SubscriptionManager.UpdateSubscription(false, DateTime.UtcNow, FreshIOC.Container.Resolve<PrileBex.Ui.ILocalSettings>()).Wait();
+            phone.Tap("Sydney");
+            phone.WaitFor("Sydney ----", "[Menu]");
+            phone.Tap("Sydney");
+            Assert.DoesNotContain("Melbourne", phone.WaitFor("Sydney NSW", "Add Location"));
+            Swipe(phone, "Sydney", "✕");
+            AssertSaved("1 Melbourne");
         }
 
         [Fact]
@@ -188,13 +211,13 @@ namespace PrileBex.Jobs.Tests
         }
 
         /// <summary>
-        /// The cities of the shown page's list that are marked as saved.
+        /// The cities of the shown page's list that are marked as saved, or all of them.
         /// </summary>
-        static string Marked(Phone phone, string list) => phone.OnMain(page =>
+        static string Marked(Phone phone, string list, bool all = false) => phone.OnMain(page =>
         {
             var model = Shown(page).BindingContext;
             var items = (System.Collections.Generic.IEnumerable<LocationItem>)model.GetType().GetProperty(list).GetValue(model);
-            return string.Join(", ", items.Where(x => x.Selected).Select(x => x.City));
+            return string.Join(", ", items.Where(x => all || x.Selected).Select(x => x.City));
         });
 
         static void ServerFails(bool value) =>

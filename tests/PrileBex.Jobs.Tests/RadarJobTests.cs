@@ -70,5 +70,26 @@ namespace PrileBex.Jobs.Tests
             phone.Tap("Rain radar");
             phone.WaitFor("Rain Radar on BOM Website", "https://weather.bom.gov.au/location/r1r0fsn-melbourne");
         }
+
+        [Fact]
+        public void WithoutPostcodeOrAnAnswerTheModalClosesOnTheMainThread()
+        {
+            using var phone = new Phone();
+            phone.ShowWeather("Melbourne");
+            var main = phone.OnMain(page => { Constants.CurrentWeatherPostcode = ""; return Environment.CurrentManagedThreadId; });
+            int? poppedOn = null;
+            Xamarin.Forms.Application.Current.ModalPopping += (s, e) => poppedOn = Environment.CurrentManagedThreadId;
+            WeatherServer.Program.ApiFails = true;
+            try
+            {
+                phone.Tap("Rain radar");
+                Assert.True(Phone.Until(() => poppedOn != null));
+            }
+            finally
+            {
+                WeatherServer.Program.ApiFails = false;
+            }
+            Assert.Equal(main, poppedOn);
+        }
     }
 }

@@ -92,6 +92,41 @@ namespace PrileBex.Jobs.Tests
         }
 
         [Fact]
+        public void AForecastWithoutMoonPhasesBindsTheRestOfThePage()
+        {
+            using var phone = new Phone();
+            Assert.True(Phone.Until(() => phone.Output.Contains("Add Location")));
+            var weather = JsonConvert.DeserializeObject<WillyWeather>(Phone.ServerClient.GetStringAsync($"/api/weather/{Constants.Sydney.Id}").Result);
+            weather.Forecasts.Moonphases = null;
+            FreshMvvm.FreshIOC.Container.Resolve<PrileBex.Core.Repository.IWeatherRepository>().InsertWeather(new PrileBex.Core.Models.WeatherData
+            {
+                LocationId = Constants.Sydney.Id, Name = "Sydney", CachedTimestamp = DateTimeOffset.UtcNow, WillyWeatherJson = WillyWeather.ToJson(weather)
+            }).Wait();
+
+            phone.ShowWeather("Sydney");
+            // The whole page is bound and kept for the next start, and the busy overlay goes.
+            Assert.True(Phone.Until(() => Preferences.Get("LastAccessedWeather", "") != "" && !phone.OnMain(p => Weather(p).IsBusy)));
+        }
+
+        [Fact]
+        public void TheDevicesPositionLoadsItsWeatherOnTheMainThread()
+        {
+            using var phone = new Phone("-37.81,144.96");
+            phone.ShowWeather("Sydney");
+            var offMain = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            var main = phone.OnMain(p =>
+            {
+                var thread = Environment.CurrentManagedThreadId;
+                Weather(p).PropertyChanged += (s, e) => { if (Environment.CurrentManagedThreadId != thread) offMain.Enqueue(e.PropertyName); };
+                FreshMvvm.FreshIOC.Container.Resolve<IMessenger>().Send(new PrileBex.Core.Commands.ChangeLocationCommand(0));
+                return thread;
+            });
+            phone.WaitFor("Melbourne ----", "7 day weather forecast");
+            Assert.True(Phone.Until(() => !phone.OnMain(p => Weather(p).IsBusy)));
+            Assert.Empty(offMain);
+        }
+
+        [Fact]
         public void ASubscriberSwipesToTheNextAndPreviousSavedPlace()
         {
             using var phone = new Phone();

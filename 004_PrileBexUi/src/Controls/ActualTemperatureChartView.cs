@@ -31,15 +31,15 @@ namespace PrileBex.Ui.Controls
         }
 
         public static readonly BindableProperty ItemsSourceProperty =
-            BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable<ChartEntry>), typeof(ScrollingForecastChartView), null, propertyChanged: OnItemsSourceChanged);
+            BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable<ChartEntry>), typeof(ActualTemperatureChartView), null, propertyChanged: OnItemsSourceChanged);
         
         /// <summary>
         /// Both bounds default to 0 until they are bound.
         /// </summary>
         public static readonly BindableProperty MaxValueProperty =
-            BindableProperty.Create(nameof(MaxValue), typeof(float), typeof(ScrollingForecastChartView), 0F, propertyChanged: OnMaxValueChanged);
+            BindableProperty.Create(nameof(MaxValue), typeof(float), typeof(ActualTemperatureChartView), 0F, propertyChanged: OnMaxValueChanged);
         public static readonly BindableProperty MinValueProperty =
-            BindableProperty.Create(nameof(MinValue), typeof(float), typeof(ScrollingForecastChartView), 0F, propertyChanged: OnMinValueChanged);
+            BindableProperty.Create(nameof(MinValue), typeof(float), typeof(ActualTemperatureChartView), 0F, propertyChanged: OnMinValueChanged);
 
         /// <summary>
         /// Swaps the entries on the existing chart rather than making a new chart. Null or a value

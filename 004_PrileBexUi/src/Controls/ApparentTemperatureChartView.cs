@@ -30,15 +30,15 @@ namespace PrileBex.Ui.Controls
         }
 
         public static readonly BindableProperty ItemsSourceProperty =
-            BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable<ChartEntry>), typeof(ScrollingForecastChartView), null, propertyChanged: OnItemsSourceChanged);
+            BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable<ChartEntry>), typeof(ApparentTemperatureChartView), null, propertyChanged: OnItemsSourceChanged);
         
         /// <summary>
         /// Both bounds default to 0 until they are bound.
         /// </summary>
         public static readonly BindableProperty MaxValueProperty =
-            BindableProperty.Create(nameof(MaxValue), typeof(float), typeof(ScrollingForecastChartView), 0F, propertyChanged: OnMaxValueChanged);
+            BindableProperty.Create(nameof(MaxValue), typeof(float), typeof(ApparentTemperatureChartView), 0F, propertyChanged: OnMaxValueChanged);
         public static readonly BindableProperty MinValueProperty =
-            BindableProperty.Create(nameof(MinValue), typeof(float), typeof(ScrollingForecastChartView), 0F, propertyChanged: OnMinValueChanged);
+            BindableProperty.Create(nameof(MinValue), typeof(float), typeof(ApparentTemperatureChartView), 0F, propertyChanged: OnMinValueChanged);
 
         /// <summary>
         /// The chart made in the constructor is reused and only its entries change. A non-matching

@@ -40,7 +40,7 @@ namespace PrileBex.Ui.Controls
         {
             // Nothing runs when the item is null, no command is set, or the command's CanExecute
             // declines.
-            if (e.Item == null || ItemTappedCommand == null || !ItemTappedCommand.CanExecute(e))
+            if (e.Item == null || ItemTappedCommand == null || !ItemTappedCommand.CanExecute(e.Item))
             {
                 return;
             }

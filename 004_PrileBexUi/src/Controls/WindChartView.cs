@@ -26,7 +26,7 @@ namespace PrileBex.Ui.Controls
 
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable<ChartEntry>),
-                typeof(ScrollingForecastChartView), default(LineChart), propertyChanged: OnItemsSourceChanged);
+                typeof(WindChartView), default(LineChart), propertyChanged: OnItemsSourceChanged);
 
         public IEnumerable<ChartEntry> ItemsSource
         {
@@ -62,7 +62,7 @@ namespace PrileBex.Ui.Controls
         /// </summary>
         public static readonly BindableProperty MaxValueProperty =
             BindableProperty.Create(nameof(MaxValue), typeof(float),
-                typeof(ScrollingForecastChartView), 0F, propertyChanged: OnMaxValueChanged);
+                typeof(WindChartView), 0F, propertyChanged: OnMaxValueChanged);
 
         public float MaxValue
         {
@@ -99,7 +99,7 @@ namespace PrileBex.Ui.Controls
 
         public static readonly BindableProperty MinValueProperty =
             BindableProperty.Create(nameof(MinValue), typeof(float),
-                typeof(ScrollingForecastChartView), 0F, propertyChanged: OnMinValueChanged);
+                typeof(WindChartView), 0F, propertyChanged: OnMinValueChanged);
 
         public float MinValue
         {

@@ -114,8 +114,7 @@ namespace PrileBex.Ui.ViewModels
 	        {
 		        var closestLocations = await _weatherService.
 			        GetClosestLocationsById(
-				        Constants.CurrentWeatherLocationId)
-			        .ConfigureAwait(false);
+				        Constants.CurrentWeatherLocationId);
 
 		        if (closestLocations.Item1.HasValue)
 		        {

@@ -160,8 +160,8 @@ namespace PrileBex.Ui.ViewModels
                 }
             });
 
-            // Needed because ExecuteSearchCommandAsync clears and refills SearchLocations after a
-            // ConfigureAwait(false) await, so those changes can happen off the UI thread.
+            // Lets bindings read SearchLocations safely while ExecuteSearchCommandAsync clears and
+            // refills it.
             BindingBase.EnableCollectionSynchronization(SearchLocations, null, (collection, context, accessMethod, writeAccess) =>
             {
                 lock (collection)
@@ -357,12 +357,10 @@ namespace PrileBex.Ui.ViewModels
             // while results are shown.
             IsSearching = true;
 
-            // ConfigureAwait(false) means everything after this await may run off the UI thread;
-            // SearchLocations and CapitalCities can still be changed here because the constructor
-            // registered them for collection synchronization.
+            // The rest runs back on the UI thread, so two searches in quick succession replace
+            // the list one after the other.
             var apiResponse = await _weatherService
-                .GetLocationsByQuery(SearchQuery.Trim())
-                .ConfigureAwait(false);
+                .GetLocationsByQuery(SearchQuery.Trim());
             var closestLocations = apiResponse.Item1;
             var apiCallStatus = apiResponse.Item2;
 
@@ -389,7 +387,7 @@ namespace PrileBex.Ui.ViewModels
             else
             {
                 // Any failure lands here, including Success or NoLocationFound when no value was
-                // returned. Those two show nothing, and the previous results stay in the list.
+                // returned. Those two found no place, so the previous results are cleared.
                 _userDialogs.HideLoading();
 
                 var errorMessageSearch = "We were unable to search locations.";
@@ -397,6 +395,8 @@ namespace PrileBex.Ui.ViewModels
                 {
                     case ApiCallStatusEnum.Success:
                     case ApiCallStatusEnum.NoLocationFound:
+                        _previousSearchResults = new List<Location>();
+                        SearchLocations.Clear();
                         break;
                     case ApiCallStatusEnum.TimeoutError:
                         errorMessageSearch += " Your internet connection must have dropped out.";
@@ -427,7 +427,7 @@ namespace PrileBex.Ui.ViewModels
             }
 
             // Set after every search that reaches the service. It reflects what the list holds,
-            // which can be earlier results if this search failed.
+            // which can be earlier results if this search failed with an error.
             NoLocationsFound = SearchLocations.Count == 0;
         }
 

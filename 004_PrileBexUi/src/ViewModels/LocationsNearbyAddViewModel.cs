@@ -149,8 +149,8 @@ namespace PrileBex.Ui.ViewModels
                                 items.Add(UiHelpers.AddLocationItem(closestLocation, _myLocations.Exists(x => x.LocationId == closestLocation.Id && x.Id != default(long))));
                             }
 
-                            // Items are appended, not replacing what is there, so each appearance
-                            // of the page adds another batch to any earlier ones.
+                            // Each appearance of the page replaces the earlier batch.
+                            NearbyLocations.Clear();
                             NearbyLocations.AddRange(items, NotifyCollectionChangedAction.Add);
                         }
                         else

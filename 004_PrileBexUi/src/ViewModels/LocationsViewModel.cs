@@ -261,9 +261,9 @@ namespace PrileBex.Ui.ViewModels
                 await Enumerable.Range(0, _getWeatherForLocations.Count)
                     .ParallelForEachAsync(async _ =>
                     {
-                        // If TryTake finds the bag empty, myLocation is null.
-                        _getWeatherForLocations.TryTake(out var myLocation);
-                        await GetWeatherForMyLocation(myLocation);
+                        // The bag may already be empty when another fetch run took its items.
+                        if (_getWeatherForLocations.TryTake(out var myLocation))
+                            await GetWeatherForMyLocation(myLocation);
                     }, 4, _cancellationToken.Token);
             }
             catch (Exception e)
@@ -510,7 +510,10 @@ namespace PrileBex.Ui.ViewModels
                 }
             }
 
-            await _locationRepository.OverwriteMyLocations(_myLocations);
+            // Without a subscription _myLocations holds only the place shown, so the other saved
+            // places are kept as stored.
+            await _locationRepository.OverwriteMyLocations(Constants.IsSubscriptionActive ? _myLocations
+                : (await _locationRepository.GetMyLocations()).Where(x => x.Id != location.Id));
             
             var hasMyLocations = Locations.Count != 0;
             ShowWelcome = !hasMyLocations;

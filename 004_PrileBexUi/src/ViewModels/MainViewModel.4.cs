@@ -600,9 +600,9 @@ namespace PrileBex.Ui.ViewModels
                 }
             }
 
-            // Anything other than exactly four quarters leaves all quarter properties unchanged,
-            // because the code below indexes 0 to 3 directly.
-            if (weather.Forecasts.Moonphases.Quarters == null || weather.Forecasts.Moonphases.Quarters.Count != 4)
+            // No moon phase section, or anything other than exactly four quarters, leaves all
+            // quarter properties unchanged, because the code below indexes 0 to 3 directly.
+            if (weather.Forecasts.Moonphases?.Quarters == null || weather.Forecasts.Moonphases.Quarters.Count != 4)
             {
                 return;
             }

@@ -61,9 +61,7 @@ namespace PrileBex.Ui.ViewModels
 
 						if (weather.HasValue)
 						{
-							// ConfigureAwait(false) means the code after this await may resume off
-							// the UI thread, where the bound properties are then set.
-							await _weatherService.UpdateFollowMyLocation(weather.Value.Location.Id, weather.Value.Location.Name, weather.Value.Location.State, weather.Value.Location.TimeZone).ConfigureAwait(false);
+							await _weatherService.UpdateFollowMyLocation(weather.Value.Location.Id, weather.Value.Location.Name, weather.Value.Location.State, weather.Value.Location.TimeZone);
 						}
 					}
 					else
@@ -81,7 +79,7 @@ namespace PrileBex.Ui.ViewModels
 
 							if (weather.HasValue)
 							{
-								await _weatherService.UpdateFollowMyLocation(weather.Value.Location.Id, weather.Value.Location.Name, weather.Value.Location.State, weather.Value.Location.TimeZone).ConfigureAwait(false);
+								await _weatherService.UpdateFollowMyLocation(weather.Value.Location.Id, weather.Value.Location.Name, weather.Value.Location.State, weather.Value.Location.TimeZone);
 							}
 						}
 						else
