@@ -114,12 +114,12 @@ namespace PrileBex.Jobs.Tests
             using var phone = new Phone("-37.81,144.96");
             phone.ShowWeather("Sydney");
             var offMain = new System.Collections.Concurrent.ConcurrentQueue<string>();
-            var main = phone.OnMain(p =>
+            phone.OnMain(p =>
             {
-                var thread = Environment.CurrentManagedThreadId;
-                Weather(p).PropertyChanged += (s, e) => { if (Environment.CurrentManagedThreadId != thread) offMain.Enqueue(e.PropertyName); };
+                var main = Environment.CurrentManagedThreadId;
+                Weather(p).PropertyChanged += (s, e) => { if (Environment.CurrentManagedThreadId != main) offMain.Enqueue(e.PropertyName); };
                 FreshMvvm.FreshIOC.Container.Resolve<IMessenger>().Send(new PrileBex.Core.Commands.ChangeLocationCommand(0));
-                return thread;
+                return 0;
             });
             phone.WaitFor("Melbourne ----", "7 day weather forecast");
             Assert.True(Phone.Until(() => !phone.OnMain(p => Weather(p).IsBusy)));
