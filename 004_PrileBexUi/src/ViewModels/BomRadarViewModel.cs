@@ -86,7 +86,7 @@ namespace PrileBex.Ui.ViewModels
                         ex);
                 });
 
-            Title = "Warnings";
+            Title = "BOM Radar";
         }
 
         public override void Init(object initData)
@@ -119,7 +119,7 @@ namespace PrileBex.Ui.ViewModels
 		        if (closestLocations.Item1.HasValue)
 		        {
 			        location = closestLocations.Item1.Value
-				        .FirstOrDefault(x => x.Postcode != "")
+				        .FirstOrDefault(x => !string.IsNullOrEmpty(x.Postcode))
 				        ?.Postcode;
 		        }
 	        }

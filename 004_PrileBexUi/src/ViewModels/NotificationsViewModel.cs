@@ -527,15 +527,15 @@ namespace PrileBex.Ui.ViewModels
                 if (_onPage)
                 {
                     // Set selected locations
-                    var currentWeekdayLocation = $"{_myNotifications.WeekdayCity} - {_myNotifications.WeekdayState}";
-                    // The selection is only set when the stored "City - State" text is one of the
-                    // list entries.
+                    var currentWeekdayLocation = _myNotifications.WeekdayCity == "Off" ? "Off" : $"{_myNotifications.WeekdayCity} - {_myNotifications.WeekdayState}";
+                    // The selection is only set when the stored "City - State" text, or "Off", is
+                    // one of the list entries.
                     if (Locations.Any(x => x == currentWeekdayLocation))
                     {
                         SelectedWeekdayLocation = _myNotifications.WeekdayCity == "Off" ? "Off" : $"{_myNotifications.WeekdayCity} - {_myNotifications.WeekdayState}";
                     }
 
-                    var currentWeekendLocation = $"{_myNotifications.WeekendCity} - {_myNotifications.WeekendState}";
+                    var currentWeekendLocation = _myNotifications.WeekendCity == "Off" ? "Off" : $"{_myNotifications.WeekendCity} - {_myNotifications.WeekendState}";
                     if (Locations.Any(x => x == currentWeekendLocation))
                     {
                         SelectedWeekendLocation = _myNotifications.WeekendCity == "Off" ? "Off" : $"{_myNotifications.WeekendCity} - {_myNotifications.WeekendState}";
