@@ -36,7 +36,7 @@ namespace PrileBex.Droid {
         #region R.styleable class
         public partial class Styleable {
             
-            // Filled by the static constructor in Resource.2.designer.cs.
+            // Filled by the static constructor in Resource.Styleable.designer.cs.
             public static int[] ActionBar;
             public static int[] ActionBarLayout;
             public static int[] ActionMenuItemView;

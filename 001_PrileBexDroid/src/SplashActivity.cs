@@ -22,7 +22,7 @@ namespace PrileBex.Droid
                 mainActivityIntent.PutExtras(Intent.Extras);
             }
             // SingleTop reuses a main screen already on top.
-            mainActivityIntent.SetFlags((ActivityFlags.SingleTop));
+            mainActivityIntent.SetFlags(ActivityFlags.SingleTop);
             StartActivity(mainActivityIntent);
 
             Finish();
