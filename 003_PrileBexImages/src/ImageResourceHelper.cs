@@ -156,14 +156,14 @@ namespace PrileBex.Images
         };
 
         /// <summary>
-        /// Builds "code.png" from a precis code, preferring "code-night.png" when night is true and
+        /// Builds "code.png" from a precis code, preferring "code-night.png" when isNight is true and
         /// that file is listed. For example, "fine" at night gives "fine-night.png", while "cloudy"
         /// at night falls back to "cloudy.png" because no night variant exists. Unknown codes give
         /// "empty.png", so callers always get a listed name.
         /// </summary>
-        public static string GetPrecisCodeImage(in string precisCode, in bool night)
+        public static string GetPrecisCodeImage(in string precisCode, in bool isNight)
         {
-            if (night)
+            if (isNight)
             {
                 var nightImageName = precisCode + "-night.png";
                 // Array.Exists is a linear scan, so each call costs a pass over the list.
