@@ -48,18 +48,18 @@ namespace PrileBex.Core.Services
         /// </summary>
         public async Task<(Maybe<BomLocations>, ApiCallStatusEnum)> GetBomLocationsByPostcode(string postcode, CancellationToken cancellationToken = default)
         {
-            // Do we have cached weather available?
-            var cachedWeather = await GetBomLocationsByPostcodeCache(postcode).ConfigureAwait(false);
-            if (cachedWeather.HasValue)
-                return (cachedWeather.Value.BomLocations.ToMaybe(), ApiCallStatusEnum.Ok);
+            // Do we have cached places for this postcode?
+            var cachedBomLocations = await GetBomLocationsByPostcodeCache(postcode).ConfigureAwait(false);
+            if (cachedBomLocations.HasValue)
+                return (cachedBomLocations.Value.BomLocations.ToMaybe(), ApiCallStatusEnum.Ok);
 
             // No! Check if we have an internet connection
             var current = Connectivity.NetworkAccess;
 
-            // If we have cached weather, but no internet connection
+            // If we have cached places, but no internet connection
             // then return the cached data with an ApiCallStatusEnum.NoInternet status
-            if (cachedWeather.HasValue && current != NetworkAccess.Internet)
-                return (cachedWeather.Value.BomLocations.ToMaybe(), ApiCallStatusEnum.NoInternet);
+            if (cachedBomLocations.HasValue && current != NetworkAccess.Internet)
+                return (cachedBomLocations.Value.BomLocations.ToMaybe(), ApiCallStatusEnum.NoInternet);
 
             // We haven't got an internet connnection and we have no data cached
             if (current != NetworkAccess.Internet)
@@ -80,17 +80,17 @@ namespace PrileBex.Core.Services
 
                     using var content = result.Result.Content;
                     var json = await content.ReadAsStringAsync().ConfigureAwait(false);
-                    var weather = Newtonsoft.Json.JsonConvert.DeserializeObject<BomLocations>(json);
-                    var bom = new BomLocationData
+                    var bomLocations = Newtonsoft.Json.JsonConvert.DeserializeObject<BomLocations>(json);
+                    var bomLocationData = new BomLocationData
                     {
                         Postcode = postcode,
-                        BomLocationDataJson = BomLocations.ToJson(weather)
+                        BomLocationDataJson = BomLocations.ToJson(bomLocations)
                     };
                     // Stored by postcode, so the next lookup for it can be served from the cache
                     // without the network.
-                    await _bomRepository.InsertBomLocationsByPostcode(bom).ConfigureAwait(false);
+                    await _bomRepository.InsertBomLocationsByPostcode(bomLocationData).ConfigureAwait(false);
 
-                    return (weather.ToMaybe(), ApiCallStatusEnum.Ok);
+                    return (bomLocations.ToMaybe(), ApiCallStatusEnum.Ok);
                 }
 
                 // Reached on a failed outcome or a non-success status. The final exception is
@@ -103,7 +103,7 @@ namespace PrileBex.Core.Services
                 _appInsights.Error("WeatherService", "API error in GetWeatherByLocation " + postcode + ", " + e.Message, e);
             }
 
-            return cachedWeather.HasValue ? (cachedWeather.Value.BomLocations.ToMaybe(), ApiCallStatusEnum.Error) : (Maybe<BomLocations>.None, ApiCallStatusEnum.Error);
+            return cachedBomLocations.HasValue ? (cachedBomLocations.Value.BomLocations.ToMaybe(), ApiCallStatusEnum.Error) : (Maybe<BomLocations>.None, ApiCallStatusEnum.Error);
         }
 
         Task<Maybe<BomLocationData>> GetBomLocationsByPostcodeCache(string postcode)
