@@ -10,7 +10,7 @@ namespace PrileBex.Core.Api
     /// <summary>
     /// Every request through this interface sends this version header.
     /// </summary>
-    [Headers("x-api-version: 1.0")]
+    [Headers(Constants.BaseApiVersionHeader)]
     public interface IWeatherServiceApi
     {
         [Get("/api/weather/{locationId}")]

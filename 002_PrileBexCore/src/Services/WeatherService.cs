@@ -50,7 +50,7 @@ namespace PrileBex.Core.Services
 
             // The named HttpClient must be registered in the FreshIOC container before this
             // service is constructed, or resolution fails here.
-            var httpClient = FreshIOC.Container.Resolve<HttpClient>("PrileBexHttpClient");
+            var httpClient = FreshIOC.Container.Resolve<HttpClient>(Constants.BaseApiInstanceName);
             // Refit parses responses with the adjusted settings. The methods below read the raw
             // content and call JsonConvert directly, so the error handler reaches them only
             // through the global defaults, if at all.
@@ -457,7 +457,7 @@ namespace PrileBex.Core.Services
                     var json = await content.ReadAsStringAsync().ConfigureAwait(false);
                     var result = JsonConvert.DeserializeObject<List<WillyWarning>>(json);
 
-                    var weatherData = new WarningData
+                    var warningData = new WarningData
                     {
                         State = state,
                         StateFullName = "",
@@ -465,7 +465,7 @@ namespace PrileBex.Core.Services
                         WillyWarningsJson = WillyWarning.ToJson(result),
                     };
                     // The row is keyed by state, matching the GetWarnings(state) lookup above.
-                    await _warningsRepository.InsertWarning(weatherData).ConfigureAwait(false);
+                    await _warningsRepository.InsertWarning(warningData).ConfigureAwait(false);
                     return (result.ToMaybe(), ApiCallStatusEnum.Ok);
                 }
                 
