@@ -85,7 +85,7 @@ namespace PrileBex.Core
         }
 
         /// <summary>
-        /// EventArgs Class for <see cref="IPushNotification.TokenReceivedEvent"/>
+        /// EventArgs Class for <see cref="IPushNotification.OnTokenRefresh"/>
         /// </summary>
         public class PushNotificationTokenEventArgs : EventArgs
         {
@@ -95,7 +95,7 @@ namespace PrileBex.Core
             public string Token { get; }
 
             /// <summary>
-            /// Raised to a registered <see cref="IPushNotification.TokenReceivedEvent"/>
+            /// Raised to a registered <see cref="IPushNotification.OnTokenRefresh"/>
             /// At this event the Push Notification Token is provided to register that device at your Notification Hub
             /// </summary>
             /// <param name="token">The Push Notifcation Token</param>
@@ -107,7 +107,7 @@ namespace PrileBex.Core
         }
 
         /// <summary>
-        /// EventArgs Class for <see cref="IPushNotification.ErrorReceivedEvent"/>
+        /// EventArgs Class for <see cref="IPushNotification.OnNotificationError"/>
         /// </summary>
         public class PushNotificationErrorEventArgs : EventArgs
         {
@@ -122,7 +122,7 @@ namespace PrileBex.Core
             public string Message { get; }
             
             /// <summary>
-            /// Raised to a registered <see cref="IPushNotification.ErrorReceivedEvent"/>
+            /// Raised to a registered <see cref="IPushNotification.OnNotificationError"/>
             /// </summary>
             public PushNotificationErrorEventArgs(PushNotificationErrorType type, string message)
             {
@@ -134,7 +134,7 @@ namespace PrileBex.Core
         }
 
         /// <summary>
-        /// EventArgs Class for <see cref="IPushNotification.NotificationReceivedEvent"/>
+        /// EventArgs Class for <see cref="IPushNotification.OnNotificationReceived"/>
         /// </summary>
         public class PushNotificationDataEventArgs : EventArgs
         {
@@ -144,7 +144,7 @@ namespace PrileBex.Core
             public IDictionary<string, object> Data { get; }
             
             /// <summary>
-            /// Raised to a registered <see cref="IPushNotification.NotificationReceivedEvent"/>
+            /// Raised to a registered <see cref="IPushNotification.OnNotificationReceived"/>
             /// </summary>
             public PushNotificationDataEventArgs(IDictionary<string, object> data)
             {
@@ -155,7 +155,7 @@ namespace PrileBex.Core
         }
 
         /// <summary>
-        /// EventArgs Class for <see cref="IPushNotification.NotificationActionTappedEvent"/>
+        /// EventArgs Class for <see cref="IPushNotification.OnNotificationOpened"/>
         /// </summary>
         public class PushNotificationResponseEventArgs : EventArgs
         {
@@ -175,7 +175,7 @@ namespace PrileBex.Core
             public NotificationCategoryType Type { get; }
 
             /// <summary>
-            /// Raised to a registered <see cref="IPushNotification.NotificationActionTappedEvent"/>
+            /// Raised to a registered <see cref="IPushNotification.OnNotificationOpened"/>
             /// </summary>
             public PushNotificationResponseEventArgs(IDictionary<string, object> data, string identifier = "", NotificationCategoryType type = NotificationCategoryType.Default)
             {

@@ -125,9 +125,9 @@ namespace WeatherServer
                         Days = plans.Select(p => new SunriseSunsetDay
                         {
                             DateTime = Text(p.Date),
-                            Entries = new List<SunrisesunsetDayEntry>
+                            Entries = new List<SunriseSunsetDayEntry>
                             {
-                                new SunrisesunsetDayEntry { FirstLightDateTime = Text(p.FirstLight), RiseDateTime = Text(p.Sunrise), SetDateTime = Text(p.Sunset), LastLightDateTime = Text(p.LastLight) }
+                                new SunriseSunsetDayEntry { FirstLightDateTime = Text(p.FirstLight), RiseDateTime = Text(p.Sunrise), SetDateTime = Text(p.Sunset), LastLightDateTime = Text(p.LastLight) }
                             }
                         }).ToList()
                     },

@@ -114,13 +114,13 @@ namespace PrileBex.Core.Data
         public string DateTime { get; set; }
 
         [JsonProperty("entries")]
-        public List<SunrisesunsetDayEntry> Entries { get; set; }
+        public List<SunriseSunsetDayEntry> Entries { get; set; }
     }
 
     /// <summary>
     /// All four times are kept as raw strings. Comparing or ordering them needs parsing first.
     /// </summary>
-    public class SunrisesunsetDayEntry
+    public class SunriseSunsetDayEntry
     {
         [JsonProperty("firstLightDateTime")]
         public string FirstLightDateTime { get; set; }
