@@ -26,7 +26,7 @@ namespace PrileBex.Ui.Controls
 
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable<ChartEntry>),
-                typeof(WindChartView), default(LineChart), propertyChanged: OnItemsSourceChanged);
+                typeof(WindChartView), null, propertyChanged: OnItemsSourceChanged);
 
         public IEnumerable<ChartEntry> ItemsSource
         {
