@@ -37,9 +37,9 @@ namespace PrileBex.Ui.Controls
             }
         }
 
-        private static void OnChartChanged(BindableObject d, object oldValue, object value)
+        private static void OnChartChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (!(d is ChartView view))
+            if (!(bindable is ChartView view))
             {
                 return;
             }
@@ -52,7 +52,7 @@ namespace PrileBex.Ui.Controls
                 view._handler = null;
             }
 
-            view._chart = value as Chart;
+            view._chart = newValue as Chart;
             // Repaints at once, so a removed chart is cleared and a new chart is drawn.
             view.InvalidateSurface();
 

@@ -48,9 +48,7 @@ namespace PrileBex.Ui.Controls
                 return;
             }
 
-            var list = newvalue as IEnumerable<ChartEntry>;
-
-            view.Chart.Entries = list;
+            view.Chart.Entries = newvalue as IEnumerable<ChartEntry>;
         }
 
         private static void OnMaxValueChanged(BindableObject bindable, object oldvalue, object newvalue)
