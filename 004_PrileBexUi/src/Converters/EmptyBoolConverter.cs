@@ -19,7 +19,7 @@ namespace PrileBex.Ui.Converters
 
             // Values that are not strings give false, so a number or other object never counts as
             // empty.
-            return (value as string is string s) && string.IsNullOrWhiteSpace(s);
+            return value is string s && string.IsNullOrWhiteSpace(s);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -19,7 +19,7 @@ namespace PrileBex.Ui.Converters
         {
             if (value != null)
             {
-                if (value as string is string path && !string.IsNullOrWhiteSpace(path))
+                if (value is string path && !string.IsNullOrWhiteSpace(path))
                 {
                     // The name is appended as given, so it must match the resource's dotted path,
                     // including the extension.
