@@ -74,8 +74,8 @@ namespace PrileBex.Ui
         {
             var number = phase switch
             {
-                "Waning Gibbous" or "Waxing Gibbous" => (int)Math.Ceiling(Math.Round((percentage - 50) / 8.3333333333333339, 1, MidpointRounding.ToEven)),
-                "Waxing Crescent" or "Waning Crescent" => (int)Math.Ceiling(Math.Round(percentage / 8.3333333333333339, 1, MidpointRounding.ToEven)),
+                "Waning Gibbous" or "Waxing Gibbous" => (int)Math.Ceiling(Math.Round((percentage - 50) / (50.0 / 6), 1, MidpointRounding.ToEven)),
+                "Waxing Crescent" or "Waning Crescent" => (int)Math.Ceiling(Math.Round(percentage / (50.0 / 6), 1, MidpointRounding.ToEven)),
                 _ => 1,
             };
 
@@ -83,33 +83,24 @@ namespace PrileBex.Ui
             switch (phase)
             {
                 case "Waning Gibbous":
-                    var imageName = $"moon-waning-gibbous-{number}";
-                    return GetWiImage(imageName);
+                    return GetWiImage($"moon-waning-gibbous-{number}");
                 case "Waxing Gibbous":
-                    imageName = $"moon-waxing-gibbous-{number}";
-                    return GetWiImage(imageName);
+                    return GetWiImage($"moon-waxing-gibbous-{number}");
                 case "Waxing Crescent":
-                    imageName = $"moon-waxing-crescent-{number}";
-                    return GetWiImage(imageName);
+                    return GetWiImage($"moon-waxing-crescent-{number}");
                 case "Waning Crescent":
-                    imageName = $"moon-waning-crescent-{number}";
-                    return GetWiImage(imageName);
+                    return GetWiImage($"moon-waning-crescent-{number}");
                 case "New":
-                    imageName = $"moon-new";
-                    return GetWiImage(imageName);
+                    return GetWiImage("moon-new");
                 case "First Quarter":
-                    imageName = $"moon-first-quarter";
-                    return GetWiImage(imageName);
+                    return GetWiImage("moon-first-quarter");
                 case "Full":
-                    imageName = $"moon-full";
-                    return GetWiImage(imageName);
+                    return GetWiImage("moon-full");
                 case "Last Quarter":
-                    imageName = $"moon-third-quarter";
-                    return GetWiImage(imageName);
+                    return GetWiImage("moon-third-quarter");
                 // Unknown phases fall back to the full-moon image.
                 default:
-                    imageName = $"moon-full";
-                    return GetWiImage(imageName);
+                    return GetWiImage("moon-full");
             }
         }
 
@@ -128,8 +119,7 @@ namespace PrileBex.Ui
 
         public static LocationItem AddLocationItem(Location closestLocation, bool selected)
         {
-            var locationItem = new LocationItem(closestLocation.Id, closestLocation.Name, closestLocation.Postcode, closestLocation.State, closestLocation.TimeZone, selected, closestLocation.Distance);
-            return locationItem;
+            return new LocationItem(closestLocation.Id, closestLocation.Name, closestLocation.Postcode, closestLocation.State, closestLocation.TimeZone, selected, closestLocation.Distance);
         }
 
         /// <summary>
