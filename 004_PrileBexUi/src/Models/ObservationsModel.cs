@@ -5,18 +5,16 @@ namespace PrileBex.Ui.Models
 {
 	public partial class ObservationsModel : INotifyPropertyChanged
 	{
-		[System.Diagnostics.DebuggerNonUserCodeAttribute()]
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PropertyChanged.Fody", "3.1.3.0")]
-		protected void RaisePropertyChanged(System.ComponentModel.PropertyChangedEventArgs eventArgs)
+		protected void RaisePropertyChanged(PropertyChangedEventArgs eventArgs)
 		{
 			var handler = this.PropertyChanged;
-			if ((handler != null))
+			if (handler != null)
 			{
 				handler(this, eventArgs);
 			}
 		}
 		[field: System.NonSerialized]
-		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public event PropertyChangedEventHandler PropertyChanged;
 
 		public ObservationsModel()
 		{
