@@ -6,7 +6,7 @@ namespace PrileBex.Ui.Pages
 {
     public partial class MainPage : BasePage
     {
-        private View CreateActualTemperatureChartTemplate()
+        private View CreateApparentTemperatureChart()
         {
             var chartGrid = new Grid();
             chartGrid.SetBinding(AbsoluteLayout.LayoutBoundsProperty, nameof(ForecastsScroll.LayoutBounds));

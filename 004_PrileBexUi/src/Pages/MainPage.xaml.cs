@@ -39,17 +39,17 @@ namespace PrileBex.Ui.Pages
             {
                 MainChartTemplate = new DataTemplate(LoadForecastsScrollTemplate),
                 ActualTemperatureChartTemplate = CreateObservedTemperatureChartTemplate(),
-                ApparentTemperatureChartTemplate = new DataTemplate(CreateActualTemperatureChartTemplate),
+                ApparentTemperatureChartTemplate = new DataTemplate(CreateApparentTemperatureChart),
                 WindChartTemplate = (DataTemplate)Resources["ForecastsScrollWindTemplate"],
                 RainTemplate = (DataTemplate)Resources["ForecastsScrollRainTemplate"],
                 PrecisTemplate = CreateForecastsScrollPrecisIconTemplate(),
                 SunriseSunsetTemplate = CreateForecastsScrollTintedIconTemplate(),
-                TimeTemplate = CreateForecastsScrollRainTextTemplate()
+                TimeTemplate = CreateForecastsScrollTimeTemplate()
             });
             BindableLayout.SetItemTemplateSelector(TidesAbsoluteLayout, new ScrollingTidesTemplateSelector
             {
                 MainChartTemplate = CreateTidesScrollTemplate(),
-                TimeTemplate = CreateForecastsScrollRainTextTemplate()
+                TimeTemplate = CreateForecastsScrollTimeTemplate()
             });
 
             messenger.Subscribe<ScrollToForecastNowCommand>(this, (s, c) =>

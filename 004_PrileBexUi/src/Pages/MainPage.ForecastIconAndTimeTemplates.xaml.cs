@@ -44,7 +44,7 @@ namespace PrileBex.Ui.Pages
             });
         }
 
-        private DataTemplate CreateForecastsScrollRainTextTemplate()
+        private DataTemplate CreateForecastsScrollTimeTemplate()
         {
             return new DataTemplate(() =>
             {
