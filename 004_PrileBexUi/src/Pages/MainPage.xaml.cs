@@ -72,7 +72,7 @@ namespace PrileBex.Ui.Pages
             base.OnAppearing();
             // Cached on each appearance so scroll handlers avoid a cast per event. It stays null
             // until the page first appears, or if the context is not a MainViewModel.
-            _pageModel = (BindingContext as MainViewModel);
+            _pageModel = BindingContext as MainViewModel;
         }
 
         #endregion
@@ -81,18 +81,14 @@ namespace PrileBex.Ui.Pages
 
         private void ForecastScroll_OnScrolled(object sender, ScrolledEventArgs e)
         {
-            var scrollPos = e.ScrollX;
-
             // Passes the horizontal offset. Events raised before the first appearance are dropped
             // by the null check.
-            _pageModel?.ForecastsScrollingCommand.Execute(scrollPos);
+            _pageModel?.ForecastsScrollingCommand.Execute(e.ScrollX);
         }
 
         private void TidesScroll_OnScrolled(object sender, ScrolledEventArgs e)
         {
-            var scrollPos = e.ScrollX;
-
-            _pageModel?.TidesScrollingCommand.Execute(scrollPos);
+            _pageModel?.TidesScrollingCommand.Execute(e.ScrollX);
         }
 
         private void SwipeView_SwipeStarted(object sender, SwipeStartedEventArgs e)
