@@ -32,7 +32,7 @@ namespace PrileBex.Ui
             AppDomain.CurrentDomain.UnhandledException +=
                 CurrentDomainOnUnhandledException;
 
-            _messenger = FreshMvvm.FreshIOC.Container.Resolve<IMessenger>();
+            _messenger = FreshIOC.Container.Resolve<IMessenger>();
             _localSettings = FreshIOC.Container.Resolve<ILocalSettings>();
 
             // Runs without awaiting so the menu is built immediately; the subscription result
@@ -95,7 +95,7 @@ namespace PrileBex.Ui
             // 10:30.
             if (lastAccessedTimestamp.Add(Constants.OnResumeCacheDuration) < DateTimeOffset.UtcNow)
             {
-                _messenger?.Send<GetFreshWeatherCommand>(new GetFreshWeatherCommand());
+                _messenger?.Send(new GetFreshWeatherCommand());
             }
         }
     }
