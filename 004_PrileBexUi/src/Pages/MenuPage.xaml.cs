@@ -28,11 +28,11 @@ namespace PrileBex.Ui.Pages
             if (sender is ViewCell cell)
             {
                 // Cells without a Label view are ignored.
-                if (cell.View is Label txtView)
+                if (cell.View is Label label)
                 {
                     // The displayed text is the command argument; renaming an entry in the XAML
                     // changes what the view model receives.
-                    _pageModel.TappedCommand.ExecuteAsync(txtView.Text).SafeFireAndForget();
+                    _pageModel.TappedCommand.ExecuteAsync(label.Text).SafeFireAndForget();
                 }
             }
         }
