@@ -8,8 +8,6 @@ namespace PrileBex.Ui.Pages
     public partial class ForecastPage : BasePage
     {
 
-        readonly ForecastViewModel _forecastViewModel;
-
 #region VM Register Bindings
 
         /// <summary>
