@@ -18,18 +18,18 @@ namespace PrileBex.Ui.ViewModels
     {
         private void BindObservations(in WillyWeather weather, string timeZone, LocalDateTime locationCurrentDateTime)
         {
-            var forecast1 = weather.Observational.Stations.Temperature.Name;
-            var forecast2 = weather.Observational.Stations.DewPoint.Name;
-            var forecast3 = weather.Observational.Stations.Humidity.Name;
-            var forecast4 = weather.Observational.Stations.Pressure.Name;
-            var forecast5 = weather.Observational.Stations.Rainfall.Name;
-            var forecast6 = weather.Observational.Stations.Wind.Name;
+            var temperatureStation = weather.Observational.Stations.Temperature.Name;
+            var dewPointStation = weather.Observational.Stations.DewPoint.Name;
+            var humidityStation = weather.Observational.Stations.Humidity.Name;
+            var pressureStation = weather.Observational.Stations.Pressure.Name;
+            var rainfallStation = weather.Observational.Stations.Rainfall.Name;
+            var windStation = weather.Observational.Stations.Wind.Name;
 
-            var forecasts = new List<string> { forecast1, forecast2, forecast3, forecast4, forecast5, forecast6 };
+            var stations = new List<string> { temperatureStation, dewPointStation, humidityStation, pressureStation, rainfallStation, windStation };
             // Distinct drops repeated station names, so a station supplying several measures is
             // listed once. Each name is preceded by a newline, so the text is the time line, then
             // a blank line, then one station per line.
-            RecordedAt = $"Recorded at {weather.Observational.IssueDateTime.LocalTimeToDateTime():h:mm tt}{Environment.NewLine}{forecasts.Distinct().Aggregate("", (current, next) => current + Environment.NewLine + next)}";
+            RecordedAt = $"Recorded at {weather.Observational.IssueDateTime.LocalTimeToDateTime():h:mm tt}{Environment.NewLine}{stations.Distinct().Aggregate("", (current, next) => current + Environment.NewLine + next)}";
 
             // Only the forecast day whose local date matches the location's current date is used.
             // When none matches, the Maybe is empty and the min/max forecast values keep their
@@ -120,7 +120,7 @@ namespace PrileBex.Ui.ViewModels
             // When there is no observed series group, these zeros and MinValue times are what go
             // into the formatting calls.
             double tempObservedMaxMin = 0, tempObservedMinMin = 0, tempObservedMaxMax = 0, tempObservedMinMax = 0;
-            DateTime observedMinRainfallDataTime = DateTime.MinValue;
+            DateTime latestObservationTime = DateTime.MinValue;
             DateTimeOffset tempObservedMinMinDateTime = DateTimeOffset.MinValue;
             DateTimeOffset tempObservedMaxMinDateTime = DateTimeOffset.MinValue;
             DateTimeOffset tempObservedMinMaxDateTime = DateTimeOffset.MinValue;
@@ -130,22 +130,21 @@ namespace PrileBex.Ui.ViewModels
             {
                 // X values are Unix seconds. The time of the last point is taken as the latest
                 // observation time and passed to GetTemperatureMax.
-                var dataTimes = DateTimeOffset.FromUnixTimeSeconds(series.Groups[0].Points.Last().X);
-                observedMinRainfallDataTime = dataTimes.DateTime;
+                latestObservationTime = DateTimeOffset.FromUnixTimeSeconds(series.Groups[0].Points.Last().X).DateTime;
                 // The series' Y-axis minimum is matched against the points. If no point is about
                 // equal to it, the observed min-max and max-max values stay at zero.
                 double observedMinTemp = series.YAxisDataMin;
                 double dayMinTemp = series.Groups[0].Points.Min(x => x.Y);
                 // First takes the earliest point at the day's lowest reading.
-                var temperature1 = series.Groups[0].Points.First(x => x.Y.AboutEquals(dayMinTemp));
-                tempObservedMinMin = temperature1.Y;
-                tempObservedMinMinDateTime = DateTimeOffset.FromUnixTimeSeconds(temperature1.X);
+                var dayMinPoint = series.Groups[0].Points.First(x => x.Y.AboutEquals(dayMinTemp));
+                tempObservedMinMin = dayMinPoint.Y;
+                tempObservedMinMinDateTime = DateTimeOffset.FromUnixTimeSeconds(dayMinPoint.X);
 
                 double dayMaxTemp = series.Groups[0].Points.Max(x => x.Y);
                 // Last takes the latest point at the day's highest reading.
-                var temperature2 = series.Groups[0].Points.Last(x => x.Y.AboutEquals(dayMaxTemp));
-                tempObservedMaxMin = temperature2.Y;
-                tempObservedMaxMinDateTime = DateTimeOffset.FromUnixTimeSeconds(temperature2.X);
+                var dayMaxPoint = series.Groups[0].Points.Last(x => x.Y.AboutEquals(dayMaxTemp));
+                tempObservedMaxMin = dayMaxPoint.Y;
+                tempObservedMaxMinDateTime = DateTimeOffset.FromUnixTimeSeconds(dayMaxPoint.X);
 
                 var tempData = series.Groups[0].Points.FirstOrDefault(y => y.Y.AboutEquals(observedMinTemp));
                 if (tempData != null)
@@ -169,7 +168,7 @@ namespace PrileBex.Ui.ViewModels
             }
 
             var (tempMaxText, tempMaxDetailsText, tempMaxAltText, tempMaxDetailsAltText) = WeatherFormatting.GetTemperatureMax(maxTempForecasted, maxTempForecastedDateTime, tempObservedMaxMax,
-                tempObservedMaxMaxDateTime.DateTime, observedMinRainfallDataTime, tempObservedMaxMin, tempObservedMaxMinDateTime.DateTime);
+                tempObservedMaxMaxDateTime.DateTime, latestObservationTime, tempObservedMaxMin, tempObservedMaxMinDateTime.DateTime);
 
             var (tempMinText, tempMinDetailsText, tempMinAltText, tempMinDetailsAltText) = WeatherFormatting.GetTemperatureMin(minTempForecasted, minTempForecastedDateTime, tempObservedMinMax, tempObservedMinMaxDateTime.DateTime,
                 tempObservedMinMin, tempObservedMinMinDateTime.DateTime);
@@ -246,11 +245,11 @@ namespace PrileBex.Ui.ViewModels
             Observations.AirPressureDirection = weather.Observational.Observations.Pressure.Trend;
             Observations.AirPressureDirectionImageSource = UiHelpers.GetDirectionImage(Observations.AirPressureDirection);
 
-            Observations.DewPointTopText = $"{weather.Observational.Observations.DewPoint.Temperature}°"; ;
+            Observations.DewPointTopText = $"{weather.Observational.Observations.DewPoint.Temperature}°";
             Observations.DewPointDirection = weather.Observational.Observations.DewPoint.Trend;
             Observations.DewPointDirectionImageSource = UiHelpers.GetDirectionImage(Observations.DewPointDirection);
 
-            Observations.DeltaTopText = $"{weather.Observational.Observations.DeltaT.Temperature}°"; ;
+            Observations.DeltaTopText = $"{weather.Observational.Observations.DeltaT.Temperature}°";
             Observations.DeltaDirection = weather.Observational.Observations.DeltaT.Trend;
             Observations.DeltaDirectionImageSource = UiHelpers.GetDirectionImage(Observations.DeltaDirection);
         }
