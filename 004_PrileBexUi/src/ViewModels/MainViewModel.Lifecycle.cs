@@ -205,8 +205,7 @@ namespace PrileBex.Ui.ViewModels
             // appearance while already active.
             if (!_viewIsActive)
             {
-                var color = NavPageColor;
-                SetHeroBackgroundColor(color);
+                SetHeroBackgroundColor(NavPageColor);
             }
 
             _viewIsActive = true;
@@ -229,12 +228,10 @@ namespace PrileBex.Ui.ViewModels
             {
                 if (Preferences.Get("AppJustLaunched", false))
                 {
-                    string key = "LastAccessedTimestamp"; 
-                    var item = DateTimeOffset.MinValue;
                     // When no timestamp is stored, the fallback is DateTimeOffset.MinValue. Adding
                     // the cache duration to it then counts as stale and triggers a non-forced
                     // refresh.
-                    string value = Preferences.Get(key, item.ToString("O"));
+                    string value = Preferences.Get("LastAccessedTimestamp", DateTimeOffset.MinValue.ToString("O"));
                     var lastAccessedTimestamp = DateTimeOffset.ParseExact(value, "O", CultureInfo.InvariantCulture);
 
                     // Only while the AppJustLaunched preference is true can a stale cache refresh
@@ -277,8 +274,7 @@ namespace PrileBex.Ui.ViewModels
                         .ToMaybe();
                 }
 
-                var apiCallStatus = ApiCallStatusEnum.NoChange;
-                BindWeatherData(willyWeather, apiCallStatus);
+                BindWeatherData(willyWeather, ApiCallStatusEnum.NoChange);
 
                 if (willyWeather.HasValue)
                 {
@@ -353,10 +349,10 @@ namespace PrileBex.Ui.ViewModels
 
                 BindHeroPanel(weather, locationTimeZone, locationCurrentDateTime);
                 BindObservations(weather, locationTimeZone, locationCurrentDateTime);
-                // Any status other than Ok, including NoChange from a cached bind, sets the
-                // forecast's refresh cooldown.
-                var forceRefreshCooldown = (apiCallStatus != ApiCallStatusEnum.Ok);
-                BindForecast(weather, forceRefreshCooldown);
+                // Any status other than Ok, including NoChange from a cached bind, names every
+                // forecast day by its weekday.
+                var displayDaysNames = apiCallStatus != ApiCallStatusEnum.Ok;
+                BindForecast(weather, displayDaysNames);
                 BindMoon(weather);
 
                 // The graph bindings each catch and log their own exceptions. A chart failure
