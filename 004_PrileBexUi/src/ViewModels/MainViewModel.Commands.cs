@@ -94,7 +94,7 @@ namespace PrileBex.Ui.ViewModels
             // location id is 0, otherwise "empty.png".
             if (IsBusy || IsRefreshing)
             {
-                FollowLocationImage = _currentLocationId == 0 ? "navmarker" : "empty.png";
+                FollowLocationImage = _currentLocationId == Constants.FollowMyLocationId ? "navmarker" : "empty.png";
                 IsRefreshing = true;
                 return;
             }

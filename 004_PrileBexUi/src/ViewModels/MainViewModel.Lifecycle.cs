@@ -85,10 +85,10 @@ namespace PrileBex.Ui.ViewModels
             if (Device.RuntimePlatform == Device.Android)
             {
                 RainRadarSection = false;
-                _scrollingForecastWidth /= 7;
-                _scrollingForecastWidthInSeconds /= 7;
-                _scrollingForecastContentCapacity /= 7;
-                ScrollingForecastChartWidthRequest = _scrollingForecastWidth + 192;
+                _scrollingForecastWidth /= iOSDays / AndroidDays;
+                _scrollingForecastWidthInSeconds /= iOSDays / AndroidDays;
+                _scrollingForecastContentCapacity /= iOSDays / AndroidDays;
+                ScrollingForecastChartWidthRequest = _scrollingForecastWidth + 2 * ScrollingForecastChartOffset;
             }
 
             LocationTappedCommand = new AsyncCommand(ExecuteLocationTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling LocationTappedCommand", ex));
@@ -123,8 +123,8 @@ namespace PrileBex.Ui.ViewModels
 
             // A stored id of -1 means no location has been chosen yet, and Init then opens
             // location selection. An id of 0 shows the follow-location marker.
-            _currentLocationId = Preferences.Get("CurrentLocation", -1L);
-            FollowLocationImage = _currentLocationId == 0 ? "navmarker" : "empty.png";
+            _currentLocationId = Preferences.Get("CurrentLocation", Constants.NoCurrentLocationId);
+            FollowLocationImage = _currentLocationId == Constants.FollowMyLocationId ? "navmarker" : "empty.png";
             var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
             // Width in device-independent units. For example, a 1080 pixel wide display at density
             // 3 gives 360.
@@ -139,7 +139,7 @@ namespace PrileBex.Ui.ViewModels
                 {
                     if (!command.Force)
                     {
-                        if (!_viewIsActive || _currentLocationId == -1)
+                        if (!_viewIsActive || _currentLocationId == Constants.NoCurrentLocationId)
                         {
                             return;
                         }
@@ -182,7 +182,7 @@ namespace PrileBex.Ui.ViewModels
             ApparentTemperatureVisible = Preferences.Get("ApparentTemperatureVisible", true);
             WindChartVisible = Preferences.Get("WindChartVisible", true);
 
-            if (_currentLocationId == -1)
+            if (_currentLocationId == Constants.NoCurrentLocationId)
             {
                 // On first launch with no location, the location picker opens instead of binding
                 // empty cached weather.

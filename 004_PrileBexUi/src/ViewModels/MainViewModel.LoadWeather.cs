@@ -32,7 +32,7 @@ namespace PrileBex.Ui.ViewModels
 			// Cleared even when id is -1, so the launch flag is reset on any call.
 			Preferences.Set("AppJustLaunched", false);
 
-			if (id == -1)
+			if (id == Constants.NoCurrentLocationId)
 			{
 				return;
 			}
@@ -40,9 +40,9 @@ namespace PrileBex.Ui.ViewModels
 			// A pull-to-refresh already shows its own indicator, so the busy overlay is only
 			// raised when not refreshing.
 			IsBusy = !IsRefreshing;
-			FollowLocationImage = id == 0 ? "navmarker" : "empty.png";
+			FollowLocationImage = id == Constants.FollowMyLocationId ? "navmarker" : "empty.png";
 
-			if (id == 0)
+			if (id == Constants.FollowMyLocationId)
 			{
 				try
 				{
@@ -133,7 +133,7 @@ namespace PrileBex.Ui.ViewModels
 			IsBusy = false;
 			IsRefreshing = false;
 			// Set again after the awaits so the marker matches id once the load finishes.
-			FollowLocationImage = id == 0 ? "navmarker" : "empty.png";
+			FollowLocationImage = id == Constants.FollowMyLocationId ? "navmarker" : "empty.png";
 
 			// The forecast page shows a place's weather, so it is updated once one has been bound.
 			if (Location != null)
