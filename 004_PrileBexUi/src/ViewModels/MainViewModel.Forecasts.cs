@@ -108,7 +108,7 @@ namespace PrileBex.Ui.ViewModels
                 var uvTime = uvMaybe
                     .Match(x =>
                         {
-                            // This repeats the search at line 84 so that the UV time belongs to
+                            // This repeats the search above so that the UV time belongs to
                             // the same first maximal entry as the UV text.
                             var uvMax = x.Entries.Max(entry => entry.Index);
                             var maxEntry = x.Entries.First(entry => entry.Index.AboutEquals(ref uvMax));
@@ -187,8 +187,8 @@ namespace PrileBex.Ui.ViewModels
                         {
                             var entry = x.Entries[0];
                             // A missing or blank rise time is shown as "No Rise", which is
-                            // different from "-" (no moon data for the day). Line 175 applies the
-                            // same rule to set times with "No Set".
+                            // different from "-" (no moon data for the day). The set time below
+                            // applies the same rule with "No Set".
                             if (!string.IsNullOrWhiteSpace(entry.RiseDateTime))
                             {
                                 return $"{TimeHelpers.LocalTimeToDateTime(entry.RiseDateTime):h:mm tt}";
@@ -331,7 +331,7 @@ namespace PrileBex.Ui.ViewModels
             }
 
             // The list is sorted by the Day value, which is the loop index passed to the
-            // constructor at line 196, so the order follows the forecast's day order.
+            // constructor above, so the order follows the forecast's day order.
             WeekForecast = weekForecast.OrderBy(x => x.Day).ToList();
         }
 
@@ -581,22 +581,17 @@ namespace PrileBex.Ui.ViewModels
                 switch (phaseCode)
                 {
                     case "full":
-                        var fullPath = "moon-full";
-                        return UiHelpers.GetWiImage(fullPath);
+                        return UiHelpers.GetWiImage("moon-full");
                     case "last":
-                        var lowerPath = "moon-third-quarter";
-                        return UiHelpers.GetWiImage(lowerPath);
+                        return UiHelpers.GetWiImage("moon-third-quarter");
                     case "new":
-                        var newPath = "moon-new";
-                        return UiHelpers.GetWiImage(newPath);
+                        return UiHelpers.GetWiImage("moon-new");
                     case "first":
-                        var firstPath = "moon-first-quarter";
-                        return UiHelpers.GetWiImage(firstPath);
+                        return UiHelpers.GetWiImage("moon-first-quarter");
                     // Unknown phase codes show the first-quarter image, the same one used for
                     // "first".
                     default:
-                        var defaultPath = "moon-first-quarter";
-                        return UiHelpers.GetWiImage(defaultPath);
+                        return UiHelpers.GetWiImage("moon-first-quarter");
                 }
             }
 
