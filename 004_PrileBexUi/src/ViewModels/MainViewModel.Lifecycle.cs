@@ -135,7 +135,7 @@ namespace PrileBex.Ui.ViewModels
             // fire-and-forget task, not the fetch itself.
             _messenger.Subscribe<GetFreshWeatherCommand>(this, (sender, command) =>
             {
-                lock (UpdateWeatherByCommandLock)
+                lock (_updateWeatherByCommandLock)
                 {
                     if (!command.Force)
                     {

@@ -33,7 +33,7 @@ namespace PrileBex.Ui.ViewModels
         /// This is a readonly object used only as a monitor. It is never exposed, so no outside
         /// code can take the same lock.
         /// </summary>
-        private readonly object UpdateWeatherByCommandLock = new object();
+        private readonly object _updateWeatherByCommandLock = new object();
         /// <summary>
         /// This holds the source for the current operation. Replacing the field does not cancel or
         /// dispose the previous source by itself.
@@ -273,20 +273,16 @@ namespace PrileBex.Ui.ViewModels
             }
         }
 
-        private string _preciseNow;
-        /// <summary>
-        /// The backing field is spelled differently from the property. The notification uses nameof
-        /// on the property, which is what bindings listen for.
-        /// </summary>
+        private string _precisNow;
         public string PrecisNow
         {
-            get => _preciseNow;
+            get => _precisNow;
             set
             {
-                if (string.Equals(_preciseNow, value, StringComparison.Ordinal))
+                if (string.Equals(_precisNow, value, StringComparison.Ordinal))
                     return;
 
-                _preciseNow = value;
+                _precisNow = value;
                 RaisePropertyChanged(nameof(PrecisNow));
             }
         }
