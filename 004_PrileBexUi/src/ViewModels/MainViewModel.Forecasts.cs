@@ -228,7 +228,7 @@ namespace PrileBex.Ui.ViewModels
                 var forecast = BuildForecast(in i, TimeHelpers.LocalTimeToDateTime(thisDay), weatherDay.Precis,
                     in displayDaysNames);
 
-                var ds = new WeekForecast(
+                var dayForecast = new WeekForecast(
                     i,
                     forecast,
                     weatherDay.PrecisCode, 
@@ -261,73 +261,73 @@ namespace PrileBex.Ui.ViewModels
                 switch (i)
                 {
                     case 0:
-                        Forecasts.Day1Forecast = ds.Forecast;
-                        Forecasts.Day1ImageSource = GetForecastImage(ds.PrecisCode);
-                        Forecasts.Day1Min = ds.Min.ToString();
-                        Forecasts.Day1Max = ds.Max.ToString();
-                        Forecasts.Day1ImageOverlaySource = GetOverlayImage(ds.PrecisOverlayCode);
+                        Forecasts.Day1Forecast = dayForecast.Forecast;
+                        Forecasts.Day1ImageSource = GetForecastImage(dayForecast.PrecisCode);
+                        Forecasts.Day1Min = dayForecast.Min.ToString();
+                        Forecasts.Day1Max = dayForecast.Max.ToString();
+                        Forecasts.Day1ImageOverlaySource = GetOverlayImage(dayForecast.PrecisOverlayCode);
                         // The tile uses the compact rain text, while the full text goes only into
                         // the WeekForecast.
                         Forecasts.Day1RainChanceText = rainForecastCompact;
-                        Forecasts.Day1DayAbbrText = ds.DayAbbr;
+                        Forecasts.Day1DayAbbrText = dayForecast.DayAbbr;
                         break;
                     case 1:
-                        Forecasts.Day2Forecast = ds.Forecast;
-                        Forecasts.Day2ImageSource = GetForecastImage(ds.PrecisCode);
-                        Forecasts.Day2Min = ds.Min.ToString();
-                        Forecasts.Day2Max = ds.Max.ToString();
-                        Forecasts.Day2ImageOverlaySource = GetOverlayImage(ds.PrecisOverlayCode);
+                        Forecasts.Day2Forecast = dayForecast.Forecast;
+                        Forecasts.Day2ImageSource = GetForecastImage(dayForecast.PrecisCode);
+                        Forecasts.Day2Min = dayForecast.Min.ToString();
+                        Forecasts.Day2Max = dayForecast.Max.ToString();
+                        Forecasts.Day2ImageOverlaySource = GetOverlayImage(dayForecast.PrecisOverlayCode);
                         Forecasts.Day2RainChanceText = rainForecastCompact;
-                        Forecasts.Day2DayAbbrText = ds.DayAbbr;
+                        Forecasts.Day2DayAbbrText = dayForecast.DayAbbr;
                         break;
                     case 2:
-                        Forecasts.Day3Forecast = ds.Forecast;
-                        Forecasts.Day3ImageSource = GetForecastImage(ds.PrecisCode);
-                        Forecasts.Day3Min = ds.Min.ToString();
-                        Forecasts.Day3Max = ds.Max.ToString();
-                        Forecasts.Day3ImageOverlaySource = GetOverlayImage(ds.PrecisOverlayCode);
+                        Forecasts.Day3Forecast = dayForecast.Forecast;
+                        Forecasts.Day3ImageSource = GetForecastImage(dayForecast.PrecisCode);
+                        Forecasts.Day3Min = dayForecast.Min.ToString();
+                        Forecasts.Day3Max = dayForecast.Max.ToString();
+                        Forecasts.Day3ImageOverlaySource = GetOverlayImage(dayForecast.PrecisOverlayCode);
                         Forecasts.Day3RainChanceText = rainForecastCompact;
-                        Forecasts.Day3DayAbbrText = ds.DayAbbr;
+                        Forecasts.Day3DayAbbrText = dayForecast.DayAbbr;
                         break;
                     case 3:
-                        Forecasts.Day4Forecast = ds.Forecast;
-                        Forecasts.Day4ImageSource = GetForecastImage(ds.PrecisCode);
-                        Forecasts.Day4Min = ds.Min.ToString();
-                        Forecasts.Day4Max = ds.Max.ToString();
-                        Forecasts.Day4ImageOverlaySource = GetOverlayImage(ds.PrecisOverlayCode);
+                        Forecasts.Day4Forecast = dayForecast.Forecast;
+                        Forecasts.Day4ImageSource = GetForecastImage(dayForecast.PrecisCode);
+                        Forecasts.Day4Min = dayForecast.Min.ToString();
+                        Forecasts.Day4Max = dayForecast.Max.ToString();
+                        Forecasts.Day4ImageOverlaySource = GetOverlayImage(dayForecast.PrecisOverlayCode);
                         Forecasts.Day4RainChanceText = rainForecastCompact;
-                        Forecasts.Day4DayAbbrText = ds.DayAbbr;
+                        Forecasts.Day4DayAbbrText = dayForecast.DayAbbr;
                         break;
                     case 4:
-                        Forecasts.Day5Forecast = ds.Forecast;
-                        Forecasts.Day5ImageSource = GetForecastImage(ds.PrecisCode);
-                        Forecasts.Day5Min = ds.Min.ToString();
-                        Forecasts.Day5Max = ds.Max.ToString();
-                        Forecasts.Day5ImageOverlaySource = GetOverlayImage(ds.PrecisOverlayCode);
+                        Forecasts.Day5Forecast = dayForecast.Forecast;
+                        Forecasts.Day5ImageSource = GetForecastImage(dayForecast.PrecisCode);
+                        Forecasts.Day5Min = dayForecast.Min.ToString();
+                        Forecasts.Day5Max = dayForecast.Max.ToString();
+                        Forecasts.Day5ImageOverlaySource = GetOverlayImage(dayForecast.PrecisOverlayCode);
                         Forecasts.Day5RainChanceText = rainForecastCompact;
-                        Forecasts.Day5DayAbbrText = ds.DayAbbr;
+                        Forecasts.Day5DayAbbrText = dayForecast.DayAbbr;
                         break;
                     case 5:
-                        Forecasts.Day6Forecast = ds.Forecast;
-                        Forecasts.Day6ImageSource = GetForecastImage(ds.PrecisCode);
-                        Forecasts.Day6Min = ds.Min.ToString();
-                        Forecasts.Day6Max = ds.Max.ToString();
-                        Forecasts.Day6ImageOverlaySource = GetOverlayImage(ds.PrecisOverlayCode);
+                        Forecasts.Day6Forecast = dayForecast.Forecast;
+                        Forecasts.Day6ImageSource = GetForecastImage(dayForecast.PrecisCode);
+                        Forecasts.Day6Min = dayForecast.Min.ToString();
+                        Forecasts.Day6Max = dayForecast.Max.ToString();
+                        Forecasts.Day6ImageOverlaySource = GetOverlayImage(dayForecast.PrecisOverlayCode);
                         Forecasts.Day6RainChanceText = rainForecastCompact;
-                        Forecasts.Day6DayAbbrText = ds.DayAbbr;
+                        Forecasts.Day6DayAbbrText = dayForecast.DayAbbr;
                         break;
                     case 6:
-                        Forecasts.Day7Forecast = ds.Forecast;
-                        Forecasts.Day7ImageSource = GetForecastImage(ds.PrecisCode);
-                        Forecasts.Day7Min = ds.Min.ToString();
-                        Forecasts.Day7Max = ds.Max.ToString();
-                        Forecasts.Day7ImageOverlaySource = GetOverlayImage(ds.PrecisOverlayCode);
+                        Forecasts.Day7Forecast = dayForecast.Forecast;
+                        Forecasts.Day7ImageSource = GetForecastImage(dayForecast.PrecisCode);
+                        Forecasts.Day7Min = dayForecast.Min.ToString();
+                        Forecasts.Day7Max = dayForecast.Max.ToString();
+                        Forecasts.Day7ImageOverlaySource = GetOverlayImage(dayForecast.PrecisOverlayCode);
                         Forecasts.Day7RainChanceText = rainForecastCompact;
-                        Forecasts.Day7DayAbbrText = ds.DayAbbr;
+                        Forecasts.Day7DayAbbrText = dayForecast.DayAbbr;
                         break;
                 }
 
-                weekForecast.Add(ds);
+                weekForecast.Add(dayForecast);
             }
 
             // The list is sorted by the Day value, which is the loop index passed to the
