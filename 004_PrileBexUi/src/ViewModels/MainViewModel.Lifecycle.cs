@@ -85,10 +85,10 @@ namespace PrileBex.Ui.ViewModels
             if (Device.RuntimePlatform == Device.Android)
             {
                 RainRadarSection = false;
-                _scrollingForecastWidth /= 7;
-                _scrollingForecastWidthInSeconds /= 7;
-                _scrollingForecastContentCapacity /= 7;
-                ScrollingForecastChartWidthRequest = _scrollingForecastWidth + 192;
+                _scrollingForecastWidth /= iOSDays / AndroidDays;
+                _scrollingForecastWidthInSeconds /= iOSDays / AndroidDays;
+                _scrollingForecastContentCapacity /= iOSDays / AndroidDays;
+                ScrollingForecastChartWidthRequest = _scrollingForecastWidth + 2 * ScrollingForecastChartOffset;
             }
 
             LocationTappedCommand = new AsyncCommand(ExecuteLocationTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling LocationTappedCommand", ex));
@@ -123,8 +123,8 @@ namespace PrileBex.Ui.ViewModels
 
             // A stored id of -1 means no location has been chosen yet, and Init then opens
             // location selection. An id of 0 shows the follow-location marker.
-            _currentLocationId = Preferences.Get("CurrentLocation", -1L);
-            FollowLocationImage = _currentLocationId == 0 ? "navmarker" : "empty.png";
+            _currentLocationId = Preferences.Get("CurrentLocation", Constants.NoCurrentLocationId);
+            FollowLocationImage = _currentLocationId == Constants.FollowMyLocationId ? "navmarker" : "empty.png";
             var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
             // Width in device-independent units. For example, a 1080 pixel wide display at density
             // 3 gives 360.
@@ -135,11 +135,11 @@ namespace PrileBex.Ui.ViewModels
             // fire-and-forget task, not the fetch itself.
             _messenger.Subscribe<GetFreshWeatherCommand>(this, (sender, command) =>
             {
-                lock (UpdateWeatherByCommandLock)
+                lock (_updateWeatherByCommandLock)
                 {
                     if (!command.Force)
                     {
-                        if (!_viewIsActive || _currentLocationId == -1)
+                        if (!_viewIsActive || _currentLocationId == Constants.NoCurrentLocationId)
                         {
                             return;
                         }
@@ -182,7 +182,7 @@ namespace PrileBex.Ui.ViewModels
             ApparentTemperatureVisible = Preferences.Get("ApparentTemperatureVisible", true);
             WindChartVisible = Preferences.Get("WindChartVisible", true);
 
-            if (_currentLocationId == -1)
+            if (_currentLocationId == Constants.NoCurrentLocationId)
             {
                 // On first launch with no location, the location picker opens instead of binding
                 // empty cached weather.
@@ -205,8 +205,7 @@ namespace PrileBex.Ui.ViewModels
             // appearance while already active.
             if (!_viewIsActive)
             {
-                var color = NavPageColor;
-                SetHeroBackgroundColor(color);
+                SetHeroBackgroundColor(NavPageColor);
             }
 
             _viewIsActive = true;
@@ -229,12 +228,10 @@ namespace PrileBex.Ui.ViewModels
             {
                 if (Preferences.Get("AppJustLaunched", false))
                 {
-                    string key = "LastAccessedTimestamp"; 
-                    var item = DateTimeOffset.MinValue;
                     // When no timestamp is stored, the fallback is DateTimeOffset.MinValue. Adding
                     // the cache duration to it then counts as stale and triggers a non-forced
                     // refresh.
-                    string value = Preferences.Get(key, item.ToString("O"));
+                    string value = Preferences.Get("LastAccessedTimestamp", DateTimeOffset.MinValue.ToString("O"));
                     var lastAccessedTimestamp = DateTimeOffset.ParseExact(value, "O", CultureInfo.InvariantCulture);
 
                     // Only while the AppJustLaunched preference is true can a stale cache refresh
@@ -277,8 +274,7 @@ namespace PrileBex.Ui.ViewModels
                         .ToMaybe();
                 }
 
-                var apiCallStatus = ApiCallStatusEnum.NoChange;
-                BindWeatherData(willyWeather, apiCallStatus);
+                BindWeatherData(willyWeather, ApiCallStatusEnum.NoChange);
 
                 if (willyWeather.HasValue)
                 {
@@ -353,10 +349,10 @@ namespace PrileBex.Ui.ViewModels
 
                 BindHeroPanel(weather, locationTimeZone, locationCurrentDateTime);
                 BindObservations(weather, locationTimeZone, locationCurrentDateTime);
-                // Any status other than Ok, including NoChange from a cached bind, sets the
-                // forecast's refresh cooldown.
-                var forceRefreshCooldown = (apiCallStatus != ApiCallStatusEnum.Ok);
-                BindForecast(weather, forceRefreshCooldown);
+                // Any status other than Ok, including NoChange from a cached bind, names every
+                // forecast day by its weekday.
+                var displayDaysNames = apiCallStatus != ApiCallStatusEnum.Ok;
+                BindForecast(weather, displayDaysNames);
                 BindMoon(weather);
 
                 // The graph bindings each catch and log their own exceptions. A chart failure
