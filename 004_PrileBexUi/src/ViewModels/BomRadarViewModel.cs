@@ -64,12 +64,12 @@ namespace PrileBex.Ui.ViewModels
                 ExecuteCloseModalTappedAsync,
                 onException: ex =>
                 {
-                    var ClassName = nameof(WarningsViewModel);
-                    var Name = "Calling CloseModalTappedCommand";
+                    var tag = nameof(WarningsViewModel);
+                    var message = "Calling CloseModalTappedCommand";
 
                     LogException(
-                        ClassName,
-                        Name,
+                        tag,
+                        message,
                         ex);
                 });
 
@@ -77,12 +77,12 @@ namespace PrileBex.Ui.ViewModels
                 ExecuteOpenBrowserTappedAsync,
                 onException: ex =>
                 {
-                    var ClassName = nameof(WarningsViewModel);
-                    var Name = "Calling OpenBrowserTappedCommand";
+                    var tag = nameof(WarningsViewModel);
+                    var message = "Calling OpenBrowserTappedCommand";
 
                     LogException(
-                        ClassName,
-                        Name,
+                        tag,
+                        message,
                         ex);
                 });
 
@@ -93,13 +93,9 @@ namespace PrileBex.Ui.ViewModels
         {
             base.Init(initData);
 
-	        var t = Title;
+	        _appInsights.Track(Title);
 
-	        _appInsights.Track(ref t);
-
-	        var c = "#000000";
-
-	        _messenger.Send(new SetUiNavigationBarAppearanceCommand(ref c));
+	        _messenger.Send(new SetUiNavigationBarAppearanceCommand("#000000"));
 
 	        // Started without awaiting so Init returns at once; the URL is set later through
 	        // change notification.
@@ -108,9 +104,9 @@ namespace PrileBex.Ui.ViewModels
 
         private async Task BindLocation()
         {
-	        var location = Constants.CurrentWeatherPostcode;
+	        var postcode = Constants.CurrentWeatherPostcode;
 
-	        if (string.IsNullOrWhiteSpace(location))
+	        if (string.IsNullOrWhiteSpace(postcode))
 	        {
 		        var closestLocations = await _weatherService.
 			        GetClosestLocationsById(
@@ -118,7 +114,7 @@ namespace PrileBex.Ui.ViewModels
 
 		        if (closestLocations.Item1.HasValue)
 		        {
-			        location = closestLocations.Item1.Value
+			        postcode = closestLocations.Item1.Value
 				        .FirstOrDefault(x => !string.IsNullOrEmpty(x.Postcode))
 				        ?.Postcode;
 		        }
@@ -127,35 +123,35 @@ namespace PrileBex.Ui.ViewModels
 	        // The postcode may still be null or blank here when the closest-locations lookup had
 	        // no value or no entry with a non-empty postcode.
 	        var (bomLocations, status) = await _bomService.
-		        GetBomLocationsByPostcode(location);
+		        GetBomLocationsByPostcode(postcode);
 
 	        if (bomLocations.HasValue && status == ApiCallStatusEnum.Success)
 	        {
 		        // An exact match on the current place's name is preferred; otherwise the first
 		        // entry returned for the postcode is used.
-		        var lo = bomLocations.Value
+		        var sameNameLocation = bomLocations.Value
 			        .Data
 			        .FirstOrDefault(x => x.Name == Constants.CurrentWeatherLocation)
 			        .ToMaybe();
 
-		        if (lo.HasValue)
+		        if (sameNameLocation.HasValue)
 		        {
-			        var og = lo.Value;
+			        var location = sameNameLocation.Value;
 
-			        BomWebsiteUrl = BuildBomWebsiteUrl(og.Geohash, og.Name);
+			        BomWebsiteUrl = BuildBomWebsiteUrl(location.Geohash, location.Name);
 		        }
 		        else
 		        {
-			        var nl = bomLocations.Value
+			        var firstLocation = bomLocations.Value
 				        .Data
 				        .FirstOrDefault()
 				        .ToMaybe();
 
-			        if (nl.HasValue)
+			        if (firstLocation.HasValue)
 			        {
-				        var no = nl.Value;
+				        var location = firstLocation.Value;
 
-				        BomWebsiteUrl = BuildBomWebsiteUrl(no.Geohash, no.Name);
+				        BomWebsiteUrl = BuildBomWebsiteUrl(location.Geohash, location.Name);
 			        }
 			        else
 			        {
@@ -173,15 +169,13 @@ namespace PrileBex.Ui.ViewModels
 
         private async Task ExecuteCloseModalTappedAsync()
         {
-	        var n = "BOM Radar Closed";
-
-	        _appInsights.Track(ref n);
+	        _appInsights.Track("BOM Radar Closed");
 
 	        // Defaults to -1 when no "CurrentLocation" preference was ever stored, and that value
 	        // is still sent in the command.
-	        var location = Preferences.Get("CurrentLocation", -1L);
+	        var locationId = Preferences.Get("CurrentLocation", Constants.NoCurrentLocationId);
 
-	        _messenger.Send(new ChangeLocationCommand(ref location));
+	        _messenger.Send(new ChangeLocationCommand(locationId));
 
 	        // Cancels this page's token before the page is popped.
 	        _cancellationToken.Cancel();
@@ -197,9 +191,7 @@ namespace PrileBex.Ui.ViewModels
 
         private async Task ExecuteOpenBrowserTappedAsync()
         {
-	        var i = "BOM Radar Open Browser";
-
-	        _appInsights.Track(ref i);
+	        _appInsights.Track("BOM Radar Open Browser");
 
 	        await Browser.OpenAsync(BomWebsiteUrl, BrowserLaunchMode.External);
         }
@@ -211,7 +203,7 @@ namespace PrileBex.Ui.ViewModels
 	        // Link is the base path, then the geohash, a hyphen and a slug of the name, e.g.
 	        // geohash "abc" and slug "sydney" give ".../location/abc-sydney".
 	        return @"https://weather.bom.gov.au/location/" + geohash +
-	               "-" + (name).GenerateSlug();
+	               "-" + name.GenerateSlug();
         }
     }
 }
