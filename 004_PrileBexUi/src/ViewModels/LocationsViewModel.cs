@@ -40,7 +40,7 @@ namespace PrileBex.Ui.ViewModels
 
         private List<MyLocation>? _myLocations;
         private List<WeatherData>? _cachedWeatherForLocations;
-        private long _currentLocationId = -1;
+        private long _currentLocationId = Constants.NoCurrentLocationId;
         private bool _showWelcome;
         private bool _executeOnAppearing;
         
@@ -205,12 +205,12 @@ namespace PrileBex.Ui.ViewModels
             var hasMyLocations = _myLocations.Count != 0;
             ShowWelcome = !hasMyLocations;
             
-            _currentLocationId = Preferences.Get("CurrentLocation", -1L);
+            _currentLocationId = Preferences.Get("CurrentLocation", Constants.NoCurrentLocationId);
 
             foreach (var myLocation in _myLocations.OrderBy(x => x.OrderNum))
             {
                 // With no stored current location, the first place by OrderNum becomes current.
-                if (_currentLocationId == -1)
+                if (_currentLocationId == Constants.NoCurrentLocationId)
                 {
                     _currentLocationId = myLocation.Id;
                     Preferences.Set("CurrentLocation", _currentLocationId);
@@ -240,8 +240,8 @@ namespace PrileBex.Ui.ViewModels
             // free-user limit.
             if (!hasMyLocations)
             {
-                _currentLocationId = -1;
-                Preferences.Set("CurrentLocation", -1L);
+                _currentLocationId = Constants.NoCurrentLocationId;
+                Preferences.Set("CurrentLocation", Constants.NoCurrentLocationId);
             }
             else if (!_myLocations.Exists(x => x.Id == _currentLocationId))
             {
@@ -264,7 +264,7 @@ namespace PrileBex.Ui.ViewModels
                         // The bag may already be empty when another fetch run took its items.
                         if (_getWeatherForLocations.TryTake(out var myLocation))
                             await GetWeatherForMyLocation(myLocation);
-                    }, 4, _cancellationToken.Token);
+                    }, Constants.MaxDegreeOfParallelismForLocationsRefresh, _cancellationToken.Token);
             }
             catch (Exception e)
             {
@@ -290,19 +290,19 @@ namespace PrileBex.Ui.ViewModels
                 {
                     // Uses the first entry of the first forecast day as the summary. This assumes
                     // the cached data has at least one day with one entry.
-                    var result = x.WillyWeather.Forecasts.Weather.Days[0].Entries[0];
+                    var firstEntry = x.WillyWeather.Forecasts.Weather.Days[0].Entries[0];
                     
-                    precis = result.Precis;
-                    precisImage = result.PrecisCode.GetPrecisCodeForecastImage();
-                    precisImageOverlay = result.PrecisOverlayCode.GetPrecisOverlayCodeImage();
-                    temperatureMin = result.Min.ToString();
-                    temperatureMax = result.Max.ToString();
+                    precis = firstEntry.Precis;
+                    precisImage = firstEntry.PrecisCode.GetPrecisCodeForecastImage();
+                    precisImageOverlay = firstEntry.PrecisOverlayCode.GetPrecisOverlayCodeImage();
+                    temperatureMin = firstEntry.Min.ToString();
+                    temperatureMax = firstEntry.Max.ToString();
                     
                     // Needs a fetch when the cache is older than LongCacheDuration. The
                     // follow-my-location entry always needs one, because its place depends on
                     // where the device is now.
                     return weatherData.Value.IsFresh(Constants.LongCacheDuration) == false ||
-                           myLocation.Id == 0;
+                           myLocation.Id == Constants.FollowMyLocationId;
                 },
                 () =>
                 {
@@ -347,7 +347,7 @@ namespace PrileBex.Ui.ViewModels
         {
             // Id 0 is the follow-my-location entry. The device position is resolved first, then
             // weather is looked up by coordinates.
-            if (myLocation.Id == 0)
+            if (myLocation.Id == Constants.FollowMyLocationId)
             {
                 // Errors here are logged rather than rethrown, so a location or permission failure
                 // does not stop the other parallel fetches. Cancellation from closing the modal is
@@ -369,7 +369,7 @@ namespace PrileBex.Ui.ViewModels
                         if (weatherResult.HasValue)
                         {
                             var weatherForFollow = weatherResult.Value;
-                            var locationItem = Locations.SingleOrDefault(x => x.Id == 0);
+                            var locationItem = Locations.SingleOrDefault(x => x.Id == Constants.FollowMyLocationId);
                             if (locationItem != null)
                             {
                                 // The nearest weather location can change as the device moves. The
@@ -424,7 +424,7 @@ namespace PrileBex.Ui.ViewModels
                     var weather = weatherResult.Value;
                     var locationItem =
                         Locations.SingleOrDefault(
-                            x => x.Id != 0 && x.LocationId == myLocation.LocationId);
+                            x => x.Id != Constants.FollowMyLocationId && x.LocationId == myLocation.LocationId);
                     if (locationItem != null)
                     {
                         var bindLocation = BindLocation(myLocation,
@@ -456,7 +456,7 @@ namespace PrileBex.Ui.ViewModels
         
         private async Task ExecuteCloseModalTappedAsync()
         {
-            if (_currentLocationId == -1)
+            if (_currentLocationId == Constants.NoCurrentLocationId)
             {
                 _appInsights.Track("Locations (tried to close without location)");
                 
@@ -519,8 +519,8 @@ namespace PrileBex.Ui.ViewModels
             ShowWelcome = !hasMyLocations;
             if (!hasMyLocations)
             {
-                Preferences.Set("CurrentLocation", -1L);
-                _currentLocationId = -1;
+                Preferences.Set("CurrentLocation", Constants.NoCurrentLocationId);
+                _currentLocationId = Constants.NoCurrentLocationId;
             }
             else if (!_myLocations.Exists(x => x.Id == _currentLocationId))
             {
@@ -599,12 +599,12 @@ namespace PrileBex.Ui.ViewModels
             // subscription page.
             if (!Constants.IsSubscriptionActive && _myLocations.Count > 0)
             {
-                var cancel = await _userDialogs.ConfirmAsync(message: "An PrileBex monthly susbcription is" +
+                var goToSubscriptions = await _userDialogs.ConfirmAsync(message: "An PrileBex monthly susbcription is" +
                                                                         " required for more than 1 location.",
                         title: "Subscription required",
                         okText: "Go to subscriptions page",
                         cancelText: "Cancel");
-                if (cancel)
+                if (goToSubscriptions)
                 {
                     _appInsights.Track("Locations (no subscription, went to subscriptions page)");
                     
@@ -621,7 +621,7 @@ namespace PrileBex.Ui.ViewModels
                 
                 return;
             }
-            else if (_myLocations.Count == 7)
+            else if (_myLocations.Count == Constants.MaxLocations)
             {
                 _userDialogs.Alert("Up to 7 locations can be added at a time. Please " +
                                         "remove a location if you need to add another one.",
