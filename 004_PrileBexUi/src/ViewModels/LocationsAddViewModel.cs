@@ -196,7 +196,7 @@ namespace PrileBex.Ui.ViewModels
             // A saved location with Id 0 is the follow-my-location entry, so that option is hidden
             // once it exists. ShowFollowMyLocation is not re-raised here, and it is also false
             // while IsSearching is true.
-            _showFollowMyLocation = !_myLocations.Exists(x => x.Id == 0);
+            _showFollowMyLocation = !_myLocations.Exists(x => x.Id == Constants.FollowMyLocationId);
 
             // A city counts as already added only when a saved entry with a non-zero Id has its
             // LocationId. The follow-my-location entry (Id 0) can point at the same place and is
@@ -209,7 +209,7 @@ namespace PrileBex.Ui.ViewModels
                     Constants.Sydney.Postcode,
                     Constants.Sydney.State,
                     Constants.Sydney.TimeZone,
-                    _myLocations.Exists(x => x.LocationId == Constants.Sydney.Id && x.Id != 0)),
+                    _myLocations.Exists(x => x.LocationId == Constants.Sydney.Id && x.Id != Constants.FollowMyLocationId)),
 
                 new LocationItem(
                     Core.Constants.Canberra.Id,
@@ -217,7 +217,7 @@ namespace PrileBex.Ui.ViewModels
                     Core.Constants.Canberra.Postcode,
                     Core.Constants.Canberra.State,
                     Core.Constants.Canberra.TimeZone,
-                    _myLocations.Exists(x => x.LocationId == Constants.Canberra.Id && x.Id != 0)),
+                    _myLocations.Exists(x => x.LocationId == Constants.Canberra.Id && x.Id != Constants.FollowMyLocationId)),
 
                 new LocationItem(
                     Core.Constants.Melbourne.Id,
@@ -225,7 +225,7 @@ namespace PrileBex.Ui.ViewModels
                     Core.Constants.Melbourne.Postcode,
                     Core.Constants.Melbourne.State,
                     Core.Constants.Melbourne.TimeZone,
-                    _myLocations.Exists(x => x.LocationId == Constants.Melbourne.Id && x.Id != 0)),
+                    _myLocations.Exists(x => x.LocationId == Constants.Melbourne.Id && x.Id != Constants.FollowMyLocationId)),
 
                 new LocationItem(
                     Core.Constants.Brisbane.Id,
@@ -233,7 +233,7 @@ namespace PrileBex.Ui.ViewModels
                     Core.Constants.Brisbane.Postcode,
                     Core.Constants.Brisbane.State,
                     Core.Constants.Brisbane.TimeZone,
-                    _myLocations.Exists(x => x.LocationId == Constants.Brisbane.Id && x.Id != 0)),
+                    _myLocations.Exists(x => x.LocationId == Constants.Brisbane.Id && x.Id != Constants.FollowMyLocationId)),
 
                 new LocationItem(
                     Core.Constants.Adelaide.Id,
@@ -241,7 +241,7 @@ namespace PrileBex.Ui.ViewModels
                     Core.Constants.Adelaide.Postcode,
                     Core.Constants.Adelaide.State,
                     Core.Constants.Adelaide.TimeZone,
-                    _myLocations.Exists(x => x.LocationId == Constants.Adelaide.Id && x.Id != 0)),
+                    _myLocations.Exists(x => x.LocationId == Constants.Adelaide.Id && x.Id != Constants.FollowMyLocationId)),
 
                 new LocationItem(
                     Core.Constants.Perth.Id,
@@ -249,7 +249,7 @@ namespace PrileBex.Ui.ViewModels
                     Core.Constants.Perth.Postcode,
                     Core.Constants.Perth.State,
                     Core.Constants.Perth.TimeZone,
-                    _myLocations.Exists(x => x.LocationId == Constants.Perth.Id && x.Id != 0)),
+                    _myLocations.Exists(x => x.LocationId == Constants.Perth.Id && x.Id != Constants.FollowMyLocationId)),
 
                 new LocationItem(
                     Core.Constants.Hobart.Id,
@@ -257,7 +257,7 @@ namespace PrileBex.Ui.ViewModels
                     Core.Constants.Hobart.Postcode,
                     Core.Constants.Hobart.State,
                     Core.Constants.Hobart.TimeZone,
-                    _myLocations.Exists(x => x.LocationId == Constants.Hobart.Id && x.Id != 0)),
+                    _myLocations.Exists(x => x.LocationId == Constants.Hobart.Id && x.Id != Constants.FollowMyLocationId)),
 
                 new LocationItem(
                     Core.Constants.Darwin.Id,
@@ -265,7 +265,7 @@ namespace PrileBex.Ui.ViewModels
                     Core.Constants.Darwin.Postcode,
                     Core.Constants.Darwin.State,
                     Core.Constants.Darwin.TimeZone,
-                    _myLocations.Exists(x => x.LocationId == Constants.Darwin.Id && x.Id != 0))
+                    _myLocations.Exists(x => x.LocationId == Constants.Darwin.Id && x.Id != Constants.FollowMyLocationId))
             };
             CapitalCities.AddRange(capitalCities);
         }
@@ -276,7 +276,7 @@ namespace PrileBex.Ui.ViewModels
         /// </summary>
         private async Task ExecuteCapitalCityItemTappedCommandAsync(LocationItem capitalCity)
         {
-            if (!_myLocations.Exists(x => x.LocationId == capitalCity.LocationId && x.Id != 0))
+            if (!_myLocations.Exists(x => x.LocationId == capitalCity.LocationId && x.Id != Constants.FollowMyLocationId))
             {
                 // The location's own id is used both as the saved Id and as the LocationId. The
                 // last argument, _myLocations.Count, places the new entry after the locations
@@ -327,8 +327,8 @@ namespace PrileBex.Ui.ViewModels
                 return;
             }
 
-            var pageModel = FreshPageModelResolver.ResolvePageModel<LocationsNearbyAddViewModel>();
-            await CurrentPage.Navigation.PushAsync(pageModel);
+            var nearbyLocationsPage = FreshPageModelResolver.ResolvePageModel<LocationsNearbyAddViewModel>();
+            await CurrentPage.Navigation.PushAsync(nearbyLocationsPage);
         }
 
         /// <summary>
@@ -361,27 +361,27 @@ namespace PrileBex.Ui.ViewModels
             // the list one after the other.
             var apiResponse = await _weatherService
                 .GetLocationsByQuery(SearchQuery.Trim());
-            var closestLocations = apiResponse.Item1;
+            var foundLocations = apiResponse.Item1;
             var apiCallStatus = apiResponse.Item2;
 
-            if (closestLocations.HasValue)
+            if (foundLocations.HasValue)
             {
                 // The list is rebuilt only when the results differ, item by item, from the
                 // previous search. Identical results keep the current items and their added flags,
                 // and avoid redrawing the list.
-                if (!_previousSearchResults.SequenceEqual(closestLocations.Value))
+                if (!_previousSearchResults.SequenceEqual(foundLocations.Value))
                 {
-                    _previousSearchResults = closestLocations.Value;
+                    _previousSearchResults = foundLocations.Value;
 
-                    var closestLocationItems = new List<LocationItem>();
-                    foreach (var closestLocation in closestLocations.Value)
+                    var foundLocationItems = new List<LocationItem>();
+                    foreach (var foundLocation in foundLocations.Value)
                     {
-                        closestLocationItems.Add(UiHelpers.AddLocationItem(closestLocation,
-                            _myLocations.Exists(x => x.LocationId == closestLocation.Id && x.Id != 0)));
+                        foundLocationItems.Add(UiHelpers.AddLocationItem(foundLocation,
+                            _myLocations.Exists(x => x.LocationId == foundLocation.Id && x.Id != Constants.FollowMyLocationId)));
                     }
 
                     SearchLocations.Clear();
-                    SearchLocations.AddRange(closestLocationItems);
+                    SearchLocations.AddRange(foundLocationItems);
                 }
             }
             else
@@ -439,7 +439,7 @@ namespace PrileBex.Ui.ViewModels
         {
             _appInsights.Track("Location Add (searched location added)");
 
-            if (!_myLocations.Exists(x => x.LocationId == locationItem.LocationId && x.Id != 0))
+            if (!_myLocations.Exists(x => x.LocationId == locationItem.LocationId && x.Id != Constants.FollowMyLocationId))
             {
                 await _locationRepository.InsertMyLocation(new MyLocation(
                     locationItem.LocationId,
@@ -514,7 +514,7 @@ namespace PrileBex.Ui.ViewModels
                         // uses to hide the option. LocationId is the nearest place found for the
                         // coordinates.
                         await _locationRepository.InsertMyLocation(new MyLocation(
-                            0,
+                            Constants.FollowMyLocationId,
                             closestLocation.Value.Location.Id,
                             closestLocation.Value.Location.Name,
                             closestLocation.Value.Location.State,

@@ -82,9 +82,9 @@ namespace PrileBex.Ui.ViewModels
             try
             {
 
-                // A saved entry counts only if it has a stored Id, so a location matched with a
-                // default Id is inserted again rather than skipped.
-                if (!_myLocations.Exists(x => x.LocationId == locationItem.LocationId && x.Id != default(long)))
+                // The follow-my-location entry (Id 0) does not count, so a location it points at
+                // is inserted again rather than skipped.
+                if (!_myLocations.Exists(x => x.LocationId == locationItem.LocationId && x.Id != Constants.FollowMyLocationId))
                 {
                     // The location id fills both id arguments, and the current count of saved
                     // locations is passed last, so with three saved the new one gets 3.
@@ -146,7 +146,7 @@ namespace PrileBex.Ui.ViewModels
                             {
                                 // Each nearby location is marked as saved when a stored entry with
                                 // the same location id exists.
-                                items.Add(UiHelpers.AddLocationItem(closestLocation, _myLocations.Exists(x => x.LocationId == closestLocation.Id && x.Id != default(long))));
+                                items.Add(UiHelpers.AddLocationItem(closestLocation, _myLocations.Exists(x => x.LocationId == closestLocation.Id && x.Id != Constants.FollowMyLocationId)));
                             }
 
                             // Each appearance of the page replaces the earlier batch.
