@@ -94,11 +94,8 @@ namespace PrileBex.Ui.ViewModels
             Title = "PrileBex";
             HeroColor = App.BarBackgroundColor;
             AppVersion = $"Version {AppInfo.VersionString}";
-            var condition = "chance-shower-fine";
-            var isNight = false;
-            // The helper takes both arguments by ref, so locals are passed rather than literals;
-            // the fixed condition gives the same picture on every visit.
-            HeroImage = ImageResourceHelper.GetPrecisCodeImage(ref condition, ref isNight);
+            // The fixed condition gives the same picture on every visit.
+            HeroImage = ImageResourceHelper.GetPrecisCodeImage("chance-shower-fine", false);
             DesignedBy = $"Designed and built with ♥ in Melbourne,{Environment.NewLine}by Jordan Sample";
 
             // Handlers are static because they read nothing from the instance, only the tapped

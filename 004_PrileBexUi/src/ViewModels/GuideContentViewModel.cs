@@ -112,8 +112,7 @@ namespace PrileBex.Ui.ViewModels
         {
             base.ViewIsAppearing(sender, e);
 
-            var backgroundColorString = "#ffffff";
-            _messenger.Send(new SetUiNavigationBarAppearanceCommand(ref backgroundColorString));
+            _messenger.Send(new SetUiNavigationBarAppearanceCommand("#ffffff"));
         }
 
         public override void Init(object initData)
