@@ -73,13 +73,13 @@ namespace PrileBex.Ui.ViewModels
             _navContainer = Application.Current.MainPage as CustomNavigationContainer;
         }
 
-        private async Task ExecuteTappedCommand(string arg)
+        private async Task ExecuteTappedCommand(string label)
         {
             // Every tapped label is passed to the container first, including the share and
             // feedback entries, before the switch handles those two.
-            _navContainer?.ChangePage(arg);
+            _navContainer?.ChangePage(label);
 
-            switch (arg)
+            switch (label)
             {
                 case "Share PrileBex":
 

@@ -324,8 +324,8 @@ namespace PrileBex.Ui.ViewModels
             SaveAndSendNotificationUpdates().SafeFireAndForget());
 
             // Has internet
-            var initialProfiles = Connectivity.NetworkAccess;
-            HasInternetAccess = initialProfiles == NetworkAccess.Internet;
+            var access = Connectivity.NetworkAccess;
+            HasInternetAccess = access == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             // Load Device ID

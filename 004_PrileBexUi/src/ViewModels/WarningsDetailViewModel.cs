@@ -53,7 +53,7 @@ namespace PrileBex.Ui.ViewModels
 
         private static string StyleHtml(string content)
         {
-            var style = @"<html>
+            var template = @"<html>
   <head>
     <link href='https://fonts.googleapis.com/css?family=Lato' rel='stylesheet'> 
     <style>
@@ -85,7 +85,7 @@ namespace PrileBex.Ui.ViewModels
 
             // Every "{Content}" token in the template is replaced by the raw warning HTML, which
             // is inserted without escaping.
-            return style.Replace("{Content}", content);
+            return template.Replace("{Content}", content);
         }
     }
 }

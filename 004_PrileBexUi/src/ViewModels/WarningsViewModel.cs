@@ -216,10 +216,10 @@ namespace PrileBex.Ui.ViewModels
             await this.BindWarnings();
         }
 
-        private async Task ExecuteWarningTappedCommandAsync(WarningModel location)
+        private async Task ExecuteWarningTappedCommandAsync(WarningModel warning)
         {
             this._appInsights.Track("Warning Tapped");
-            var newPage = FreshPageModelResolver.ResolvePageModel<WarningsDetailViewModel>(location);
+            var newPage = FreshPageModelResolver.ResolvePageModel<WarningsDetailViewModel>(warning);
             await this.CurrentPage.Navigation.PushAsync(newPage);
         }
 
@@ -227,7 +227,7 @@ namespace PrileBex.Ui.ViewModels
         {
             this._appInsights.Track("Warnings Closed");
 
-            var lastLocation = Preferences.Get("CurrentLocation", (long)-1);
+            var lastLocation = Preferences.Get("CurrentLocation", Constants.NoCurrentLocationId);
             // Sends the saved location, or -1 when none was saved, so the main screen goes back to
             // it.
             this._messenger.Send(new ChangeLocationCommand(lastLocation));
