@@ -117,7 +117,7 @@ namespace PrileBex.Ui
             return $"#{alpha:X2}{red:X2}{green:X2}{blue:X2}";
         }
 
-        public static LocationItem AddLocationItem(Location closestLocation, bool selected)
+        public static LocationItem CreateLocationItem(Location closestLocation, bool selected)
         {
             return new LocationItem(closestLocation.Id, closestLocation.Name, closestLocation.Postcode, closestLocation.State, closestLocation.TimeZone, selected, closestLocation.Distance);
         }

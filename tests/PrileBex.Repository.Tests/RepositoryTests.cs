@@ -73,12 +73,12 @@ public sealed class RepositoryTests : IDisposable
     {
         var repository = new NotificationRepository(_sqlite);
         var notifications = new MyNotifications("device-1", "token", 0, "", "", "", 0, "", "", "", "Off", "Off", "Off", "Off", true, false);
-        await repository.UpdateMynotifications(notifications);
+        await repository.UpdateMyNotifications(notifications);
 
         Assert.True(notifications.SetMorning("7:00"));
         Assert.False(notifications.SetMorning("7:00"));
         notifications.SetToken("token-2", false, true);
-        await repository.UpdateMynotifications(notifications);
+        await repository.UpdateMyNotifications(notifications);
 
         var stored = (await repository.GetMyNotifications("device-1")).Value;
         Assert.Equal("7:00", stored.Morning);

@@ -17,12 +17,6 @@ namespace PrileBex.Core.Commands
 
         Day6,
 
-        Day7,
-
-        /// <summary>
-        /// Other names of Day1, the first day shown.
-        /// </summary>
-        Today = Day1,
-        First = Day1
+        Day7
     }
 }

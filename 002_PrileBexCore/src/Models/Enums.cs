@@ -17,17 +17,7 @@ public enum ApiCallStatusEnum
     /// status checks; no service returns them yet.
     /// </summary>
     NoLocationFound,
-    SerializationIssue,
-    /// <summary>
-    /// The Ui's names of the values above: Success is Ok, NoChange is a bind of cached data with
-    /// no fetch, TimeoutError is a lost connection, OtherError and ErrorRetrievingData a failed
-    /// fetch.
-    /// </summary>
-    Success = Ok,
-    NoChange = CacheOnly,
-    TimeoutError = NoInternet,
-    OtherError = Error,
-    ErrorRetrievingData = Error
+    SerializationIssue
 }
 
 /// <summary>

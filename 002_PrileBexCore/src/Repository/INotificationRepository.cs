@@ -10,5 +10,5 @@ public interface INotificationRepository
     /// </summary>
     Task<Maybe<MyNotifications>> GetMyNotifications(string deviceId);
 
-    Task UpdateMynotifications(MyNotifications myNotifications);
+    Task UpdateMyNotifications(MyNotifications myNotifications);
 }

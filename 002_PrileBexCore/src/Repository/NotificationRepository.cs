@@ -20,7 +20,7 @@ public class NotificationRepository : SQLiteRepository, INotificationRepository
         return (await connection.FindAsync<MyNotifications>(deviceId).ConfigureAwait(false)).ToMaybe();
     }
 
-    public async Task UpdateMynotifications(MyNotifications myNotifications)
+    public async Task UpdateMyNotifications(MyNotifications myNotifications)
     {
         // Creates the row on first save and replaces it afterwards.
         var connection = await GetConnection().ConfigureAwait(false);

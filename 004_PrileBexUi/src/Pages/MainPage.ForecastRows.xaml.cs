@@ -84,7 +84,7 @@ namespace PrileBex.Ui.Pages
             // the view model the way the nameof text paths are.
             var windRow = BuildDetailRow("Observations.WindyImageSource", nameof(MainViewModel.ScrollingForecastWind));
             var gustRow = BuildDetailRow("Observations.StrongWindImageSource", nameof(MainViewModel.ScrollingForecastGust));
-            var humidityRow = BuildDetailRow("Observations.HumidityImageSource", nameof(MainViewModel.ScrollingForecastHumidty));
+            var humidityRow = BuildDetailRow("Observations.HumidityImageSource", nameof(MainViewModel.ScrollingForecastHumidity));
             var uvRow = BuildDetailRow("Observations.UvImageSource", nameof(MainViewModel.ScrollingForecastUv));
 
             var dateLabel = new Label();

@@ -125,7 +125,7 @@ namespace PrileBex.Ui.ViewModels
 	        var (bomLocations, status) = await _bomService.
 		        GetBomLocationsByPostcode(postcode);
 
-	        if (bomLocations.HasValue && status == ApiCallStatusEnum.Success)
+	        if (bomLocations.HasValue && status == ApiCallStatusEnum.Ok)
 	        {
 		        // An exact match on the current place's name is preferred; otherwise the first
 		        // entry returned for the postcode is used.

@@ -376,7 +376,7 @@ namespace PrileBex.Ui.ViewModels
                     var foundLocationItems = new List<LocationItem>();
                     foreach (var foundLocation in foundLocations.Value)
                     {
-                        foundLocationItems.Add(UiHelpers.AddLocationItem(foundLocation,
+                        foundLocationItems.Add(UiHelpers.CreateLocationItem(foundLocation,
                             _myLocations.Exists(x => x.LocationId == foundLocation.Id && x.Id != Constants.FollowMyLocationId)));
                     }
 
@@ -386,19 +386,19 @@ namespace PrileBex.Ui.ViewModels
             }
             else
             {
-                // Any failure lands here, including Success or NoLocationFound when no value was
+                // Any failure lands here, including Ok or NoLocationFound when no value was
                 // returned. Those two found no place, so the previous results are cleared.
                 _userDialogs.HideLoading();
 
                 var errorMessageSearch = "We were unable to search locations.";
                 switch (apiCallStatus)
                 {
-                    case ApiCallStatusEnum.Success:
+                    case ApiCallStatusEnum.Ok:
                     case ApiCallStatusEnum.NoLocationFound:
                         _previousSearchResults = new List<Location>();
                         SearchLocations.Clear();
                         break;
-                    case ApiCallStatusEnum.TimeoutError:
+                    case ApiCallStatusEnum.NoInternet:
                         errorMessageSearch += " Your internet connection must have dropped out.";
                         _userDialogs.Toast(new ToastConfig(errorMessageSearch)
                         {
@@ -408,7 +408,7 @@ namespace PrileBex.Ui.ViewModels
                             Position = ToastPosition.Bottom
                         });
                         break;
-                    case ApiCallStatusEnum.OtherError:
+                    case ApiCallStatusEnum.Error:
                         errorMessageSearch += " Please try again";
                         _userDialogs.Toast(new ToastConfig(errorMessageSearch)
                         {
@@ -540,18 +540,18 @@ namespace PrileBex.Ui.ViewModels
                         // silently with no alert.
                         switch (apiCallStatus)
                         {
-                            case ApiCallStatusEnum.TimeoutError:
+                            case ApiCallStatusEnum.NoInternet:
                                 errorMessage += " Your internet connection must have dropped out.";
                                 _userDialogs.Alert(errorMessage, LocationErrorTitle);
                                 break;
-                            case ApiCallStatusEnum.OtherError:
+                            case ApiCallStatusEnum.Error:
                                 errorMessage += " Please try again";
                                 _userDialogs.Alert(errorMessage, LocationErrorTitle);
                                 _appInsights.Debug(nameof(LocationsAddViewModel), errorMessage);
                                 break;
                             default:
                                 throw new ArgumentOutOfRangeException();
-                            case ApiCallStatusEnum.Success:
+                            case ApiCallStatusEnum.Ok:
                             case ApiCallStatusEnum.NoLocationFound:
                                 break;
                         }

@@ -146,7 +146,7 @@ namespace PrileBex.Ui.ViewModels
                             {
                                 // Each nearby location is marked as saved when a stored entry with
                                 // the same location id exists.
-                                items.Add(UiHelpers.AddLocationItem(closestLocation, _myLocations.Exists(x => x.LocationId == closestLocation.Id && x.Id != Constants.FollowMyLocationId)));
+                                items.Add(UiHelpers.CreateLocationItem(closestLocation, _myLocations.Exists(x => x.LocationId == closestLocation.Id && x.Id != Constants.FollowMyLocationId)));
                             }
 
                             // Each appearance of the page replaces the earlier batch.
@@ -165,14 +165,14 @@ namespace PrileBex.Ui.ViewModels
                                     errorMessage += " Your internet connection must have dropped out.";
                                     _userDialogs.Alert(errorMessage, LocationErrorTitle);
                                     break;
-                                case ApiCallStatusEnum.ErrorRetrievingData:
+                                case ApiCallStatusEnum.Error:
                                     errorMessage += " Please try again";
                                     _userDialogs.Alert(errorMessage, LocationErrorTitle);
                                     _appInsights.Debug(nameof(LocationsNearbyAddViewModel), errorMessage, null);
                                     break;
-                                // Success and SerializationIssue with no locations show nothing to
+                                // Ok and SerializationIssue with no locations show nothing to
                                 // the user.
-                                case ApiCallStatusEnum.Success:
+                                case ApiCallStatusEnum.Ok:
                                 case ApiCallStatusEnum.SerializationIssue:
                                     break;
                                 default:

@@ -250,7 +250,7 @@ namespace PrileBex.Ui.ViewModels
             ScrollingForecastWind = content.Wind;
             ScrollingForecastGust = content.Gust;
             ScrollingForecastUv = content.Uv;
-            ScrollingForecastHumidty = content.Humidity;
+            ScrollingForecastHumidity = content.Humidity;
         }
 
         /// <summary>

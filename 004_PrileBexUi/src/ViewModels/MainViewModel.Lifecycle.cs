@@ -257,7 +257,7 @@ namespace PrileBex.Ui.ViewModels
         }
 
         /// <summary>
-        /// Binds only the stored JSON, with status NoChange, so no message is shown and
+        /// Binds only the stored JSON, with status CacheOnly, so no message is shown and
         /// LastAccessedTimestamp is not updated. Any exception, including a JSON parse failure, is
         /// swallowed and leaves the current bindings as they were.
         /// </summary>
@@ -274,7 +274,7 @@ namespace PrileBex.Ui.ViewModels
                         .ToMaybe();
                 }
 
-                BindWeatherData(willyWeather, ApiCallStatusEnum.NoChange);
+                BindWeatherData(willyWeather, ApiCallStatusEnum.CacheOnly);
 
                 if (willyWeather.HasValue)
                 {
@@ -349,7 +349,7 @@ namespace PrileBex.Ui.ViewModels
 
                 BindHeroPanel(weather, locationTimeZone, locationCurrentDateTime);
                 BindObservations(weather, locationTimeZone, locationCurrentDateTime);
-                // Any status other than Ok, including NoChange from a cached bind, names every
+                // Any status other than Ok, including CacheOnly from a cached bind, names every
                 // forecast day by its weekday.
                 var displayDaysNames = apiCallStatus != ApiCallStatusEnum.Ok;
                 BindForecast(weather, displayDaysNames);
@@ -401,7 +401,7 @@ namespace PrileBex.Ui.ViewModels
                     Exception exception = null;
                     _appInsights.Debug(ref source, ref message, ref exception);
                     break;
-                case ApiCallStatusEnum.NoChange:
+                case ApiCallStatusEnum.CacheOnly:
                     break;
                 default:
                     // An unknown status throws, and that happens after the weather has already

@@ -138,7 +138,7 @@ namespace PrileBex.Ui.ViewModels
 			// The forecast page shows a place's weather, so it is updated once one has been bound.
 			if (Location != null)
 			{
-				var forecastData = new ForecastWithRegionData(Location, WeekForecast, Days.Today, ForecastIssueDate, RegionPrecisIssueDate, _forecastGraphsTempMax, _forecastGraphsTempMin);
+				var forecastData = new ForecastWithRegionData(Location, WeekForecast, Days.Day1, ForecastIssueDate, RegionPrecisIssueDate, _forecastGraphsTempMax, _forecastGraphsTempMin);
 				_messenger.Send(new UpdateForecastPageCommand(forecastData), null);
 			}
 

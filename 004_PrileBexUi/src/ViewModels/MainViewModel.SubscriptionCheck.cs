@@ -100,7 +100,7 @@ namespace PrileBex.Ui.ViewModels
     private async Task ExecuteForecastDay1TappedAsync()
     {
       _appInsights.Track("Weather (day 1 tapped)");
-      await ExecuteForecastTappedAsync(Days.First);
+      await ExecuteForecastTappedAsync(Days.Day1);
     }
   }
 }

@@ -663,7 +663,7 @@ namespace PrileBex.Ui.ViewModels
         }
 
         private string _scrollingForecastHumidty;
-        public string ScrollingForecastHumidty
+        public string ScrollingForecastHumidity
         {
             get => _scrollingForecastHumidty;
             set
@@ -672,7 +672,7 @@ namespace PrileBex.Ui.ViewModels
                     return;
 
                 _scrollingForecastHumidty = value;
-                RaisePropertyChanged(nameof(ScrollingForecastHumidty));
+                RaisePropertyChanged(nameof(ScrollingForecastHumidity));
             }
         }
 

@@ -448,7 +448,7 @@ namespace PrileBex.Ui.ViewModels
                 _myNotifications = new MyNotifications(DeviceId, GetToken(), 0, "", "", "", 0, "", "", "", "Off", "Off", "Off", "Off", Device.RuntimePlatform == Device.Android, Constants.DevelopmentBuild);
 
                 // Create a new notification profile, dafault is all off.
-                await _notificationRepository.UpdateMynotifications(_myNotifications);
+                await _notificationRepository.UpdateMyNotifications(_myNotifications);
                 PushNotificationsEnabled = true;
 
                 // Bind controls
@@ -705,13 +705,13 @@ namespace PrileBex.Ui.ViewModels
 
                 // The preferences are saved on the device before the server call. A server failure
                 // below still leaves the local copy updated.
-                await _notificationRepository.UpdateMynotifications(_myNotifications);
+                await _notificationRepository.UpdateMyNotifications(_myNotifications);
 
                 // Send push registration update to server
                 var result = await _weatherService.SetPushRegistration(_myNotifications);
                 // A failed server call only shows the error toast, with no retry. The user can
                 // trigger a resend by changing any setting.
-                if(result != ApiCallStatusEnum.Success)
+                if(result != ApiCallStatusEnum.Ok)
                     _userDialogs.Toast(_errorToastConfig);
 
                 IsBusy = false;
