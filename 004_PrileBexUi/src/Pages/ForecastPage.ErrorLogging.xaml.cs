@@ -19,11 +19,7 @@ namespace PrileBex.Ui.Pages
         /// </summary>
         private void LogCloseModalTappedError(Exception ex)
         {
-            string className = "ForecastPage";
-            string message = "Calling CloseModalTappedCommand in Handle_Scrolled";
-            // Error takes ref parameters, so the strings are held in locals first; literals cannot
-            // be passed by ref.
-            _appInsights.Error(ref className, ref message, ref ex);
+            _appInsights.Error("ForecastPage", "Calling CloseModalTappedCommand in Handle_Scrolled", in ex);
         }
 
         #endregion

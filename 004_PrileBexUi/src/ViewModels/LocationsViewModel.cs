@@ -502,11 +502,10 @@ namespace PrileBex.Ui.ViewModels
             {
                 if (i >= index)
                 {
-                    // ChangeOrderNum takes i by ref. The loop relies on it leaving i unchanged.
                     // Each location's OrderNum becomes its row index, e.g. deleting row 1 of 4
                     // renumbers the old rows 2 and 3 to 1 and 2.
                     _myLocations.First(x => x.Id == Locations[i].Id)
-                        .ChangeOrderNum(ref i);
+                        .ChangeOrderNum(in i);
                 }
             }
 
@@ -550,7 +549,7 @@ namespace PrileBex.Ui.ViewModels
                     if (i >= currentIndex || i >= upIndex)
                     {
                         _myLocations.First(x => x.Id == Locations[i].Id)
-                            .ChangeOrderNum(ref i);
+                            .ChangeOrderNum(in i);
                     }
                 }
 
@@ -579,7 +578,7 @@ namespace PrileBex.Ui.ViewModels
                     if (i >= currentIndex || i >= downIndex)
                     {
                         _myLocations.First(x => x.Id == Locations[i].Id)
-                            .ChangeOrderNum(ref i);
+                            .ChangeOrderNum(in i);
                     }
                 }
 

@@ -152,8 +152,7 @@ namespace PrileBex.Ui.ViewModels
                     // The preference is written before the change message is sent, so handlers
                     // reading "CurrentLocation" see the new id.
                     Preferences.Set("CurrentLocation", next.Value.Id);
-                    var id = next.Value.Id;
-                    _messenger.Send(new ChangeLocationCommand(ref id));
+                    _messenger.Send(new ChangeLocationCommand(next.Value.Id));
                 }
                 else
                 {

@@ -26,15 +26,12 @@ namespace PrileBex.Ui.ViewModels
         {
             string GetForecastImage(string precisCode)
             {
-                // The flag only exists to satisfy the ref parameter. Its value after the call is
-                // ignored.
-                var imageFlag = false;
-                return ImageResourceHelper.GetPrecisCodeForecastImage(ref precisCode, ref imageFlag);
+                return ImageResourceHelper.GetPrecisCodeForecastImage(in precisCode);
             }
 
             string GetOverlayImage(string precisOverlayCode)
             {
-                return ImageResourceHelper.GetPrecisOverlayCodeImage(ref precisOverlayCode);
+                return ImageResourceHelper.GetPrecisOverlayCodeImage(in precisOverlayCode);
             }
 
             var weekForecast = new List<WeekForecast>();
@@ -68,21 +65,15 @@ namespace PrileBex.Ui.ViewModels
                     .Match(x => WeatherFormatting.GetRainfallProbabilityCompact(x.Entries[0].Probability),
                         () => "-");
                 
-                // The range fields are copied into locals because GetRainfallAmount takes them by
-                // ref, and a ref cannot bind directly to a property.
                 var rainForecastAmount = rainfallMaybe
                     .Match(x =>
                         {
                             var entry = x.Entries[0];
-                            var probability = entry.Probability;
-                            var startRange = entry.StartRange;
-                            var rangeDivide = entry.RangeDivide;
-                            var endRange = entry.EndRange;
                             return WeatherFormatting.GetRainfallAmount(
-                                ref probability, 
-                                ref startRange, 
-                                ref rangeDivide,
-                                ref endRange);
+                                entry.Probability, 
+                                entry.StartRange, 
+                                entry.RangeDivide,
+                                entry.EndRange);
                         },
                         () => "-");
                 
@@ -100,7 +91,7 @@ namespace PrileBex.Ui.ViewModels
                             // first entry whose index is about equal to the maximum is picked.
                             // When several hours tie, the earliest in list order supplies both the
                             // scale text and the time.
-                            var maxEntry = x.Entries.First(entry => entry.Index.AboutEquals(ref uvMax));
+                            var maxEntry = x.Entries.First(entry => entry.Index.AboutEquals(in uvMax));
                             return $"{maxEntry.Index} {maxEntry.Scale.ToTitleCase()}";
                         },
                         () => "-");
@@ -111,7 +102,7 @@ namespace PrileBex.Ui.ViewModels
                             // This repeats the search above so that the UV time belongs to
                             // the same first maximal entry as the UV text.
                             var uvMax = x.Entries.Max(entry => entry.Index);
-                            var maxEntry = x.Entries.First(entry => entry.Index.AboutEquals(ref uvMax));
+                            var maxEntry = x.Entries.First(entry => entry.Index.AboutEquals(in uvMax));
                             return $"UV max {TimeHelpers.LocalTimeToDateTime(maxEntry.DateTime):h:mm tt}";
                         },
                         () => "-");
@@ -126,7 +117,7 @@ namespace PrileBex.Ui.ViewModels
                         var maxWindSpeed = x.Entries.Max(entry => entry.Speed);
                         // The speed shown is read back from the first matching entry, not from
                         // maxWindSpeed itself. The result is formatted as "<speed> km/h max".
-                        return $"{x.Entries.First(entry => entry.Speed.AboutEquals(ref maxWindSpeed)).Speed} km/h max";
+                        return $"{x.Entries.First(entry => entry.Speed.AboutEquals(in maxWindSpeed)).Speed} km/h max";
                     }, () => "-");
                 
                 var windMin = windMaybe
@@ -135,7 +126,7 @@ namespace PrileBex.Ui.ViewModels
                         // Like the maximum above, Min throws if the matched wind day has no
                         // entries.
                         var minWindSpeed = x.Entries.Min(entry => entry.Speed);
-                        return $"{x.Entries.First(entry => entry.Speed.AboutEquals(ref minWindSpeed)).Speed} km/h min";
+                        return $"{x.Entries.First(entry => entry.Speed.AboutEquals(in minWindSpeed)).Speed} km/h min";
                     }, () => "-");
 
                 var sunriseSunsetMaybe = weather.Forecasts.SunriseSunset.Days

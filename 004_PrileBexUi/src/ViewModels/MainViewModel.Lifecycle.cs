@@ -111,7 +111,7 @@ namespace PrileBex.Ui.ViewModels
             RainAlternateTappedCommand = new AsyncCommand(ExecuteRainAlternateTappedAsync, onException: ex => LogException(nameof(MainViewModel), "Calling OpenBomRadarSiteCommand", ex));
             ForecastsScrollingCommand = new Command<double>(ExecuteForecastsScrolling);
             TidesScrollingCommand = new Command<double>(ExecuteTidesScrolling);
-            BackToNowScrollPositionCommand = new Command(() => _messenger.Send(new ScrollToForecastNowCommand(ref _scrollToForecastNowPosition)));
+            BackToNowScrollPositionCommand = new Command(() => _messenger.Send(new ScrollToForecastNowCommand(in _scrollToForecastNowPosition)));
 
             // The names of the scrolling forecast's charts; a tap on one shows or hides its chart.
             ForecastedTemperatureText = "Forecast";
@@ -198,8 +198,7 @@ namespace PrileBex.Ui.ViewModels
         {
             Title = Location;
 
-            var screen = $"Weather: {Title}";
-            _appInsights.Track(ref screen);
+            _appInsights.Track($"Weather: {Title}");
 
             // The hero background is set only on the move from hidden to visible, not on every
             // appearance while already active.
@@ -221,8 +220,7 @@ namespace PrileBex.Ui.ViewModels
             {
                 Preferences.Set("ForceRefreshWeather", false);
 
-                var force = true;
-                _messenger.Send(new GetFreshWeatherCommand(ref force));
+                _messenger.Send(new GetFreshWeatherCommand(true));
             }
             else
             {
@@ -245,8 +243,8 @@ namespace PrileBex.Ui.ViewModels
 
             // Both scrolls are sent on every appearance, so the forecast and tide charts realign
             // to the current time after the page returns.
-            _messenger.Send(new ScrollToForecastNowCommand(ref _scrollToForecastNowPosition));
-            _messenger.Send(new ScrollToTidesNowCommand(ref _scrollToTidesNowPosition));
+            _messenger.Send(new ScrollToForecastNowCommand(in _scrollToForecastNowPosition));
+            _messenger.Send(new ScrollToTidesNowCommand(in _scrollToTidesNowPosition));
         }
 
         protected override void ViewIsDisappearing(object sender, EventArgs e)
@@ -340,7 +338,7 @@ namespace PrileBex.Ui.ViewModels
                 Constants.CurrentWeatherPostcode = weather.Location.Postcode;
                 Constants.CurrentWeatherLocation = weather.Location.Name;
 
-                var locationCurrentDateTime = TimeHelpers.GetLocationCurrentDateTime(ref locationTimeZone);
+                var locationCurrentDateTime = TimeHelpers.GetLocationCurrentDateTime(in locationTimeZone);
 
                 Location = weather.Location.Name;
                 ForecastIssueDate = TimeHelpers.LocalTimeToDateTime(weather.Forecasts.Precis.IssueDateTime);
@@ -386,7 +384,7 @@ namespace PrileBex.Ui.ViewModels
                     // The timestamp is stamped only on Ok. The stale check in ViewIsAppearing
                     // compares against it.
                     Preferences.Set("LastAccessedTimestamp", DateTimeOffset.UtcNow.ToString("O"));
-                    _appInsights.Track(ref message);
+                    _appInsights.Track(in message);
                     break;
                 case ApiCallStatusEnum.NoInternet:
                     // The "might be old" suffix appears only when cached weather is shown
@@ -397,9 +395,7 @@ namespace PrileBex.Ui.ViewModels
                 case ApiCallStatusEnum.Error:
                     message = "Please try again." + (willyWeather.HasValue ? " Weather information might be old." : "");
                     ShowMessage(in message);
-                    var source = nameof(MainViewModel);
-                    Exception exception = null;
-                    _appInsights.Debug(ref source, ref message, ref exception);
+                    _appInsights.Debug(nameof(MainViewModel), in message);
                     break;
                 case ApiCallStatusEnum.CacheOnly:
                     break;
@@ -447,33 +443,27 @@ namespace PrileBex.Ui.ViewModels
 
             // The day is matched by date in the location's own time zone, not the device's, so a
             // device in another zone still finds the location's today.
-            var currentDay = weather.Forecasts.Precis.Days.FirstOrDefault(x => TimeHelpers.LocalTimeToLocalDate(x.DateTime, ref timeZone) == locationCurrentDateTime.Date).ToMaybe();
+            var currentDay = weather.Forecasts.Precis.Days.FirstOrDefault(x => TimeHelpers.LocalTimeToLocalDate(x.DateTime, in timeZone) == locationCurrentDateTime.Date).ToMaybe();
             if (currentDay.HasValue)
             {
                 var precisDay = currentDay.Value;
 
                 // The entry used is the latest one at or before the location's current time of
                 // day. Before the first entry of the day, it falls back to entry 0.
-                var currently = precisDay.Entries.LastOrDefault(x => TimeHelpers.LocalDateTimeToLocalTime(x.DateTime, ref timeZone) <= locationCurrentDateTime.TimeOfDay);
+                var currently = precisDay.Entries.LastOrDefault(x => TimeHelpers.LocalDateTimeToLocalTime(x.DateTime, in timeZone) <= locationCurrentDateTime.TimeOfDay);
 
                 if (currently == null)
                 {
                     // Entries is assumed to be non-empty here. An empty list throws.
                     PrecisNow = precisDay.Entries[0].Precis;
-                    var precisCode = precisDay.Entries[0].PrecisCode;
-                    var isNight = precisDay.Entries[0].Night;
-                    HeroImage = ImageResourceHelper.GetPrecisCodeImage(ref precisCode, ref isNight);
-                    precisCode = precisDay.Entries[0].PrecisOverlayCode;
-                    HeroImageOverlay = ImageResourceHelper.GetPrecisOverlayCodeImage(ref precisCode);
+                    HeroImage = ImageResourceHelper.GetPrecisCodeImage(precisDay.Entries[0].PrecisCode, precisDay.Entries[0].Night);
+                    HeroImageOverlay = ImageResourceHelper.GetPrecisOverlayCodeImage(precisDay.Entries[0].PrecisOverlayCode);
                 }
                 else
                 {
                     PrecisNow = currently.Precis;
-                    var precisCode = currently.PrecisCode;
-                    var isNight = currently.Night;
-                    HeroImage = ImageResourceHelper.GetPrecisCodeImage(ref precisCode, ref isNight);
-                    precisCode = currently.PrecisOverlayCode;
-                    HeroImageOverlay = ImageResourceHelper.GetPrecisOverlayCodeImage(ref precisCode);
+                    HeroImage = ImageResourceHelper.GetPrecisCodeImage(currently.PrecisCode, currently.Night);
+                    HeroImageOverlay = ImageResourceHelper.GetPrecisOverlayCodeImage(currently.PrecisOverlayCode);
                 }
             }
             else
@@ -483,10 +473,7 @@ namespace PrileBex.Ui.ViewModels
                 PrecisNow = "-";
                 HeroImage = "empty.png";
                 HeroImageOverlay = "empty.png";
-                var source = nameof(MainViewModel);
-                var debugMessage = $"weather.Forecasts.Precis.Days was null for location {weather.Location.Id}";
-                Exception exception = null;
-                _appInsights.Debug(ref source, ref debugMessage, ref exception);
+                _appInsights.Debug(nameof(MainViewModel), $"weather.Forecasts.Precis.Days was null for location {weather.Location.Id}");
             }
         }
     }

@@ -34,7 +34,7 @@ namespace PrileBex.Ui.ViewModels
             // Only the forecast day whose local date matches the location's current date is used.
             // When none matches, the Maybe is empty and the min/max forecast values keep their
             // MinValue defaults.
-            var tempForecasted = weather.Forecasts.Temperature.Days.FirstOrDefault(x => x.DateTime.LocalTimeToLocalDate(ref timeZone) == locationCurrentDateTime.Date).ToMaybe();
+            var tempForecasted = weather.Forecasts.Temperature.Days.FirstOrDefault(x => x.DateTime.LocalTimeToLocalDate(in timeZone) == locationCurrentDateTime.Date).ToMaybe();
             // These MinValue defaults are what GetTemperatureMin and GetTemperatureMax receive
             // when today has no forecast day.
             double minTempForecasted = double.MinValue;
@@ -71,7 +71,7 @@ namespace PrileBex.Ui.ViewModels
             var series = weather.ObservationalGraphs.Temperature.DataConfig.Series;
             var tempObservedGroup = series.Groups.FirstOrDefault().ToMaybe();
 
-            var sunriseSunsets = weather.Forecasts.SunriseSunset.Days.FirstOrDefault(x => x.DateTime.LocalTimeToLocalDate(ref timeZone) == locationCurrentDateTime.Date).ToMaybe();
+            var sunriseSunsets = weather.Forecasts.SunriseSunset.Days.FirstOrDefault(x => x.DateTime.LocalTimeToLocalDate(in timeZone) == locationCurrentDateTime.Date).ToMaybe();
             if (sunriseSunsets.HasValue)
             {
                 // Only the first entry of today's sunrise/sunset day is read.
@@ -79,20 +79,20 @@ namespace PrileBex.Ui.ViewModels
                 // The branches are checked in order and both ends are inclusive. At exactly
                 // sunrise the morning colour wins over day, and at exactly sunset the evening
                 // colour wins. Any time outside first light to last light falls through to night.
-                if (locationCurrentDateTime.TimeOfDay >= sunriseSunsetToday.FirstLightDateTime.LocalDateTimeToLocalTime(ref timeZone) &&
-                    locationCurrentDateTime.TimeOfDay <= sunriseSunsetToday.RiseDateTime.LocalDateTimeToLocalTime(ref timeZone))
+                if (locationCurrentDateTime.TimeOfDay >= sunriseSunsetToday.FirstLightDateTime.LocalDateTimeToLocalTime(in timeZone) &&
+                    locationCurrentDateTime.TimeOfDay <= sunriseSunsetToday.RiseDateTime.LocalDateTimeToLocalTime(in timeZone))
                 {
                     NavPageColor = (string)Application.Current.Resources["ColorHexMorning"];
                     SetHeroBackgroundColor(NavPageColor);
                 }
-                else if (locationCurrentDateTime.TimeOfDay >= sunriseSunsetToday.SetDateTime.LocalDateTimeToLocalTime(ref timeZone) &&
-                         locationCurrentDateTime.TimeOfDay <= sunriseSunsetToday.LastLightDateTime.LocalDateTimeToLocalTime(ref timeZone))
+                else if (locationCurrentDateTime.TimeOfDay >= sunriseSunsetToday.SetDateTime.LocalDateTimeToLocalTime(in timeZone) &&
+                         locationCurrentDateTime.TimeOfDay <= sunriseSunsetToday.LastLightDateTime.LocalDateTimeToLocalTime(in timeZone))
                 {
                     NavPageColor = (string)Application.Current.Resources["ColorHexEvening"];
                     SetHeroBackgroundColor(NavPageColor);
                 }
-                else if (locationCurrentDateTime.TimeOfDay >= sunriseSunsetToday.RiseDateTime.LocalDateTimeToLocalTime(ref timeZone) &&
-                         locationCurrentDateTime.TimeOfDay <= sunriseSunsetToday.SetDateTime.LocalDateTimeToLocalTime(ref timeZone))
+                else if (locationCurrentDateTime.TimeOfDay >= sunriseSunsetToday.RiseDateTime.LocalDateTimeToLocalTime(in timeZone) &&
+                         locationCurrentDateTime.TimeOfDay <= sunriseSunsetToday.SetDateTime.LocalDateTimeToLocalTime(in timeZone))
                 {
                     NavPageColor = (string)Application.Current.Resources["ColorHexDay"];
                     SetHeroBackgroundColor(NavPageColor);
@@ -109,7 +109,7 @@ namespace PrileBex.Ui.ViewModels
                 Observations.SunsetBottomText = $"{sunriseSunsetToday.LastLightDateTime.LocalTimeToDateTime():h:mm} last light";
             }
 
-            var rainfall = weather.Forecasts.Rainfall.Days.FirstOrDefault(x => x.DateTime.LocalTimeToLocalDate(ref timeZone) == locationCurrentDateTime.Date).ToMaybe();
+            var rainfall = weather.Forecasts.Rainfall.Days.FirstOrDefault(x => x.DateTime.LocalTimeToLocalDate(in timeZone) == locationCurrentDateTime.Date).ToMaybe();
             if (rainfall.HasValue)
             {
                 var rainfallToday = rainfall.Value.Entries[0];
@@ -173,7 +173,7 @@ namespace PrileBex.Ui.ViewModels
             var (tempMinText, tempMinDetailsText, tempMinAltText, tempMinDetailsAltText) = WeatherFormatting.GetTemperatureMin(minTempForecasted, minTempForecastedDateTime, tempObservedMinMax, tempObservedMinMaxDateTime.DateTime,
                 tempObservedMinMin, tempObservedMinMinDateTime.DateTime);
 
-            var uv = weather.Forecasts.Uv.Days.FirstOrDefault(x => x.DateTime.LocalTimeToLocalDate(ref timeZone) == locationCurrentDateTime.Date).ToMaybe();
+            var uv = weather.Forecasts.Uv.Days.FirstOrDefault(x => x.DateTime.LocalTimeToLocalDate(in timeZone) == locationCurrentDateTime.Date).ToMaybe();
 
             // A missing speed shows as "--". Otherwise the speed has one decimal, for example
             // 12.34 with "km/h" gives "12.3 km/h".
@@ -196,7 +196,7 @@ namespace PrileBex.Ui.ViewModels
                 // Each entry covers the hour from its time, inclusive, to one hour later,
                 // exclusive. SingleOrDefault throws if two entries cover the current time, and
                 // returns null if none does.
-                UvDayEntry uvDataNow = (uvValue.Entries.SingleOrDefault(x => locationCurrentDateTime.TimeOfDay >= x.DateTime.LocalDateTimeToLocalTime(ref timeZone) && locationCurrentDateTime.TimeOfDay < x.DateTime.LocalDateTimeToLocalTime(ref timeZone).Plus(Period.FromHours(1))));
+                UvDayEntry uvDataNow = (uvValue.Entries.SingleOrDefault(x => locationCurrentDateTime.TimeOfDay >= x.DateTime.LocalDateTimeToLocalTime(in timeZone) && locationCurrentDateTime.TimeOfDay < x.DateTime.LocalDateTimeToLocalTime(in timeZone).Plus(Period.FromHours(1))));
 
                 Observations.UvTopText = $"{uvForecastedData.Index} {uvForecastedData.Scale.ToTitleCase()}";
                 // "Now n, " is shown only when the current hour has a non-zero index. For example,
